@@ -2,8 +2,6 @@ using System.Runtime.CompilerServices;
 using MimeZo.Resx;
 using MimeZo.ViewModels.Cashier;
 using MimeZo.Views.Popups;
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Infrastructure;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;

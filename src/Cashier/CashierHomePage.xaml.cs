@@ -1,9 +1,6 @@
 using MimeZo.Resources;
 using MimeZo.Utilities;
-using Plugin.Badge.Abstractions;
 using MimeZo.UtilityClasses;
-using Rg.Plugins.Popup.Contracts;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
 using System.Drawing;
 
@@ -12,7 +9,6 @@ using MimeZo.Models;
 using MimeZo.Views.CommanPages;
 using MimeZo.Views.PlayPoker;
 using MimeZo.Controls.CustomControls;
-using Plugin.Toast;
 using MimeZo.Resx;
 using Plugin.Multilingual;
 using MimeZo.Views.Payment;

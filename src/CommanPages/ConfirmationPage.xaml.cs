@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using TouchEffect.EventArgs;
 using MimeZo.UtilityClasses;

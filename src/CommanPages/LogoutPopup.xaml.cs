@@ -1,15 +1,10 @@
-using Lottie.Forms;
 using Newtonsoft.Json;
 using MimeZo.LanguageHelpers;
 using MimeZo.Models;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels;
-using MimeZo.Views.Battle;
-using MimeZo.Views.MainUI;
-using MimeZo.Views.MyHand;
 using Rg.Plugins.Popup.Services;
 using System;
-using TouchEffect.Effects;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using MimeZo.HandleRetrofit;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

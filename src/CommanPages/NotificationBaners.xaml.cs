@@ -1,4 +1,3 @@
-using Android.Content;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels.CommanPages;
 using Rg.Plugins.Popup.Services;
@@ -13,7 +12,7 @@ namespace MimeZo.Views.CommanPages
     [XamlCompilation(XamlCompilationOptions.Compile)]    
     public partial class NotificationBaners : Rg.Plugins.Popup.Pages.PopupPage
     {
-        public event PopupCloseEvent PopupClose;
+        public event MimeZo.Views.CocossharpGameTable.POPUPPAGES.PopupCloseDelegate PopupClose;
         public NotificationBaners()
         {
             // The view model is assigned before InitializeComponent so bindings resolve against it

@@ -9,8 +9,6 @@ using TouchEffect.EventArgs;
 using MimeZo.Models;
 using System.Runtime.CompilerServices;
 using Xamarin.Essentials;
-using MimeZo.Views.MainView;
-using MimeZo.Views.LobbyView;
 
 
 using Plugin.Settings;

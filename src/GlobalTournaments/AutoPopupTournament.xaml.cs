@@ -1,6 +1,5 @@
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels.CommanPages;
-using Plugin.CurrentActivity;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;

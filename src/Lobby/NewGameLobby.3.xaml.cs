@@ -4,7 +4,6 @@ using MimeZo.Service;
 using MimeZo.UtilityClasses;
 using MimeZo.Views.ViewModel;
 using Plugin.Settings;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

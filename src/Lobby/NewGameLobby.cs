@@ -1,9 +1,5 @@
 using System;
 using System.Net.Http;
-using Android.OS;
-using Android.App;
-using Android.Webkit;
-using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
@@ -15,10 +11,8 @@ using MimeZo.UtilityClasses;
 using MimeZo.Controls;
 using MimeZo.ViewModels;
 using MimeZo.NativeControls;
-using Lottie.Forms;
 using static MimeZo.UtilityClasses.ModEnums;
 using MimeZo.Models.CordovaPlugin;
-using Android.Content;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Resources;
 

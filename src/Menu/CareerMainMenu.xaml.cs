@@ -1,8 +1,3 @@
-using Android.App;
-using Android.Content.Res;
-using Android.OS;
-using Android.Views;
-using Android.Widget;
 using Plugin.SimpleAudioPlayer;
 using Rg.Plugins.Popup.Services;
 using System;

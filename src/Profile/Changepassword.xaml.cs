@@ -5,7 +5,6 @@ using MimeZo.UtilityClasses;
 using MimeZo.Views.ActionButton;
 using MimeZo.Views.Menu;
 using Newtonsoft.Json;
-using Plugin.Badge.Abstractions;
 using Plugin.Settings;
 using Plugin.SimpleAudioPlayer;
 using Rg.Plugins.Popup.Animations;

@@ -8,7 +8,6 @@ using MimeZo.ViewModels.Profile;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 
-using Rg.Plugins.Popup.Contracts;
 using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Profile

@@ -1,4 +1,3 @@
-using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Services;

@@ -2,7 +2,6 @@ using DLToolkit.Forms.Controls;
 using MimeZo.LanguageHelpers;
 using MimeZo.Models;
 using MimeZo.Views.Profile;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -12,7 +12,6 @@ using MimeZo.UtilityClasses;
 using MimeZo.Controllers;
 using MimeZo.Views.ActionButton;
 using MimeZo.Views.CommanPages;
-using Plugin.Toast;
 using RoundedBoxViewControl = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES

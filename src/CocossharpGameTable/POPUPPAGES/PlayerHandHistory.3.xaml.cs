@@ -2,7 +2,6 @@ using DLToolkit.Forms.Controls;
 using Newtonsoft.Json;
 using MimeZo.Tab;
 using MimeZo.UtilityClasses;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using System;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using System;
 using MimeZo.CustomControls;
 using MimeZo.NativeControls;
 using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,0 +1,36 @@
+using Xamarin.Forms;
+
+namespace MimeZo.UtilityClasses
+{
+    /// <summary>
+    /// The app's shared art. The image files are not part of this source: each name is a blank
+    /// placeholder until the art is added.
+    /// </summary>
+    public static class AnimationCLS
+    {
+        public static readonly ImageSource GameLobbyBG = ImageSource.FromFile("GameLobbyBG");
+        public static readonly ImageSource HomeLobbyBG = ImageSource.FromFile("HomeLobbyBG");
+        public static readonly ImageSource IconCircle_PopupPageClose = ImageSource.FromFile("IconCircle_PopupPageClose");
+        public static readonly ImageSource Icon_PopupBackground = ImageSource.FromFile("Icon_PopupBackground");
+        public static readonly ImageSource Icon_PopupFooter = ImageSource.FromFile("Icon_PopupFooter");
+        public static readonly ImageSource Icon_PopupHeader = ImageSource.FromFile("Icon_PopupHeader");
+        public static readonly ImageSource Icon_PopupPageClose = ImageSource.FromFile("Icon_PopupPageClose");
+        public static readonly ImageSource Image_Bounty = ImageSource.FromFile("Image_Bounty");
+        public static readonly ImageSource Image_Clock = ImageSource.FromFile("Image_Clock");
+        public static readonly ImageSource Image_Cup = ImageSource.FromFile("Image_Cup");
+        public static readonly ImageSource Image_DoubleUp = ImageSource.FromFile("Image_DoubleUp");
+        public static readonly ImageSource Image_Fast = ImageSource.FromFile("Image_Fast");
+        public static readonly ImageSource Image_LateReg = ImageSource.FromFile("Image_LateReg");
+        public static readonly ImageSource Image_Private = ImageSource.FromFile("Image_Private");
+        public static readonly ImageSource Image_Reentry = ImageSource.FromFile("Image_Reentry");
+        public static readonly ImageSource Image_RowBg = ImageSource.FromFile("Image_RowBg");
+        public static readonly ImageSource Image_SNG = ImageSource.FromFile("Image_SNG");
+        public static readonly ImageSource Image_TourneyA = ImageSource.FromFile("Image_TourneyA");
+        public static readonly ImageSource Image_TourneyR = ImageSource.FromFile("Image_TourneyR");
+        public static readonly ImageSource Image_Turbo = ImageSource.FromFile("Image_Turbo");
+        public static readonly ImageSource Image_User = ImageSource.FromFile("Image_User");
+        public static readonly ImageSource Image_User1 = ImageSource.FromFile("Image_User1");
+        public static readonly ImageSource MenuBackImage = ImageSource.FromFile("MenuBackImage");
+        public static readonly ImageSource newrowbg = ImageSource.FromFile("newrowbg");
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using MimeZo.UtilityClasses;
+using MimeZo.Views.CommanPages;
+using MimeZo.WebCall;
+using Rg.Plugins.Popup.Services;
+
+namespace MimeZo.ViewModels
+{
+    /// <summary>
+    /// The signed-in player: the values the server gives at sign-in and in CREDITINFO, and the
+    /// socket to the game server.
+    /// </summary>
+    public class MainUserViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>Raised with the text of each message the server's administrator sends.</summary>
+        public event Action<string> DisplayAdminMessages;
+
+        public AsyncSocketClient objAsyncSocketClient = new AsyncSocketClient();
+        TaskCompletionSource<string[]> loginReply;
+        TaskCompletionSource<bool> logoutReply;
+
+        string userEmail = "";
+        public string UserEmail { get => userEmail; set => Set(ref userEmail, value); }
+        public string Password { get; set; } = "";
+        public int UserId { get; set; }
+        public int SkinID { get; set; }
+        public bool IsEmailVerified { get; set; }
+        public bool IsDirectLogin { get; set; }
+        public bool isBackBtnVisible { get; set; }
+
+        double playerChip, playerTourneyChips, vipChips;
+        public double PlayerChip { get => playerChip; set => Set(ref playerChip, value); }
+        public double PlayerTourneyChips { get => playerTourneyChips; set => Set(ref playerTourneyChips, value); }
+        public double VIPChips { get => vipChips; set => Set(ref vipChips, value); }
+
+        string profileImageSource;
+        public string ProfileImageSource { get => profileImageSource; set => Set(ref profileImageSource, value); }
+
+        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+        {
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
+        /// <summary>
+        /// Connects to the game server and signs in. Returns null when the server accepts, else
+        /// the reason it gives.
+        /// </summary>
+        public async Task<string> Login(string email, string password)
+        {
+            try
+            {
+                if (!objAsyncSocketClient.IsConnected)
+                {
+                    objAsyncSocketClient = new AsyncSocketClient();
+                    objAsyncSocketClient.MessageReceived += OnServerMessage;
+                    objAsyncSocketClient.ConnectionLost += OnConnectionLost;
+                    await objAsyncSocketClient.ConnectAsync(ModCommon.SocketHost, ModCommon.SocketPort);
+                }
+                loginReply = new TaskCompletionSource<string[]>();
+                objAsyncSocketClient.SendCommand.Execute(string.Format("LOGIN\t{0}\t{1}\t{2}\n", email, password, ModCommon.CurrentVersion));
+                string[] reply = await loginReply.Task;
+                if (reply[1] != "SUCCESS")
+                {
+                    return reply.Length > 2 ? reply[2] : "Login failed";
+                }
+                UserId = Convert.ToInt32(reply[2]);
+                UserEmail = reply[3];
+                Password = password;
+                SkinID = Convert.ToInt32(reply[4]);
+                ModCommon.IsPlayMoneyUser = reply[5] == "1";
+                SetCredit(reply[6], reply[7], reply[8]);
+                IsEmailVerified = reply[9] == "1";
+                return null;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel Login " + ex.Message);
+                return "Could not connect to server!!";
+            }
+        }
+
+        void SetCredit(string chips, string tourneyChips, string vip)
+        {
+            PlayerChip = double.Parse(chips, CultureInfo.InvariantCulture);
+            PlayerTourneyChips = double.Parse(tourneyChips, CultureInfo.InvariantCulture);
+            VIPChips = double.Parse(vip, CultureInfo.InvariantCulture);
+        }
+
+        void OnServerMessage(string[] fields)
+        {
+            try
+            {
+                switch (fields[0])
+                {
+                    case "LOGIN":
+                        loginReply?.TrySetResult(fields);
+                        break;
+                    case "LOGOUTOK":
+                        logoutReply?.TrySetResult(true);
+                        break;
+                    case "CREDITINFO":
+                        SetCredit(fields[1], fields[2], fields[3]);
+                        break;
+                    case "LOGOUT":
+                    case "KICKED":
+                        PopupNavigation.Instance.PushAsync(new LogoutPopup(fields[0]), true);
+                        break;
+                    case "UPDATE":
+                    case "MAINTANANCE":
+                        PopupNavigation.Instance.PushAsync(new UpdateAppVersion(fields[0]), true);
+                        break;
+                    case "ADMINMSG":
+                        DisplayAdminMessages?.Invoke(fields[1]);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel OnServerMessage " + string.Join(" ", fields) + " " + ex.Message);
+            }
+        }
+
+        void OnConnectionLost()
+        {
+            loginReply?.TrySetResult(new[] { "LOGIN", "FAIL", "Could not connect to server!!" });
+            logoutReply?.TrySetResult(false);
+        }
+
+        /// <summary>Tells the server the player leaves, and waits for its answer.</summary>
+        public async Task SendLogout()
+        {
+            if (objAsyncSocketClient.SendCommand == null)
+            {
+                return;
+            }
+            logoutReply = new TaskCompletionSource<bool>();
+            objAsyncSocketClient.SendCommand.Execute("LOGOUT\n");
+            await Task.WhenAny(logoutReply.Task, Task.Delay(3000));
+        }
+
+        public void CloseSocketConnection()
+        {
+            objAsyncSocketClient.Close();
+        }
+    }
+}
