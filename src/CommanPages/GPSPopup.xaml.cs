@@ -16,10 +16,13 @@ namespace MimeZo.Views.CommanPages
 
         private async void AllowedEvent(object sender , EventArgs args)
         {
+            DependencyService.Get<Models.ILocationService>()?.OpenLocationSettings();
+            await PopupNavigation.Instance.RemovePageAsync(this, true);
         }
 
         private void DontAllowEvent(object sender, EventArgs args)
         {
+            PopupNavigation.Instance.RemovePageAsync(this, true);
         }
 
         void OnBtnClosePopup(TouchEffect.TouchView sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)

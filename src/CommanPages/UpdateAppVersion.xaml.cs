@@ -41,6 +41,11 @@ namespace MimeZo.Views.CommanPages
                 FromCall = CallFrom;
             }
             InitializeComponent();
+            if (downloader != null)
+            {
+                downloader.OnFileDownloaded += OnFileDownloaded;
+                downloader.OnProgressValueChanged += OnProgressValueChanged;
+            }
            
             if (CallFrom == "UPDATE")
             {

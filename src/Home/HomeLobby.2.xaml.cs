@@ -5,6 +5,17 @@ namespace MimeZo.Views.Home {
     using MimeZo.UtilityClasses;
 
     public partial class HomeLobby : ContentPage {
+
+        private Label lblVIPPoints, lblVIPLevel, lblJackpot, lblPlayerCount, lblTableCount, lblUsername, lblTournaments;
+        private Image IconShowCashier, IconNotification, ImgNoDataFound, TourImg, TourImg1, img_tourry_expand_collaps;
+        private WebView CV_AdvertiseBanner;
+        private Grid mainGrid2;
+        private AbsoluteLayout PageLoderParent;
+        private ActivityIndicator ActPageLoder, LoginPageLoder;
+        private ListView Tournaments_List;
+        private BoxView FrameTourn;
+        private global::MimeZo.Views.Menu.MenuOption MenuOption;
+        private global::MimeZo.Views.IPhone.IPhoneMenuOption IPhoneMenuOption;
         
         /// <summary>
         /// Builds the lobby tree in code; handlers and template loader must exist before any tap
@@ -217,6 +228,17 @@ namespace MimeZo.Views.Home {
             bellTap.Tapped += OnBellTap;
             IconNotification.GestureRecognizers.Add(bellTap);
             headerGrid.Children.Add(IconNotification);
+
+            var giftIcon = new Image { StyleId = "IconGift", Source = ImageSource.FromFile("icon_gift"), WidthRequest = 25d, HeightRequest = 25d };
+            Grid.SetRow(giftIcon, 1);
+            Grid.SetRowSpan(giftIcon, 2);
+            Grid.SetColumn(giftIcon, 7);
+            giftIcon.HorizontalOptions = LayoutOptions.End;
+            giftIcon.VerticalOptions = LayoutOptions.CenterAndExpand;
+            var giftTap = new TapGestureRecognizer();
+            giftTap.Tapped += OnGiftTap;
+            giftIcon.GestureRecognizers.Add(giftTap);
+            headerGrid.Children.Add(giftIcon);
             mainGrid.Children.Add(headerGrid);
 
             CV_AdvertiseBanner.IsEnabled = false;
@@ -308,6 +330,20 @@ namespace MimeZo.Views.Home {
             img_tourry_expand_collaps.GestureRecognizers.Add(expandCollapseTap);
             mainGrid2.Children.Add(img_tourry_expand_collaps);
 
+            // The promotion and VIP sections' headers: each opens its own row and folds the others.
+            void AddSectionHeader(int row, string name, string text, System.EventHandler tapped) {
+                var header = new Label { StyleId = name, Text = text, FontSize = 20d, TextColor = lblTournaments.TextColor };
+                Grid.SetRow(header, row);
+                header.HorizontalOptions = LayoutOptions.Center;
+                header.VerticalOptions = LayoutOptions.Center;
+                var headerTap = new TapGestureRecognizer();
+                headerTap.Tapped += tapped;
+                header.GestureRecognizers.Add(headerTap);
+                mainGrid2.Children.Add(header);
+            }
+            AddSectionHeader(3, "lblPromotions", "Promotions", Promo_Expand);
+            AddSectionHeader(5, "lblVIP", "VIP", VIP_Expand);
+
             PageLoderParent.HorizontalOptions = LayoutOptions.CenterAndExpand;
             PageLoderParent.VerticalOptions = LayoutOptions.CenterAndExpand;
             ActPageLoder.HorizontalOptions = LayoutOptions.Center;
@@ -379,7 +415,7 @@ namespace MimeZo.Views.Home {
             LoginPageLoder.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
             mainGrid.Children.Add(LoginPageLoder);
 
-            rootLayout.Children.Add(mainGrid);
+            ((System.Collections.Generic.ICollection<View>)rootLayout.Children).Add(mainGrid);
             this.Content = rootLayout;
         }
     }

@@ -10,9 +10,16 @@ namespace MimeZo.Views.Home
 {
     public partial class HomeLobby : ContentPage, IDisposable
     {
-        public HomeLobby()
+        /// <summary>
+        /// The tournament row template's loader, in the form the XAML compiler gives it: each row
+        /// is built by CreateTournamentCell.
+        /// </summary>
+        sealed class TournamentItemTemplate
         {
-            InitializeComponent();
+            internal object[] parentValues;
+            internal HomeLobby root;
+
+            internal object LoadDataTemplate() => root.CreateTournamentCell();
         }
 
         /// <summary>

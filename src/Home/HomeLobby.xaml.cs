@@ -1,4 +1,3 @@
-using MimeZo.Lib;
 using MimeZo.Models;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels;
@@ -17,7 +16,6 @@ using System.Linq;
 using Rg.Plugins.Popup.Services;
 using MimeZo.Views.GlobalTournaments;
 using MimeZo.Views.IPhone;
-using MimeZo.Views.NotificationHistory;
 using MimeZo.Views.Profile;
 
 namespace MimeZo.Views.Home
@@ -77,6 +75,7 @@ namespace MimeZo.Views.Home
                         GetRewardsDetails();
                         ShowNotifications();
                         IconNotification.IsVisible = true;
+                        IconShowCashier.IsVisible = true;
                     }
                     // If the main user view model is not set yet, admin messages are not wired to
                     // toasts.
@@ -143,10 +142,18 @@ namespace MimeZo.Views.Home
         {
             try
             {
-                // The two fades run one after the other, so the switch takes twice AnimationTime
-                // before the type changes.
-                await Tournaments_List.FadeTo(0, ModCommon.AnimationTime, Easing.CubicInOut);
-                await LeaderBoardTable.FadeTo(0, ModCommon.AnimationTime, Easing.CubicInOut);
+                Encryption encryption = new Encryption();
+                string query = "name=" + App.objMainUserViewModel.UserEmail + "&id=" + App.objMainUserViewModel.SkinID.ToString();
+                encryption.Encrypt(query);
+                // The banner page is chosen only by IsPlayMoneyUser, not by the device platform.
+                if (ModCommon.IsPlayMoneyUser)
+                {
+                    CV_AdvertiseBanner.Source = ModCommon.BaseURL + "/APP/mobile/topbanner-ios.asp";
+                }
+                else
+                {
+                    CV_AdvertiseBanner.Source = ModCommon.BaseURL + "/APP/mobile/topbanner-android.asp";
+                }
                 // Play-money players see the FreePlay board and everyone else sees the Weekly one.
                 vm.SelectedLeaderBoardType = ModCommon.IsPlayMoneyUser ? LeaderBoardTypes.FreePlay : LeaderBoardTypes.Weekly;
             }
@@ -210,7 +217,7 @@ namespace MimeZo.Views.Home
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error HomePage OnBellTap " + ex.Message.ToString());
+                ModCommon.TraceLog("Error HomePage OnGiftTap " + ex.Message.ToString());
             }
         }
 
@@ -329,6 +336,11 @@ namespace MimeZo.Views.Home
         {
             try
             {
+                // A tap can arrive with no item; there is nothing to open then.
+                if (e.Item == null)
+                {
+                    return;
+                }
                 await OpenTourneyLobby(e.Item);
             }
             catch (Exception ex)

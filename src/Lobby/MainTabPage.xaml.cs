@@ -1,3 +1,4 @@
+using System.Linq;
 using MimeZo.Views.CommanPages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -10,11 +11,40 @@ namespace MimeZo.Views.Lobby
     public partial class MainTabPage : TabbedPage
     {
         readonly CloseApplicationPopup objCloseApplicationPopup = new CloseApplicationPopup();
+        readonly LoadingPagePopup objLoadingPagePopup = new LoadingPagePopup();
+        Page lastPage;
 
         public MainTabPage()
         {
             InitializeComponent();
             BindingContext = App.objMainUserViewModel;
+            // A game table is opening: the loading popup stays until the table is shown.
+            MessagingCenter.Subscribe<App>(this, "AddGameLoadingPage", sender =>
+            {
+                if (!objLoadingPagePopup.IsPageOpen)
+                {
+                    objLoadingPagePopup.IsPageOpen = true;
+                    PopupNavigation.Instance.PushAsync(objLoadingPagePopup, true);
+                }
+            });
+            MessagingCenter.Subscribe<App>(this, "RemoveGameLoadingPage", sender =>
+            {
+                if (PopupNavigation.Instance.PopupStack.Contains(objLoadingPagePopup))
+                    PopupNavigation.Instance.RemovePageAsync(objLoadingPagePopup, true);
+            });
+        }
+
+        /// <summary>The menu tab opens the menu over the lobby that was shown, and stays on that lobby.</summary>
+        protected override void OnCurrentPageChanged()
+        {
+            base.OnCurrentPageChanged();
+            if (CurrentPage != MenuTab)
+            {
+                lastPage = CurrentPage;
+                return;
+            }
+            CurrentPage = lastPage ?? Children[0];
+            MessagingCenter.Send<App>((App)Application.Current, "SetMenuOptionTabActive");
         }
 
         /// <summary>Back on the main page asks whether to close the app.</summary>

@@ -36,7 +36,7 @@ namespace MimeZo.UtilityClasses
         public static bool IsPopTable { get => GetBool(nameof(IsPopTable)); set => SetBool(nameof(IsPopTable), value); }
         public static string ShowLangPopup { get => GetString(nameof(ShowLangPopup)); set => SetString(nameof(ShowLangPopup), value); }
         public static string Lang { get => GetString(nameof(Lang), "en"); set => SetString(nameof(Lang), value); }
-        public static string GiftVersionCode { get => GetString(nameof(GiftVersionCode)); set => SetString(nameof(GiftVersionCode), value); }
+        public static int GiftVersionCode { get => AppSettings.GetValueOrDefault(nameof(GiftVersionCode), 0); set => AppSettings.AddOrUpdateValue(nameof(GiftVersionCode), value); }
 
         // Sound
         public static bool IsMuteAll { get => GetBool(nameof(IsMuteAll), true); set => SetBool(nameof(IsMuteAll), value); }

@@ -6,7 +6,10 @@ using System.Threading.Tasks;
 using MimeZo.UtilityClasses;
 using MimeZo.Views.CommanPages;
 using MimeZo.WebCall;
+using Newtonsoft.Json.Linq;
+using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
 
 namespace MimeZo.ViewModels
 {
@@ -37,6 +40,37 @@ namespace MimeZo.ViewModels
         public double PlayerChip { get => playerChip; set => Set(ref playerChip, value); }
         public double PlayerTourneyChips { get => playerTourneyChips; set => Set(ref playerTourneyChips, value); }
         public double VIPChips { get => vipChips; set => Set(ref vipChips, value); }
+
+        // The home page's values after sign-in: the VIP level (web API), the lobby's counts and jackpot (LOBBYINFO).
+        string vipLevel;
+        public string VIPLevel { get => vipLevel; set => Set(ref vipLevel, value); }
+        double badBeatJackPot;
+        public double BadBeatJackPot { get => badBeatJackPot; set => Set(ref badBeatJackPot, value); }
+        int playerCount, tableCount;
+        public int PlayerCount { get => playerCount; set => Set(ref playerCount, value); }
+        public int TableCount { get => tableCount; set => Set(ref tableCount, value); }
+
+        public MainUserViewModel()
+        {
+            MessagingCenter.Subscribe<App>(this, "LoadValuesAfterLogin", sender => LoadValuesAfterLogin());
+        }
+
+        async void LoadValuesAfterLogin()
+        {
+            try
+            {
+                objAsyncSocketClient.SendCommand?.Execute("LOBBYINFO\n");
+                if (DependencyService.Get<Models.ILocationService>()?.IsLocationServiceEnabled() == false)
+                {
+                    await PopupNavigation.Instance.PushAsync(new GPSPopup(), true);
+                }
+                VIPLevel = (string)JObject.Parse(await WebServiceCall.GetDataFromAPI("GetUserDetails", new { UserEmail }))["VIPLevel"];
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error MainUserViewModel LoadValuesAfterLogin " + ex.Message);
+            }
+        }
 
         string profileImageSource;
         public string ProfileImageSource { get => profileImageSource; set => Set(ref profileImageSource, value); }
@@ -115,6 +149,11 @@ namespace MimeZo.ViewModels
                     case "MAINTANANCE":
                         PopupNavigation.Instance.PushAsync(new UpdateAppVersion(fields[0]), true);
                         break;
+                    case "LOBBYINFO":
+                        PlayerCount = Convert.ToInt32(fields[1]);
+                        TableCount = Convert.ToInt32(fields[2]);
+                        BadBeatJackPot = double.Parse(fields[3], CultureInfo.InvariantCulture);
+                        break;
                     case "ADMINMSG":
                         DisplayAdminMessages?.Invoke(fields[1]);
                         break;
@@ -130,6 +169,11 @@ namespace MimeZo.ViewModels
         {
             loginReply?.TrySetResult(new[] { "LOGIN", "FAIL", "Could not connect to server!!" });
             logoutReply?.TrySetResult(false);
+            // Lost after sign-in: the game can't go on without the server.
+            if (UserId != 0)
+            {
+                PopupNavigation.Instance.PushAsync(new PopupPage { Content = new NoInternetView() });
+            }
         }
 
         /// <summary>Tells the server the player leaves, and waits for its answer.</summary>

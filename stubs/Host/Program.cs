@@ -26,6 +26,8 @@ namespace MimeZo.Host
             MimeZo.UtilityClasses.ModCommon.SocketHost = "127.0.0.1";
             MimeZo.UtilityClasses.ModCommon.SocketPort = server.SocketPort;
             DependencyService.Register<MimeZo.Models.ICloseApplication, CloseApplication>();
+            DependencyService.Register<MimeZo.Models.IDownloader, Downloader>();
+            DependencyService.Register<MimeZo.Models.ILocationService, LocationService>();
         }
 
         static Application CreateApp()
@@ -47,6 +49,20 @@ namespace MimeZo.Host
         sealed class CloseApplication : MimeZo.Models.ICloseApplication
         {
             public void closeApplication() => Exit("app closed");
+        }
+
+        /// <summary>The phone's download manager: nothing is downloaded here, so it reports nothing.</summary>
+        sealed class Downloader : MimeZo.Models.IDownloader
+        {
+            public event EventHandler<MimeZo.Models.DownloadEventArgs> OnFileDownloaded { add { } remove { } }
+            public event EventHandler<MimeZo.Models.ProgressEventArgs> OnProgressValueChanged { add { } remove { } }
+        }
+
+        /// <summary>The device's location service: off while a file "location-off" is in $MIMEZO_HOME.</summary>
+        sealed class LocationService : MimeZo.Models.ILocationService
+        {
+            public bool IsLocationServiceEnabled() => !File.Exists(Path.Combine(Environment.GetEnvironmentVariable("MIMEZO_HOME") ?? ".", "location-off"));
+            public void OpenLocationSettings() => Out.Line("open: location settings");
         }
         // ==================================== end of app wiring ====================================
 

@@ -36,8 +36,10 @@ namespace Plugin.Settings
         public bool GetValueOrDefault(string key, bool defaultValue) => Get(key, defaultValue);
         public string GetValueOrDefault(string key, string defaultValue) => Get(key, defaultValue);
         public double GetValueOrDefault(string key, double defaultValue) => Get(key, defaultValue);
+        public int GetValueOrDefault(string key, int defaultValue) => Get(key, defaultValue);
         public void AddOrUpdateValue(string key, bool value) => Set(key, value);
         public void AddOrUpdateValue(string key, string value) => Set(key, value);
+        public void AddOrUpdateValue(string key, int value) => Set(key, value);
 
         T Get<T>(string key, T defaultValue)
         {

@@ -25,6 +25,8 @@ namespace MimeZo.Server
         void RegisterApis()
         {
             Apis["GetUserDetails"] = GetUserDetails;
+            Apis["GetAllTournaments"] = GetAllTournaments;
+            Apis["GetRewardDetails"] = GetRewardDetails;
         }
 
         void StartHttp()

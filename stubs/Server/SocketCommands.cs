@@ -19,6 +19,8 @@ namespace MimeZo.Server
             CommandsBeforeLogin.Add("LOGIN");
             Commands["CREDITINFO"] = CreditInfo;
             Commands["LOGOUT"] = Logout;
+            Commands["LOBBYINFO"] = LobbyInfo;
+            Commands["REFILLPLAYMONEY"] = RefillPlayMoney;
         }
 
         void HandleLine(Connection connection, string line)

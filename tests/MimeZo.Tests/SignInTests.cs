@@ -12,9 +12,10 @@ namespace MimeZo.Tests
                 Assert.Contains("LoginPage", host.Start);
                 string screen = host.SignIn("alice@mimezo.test", "alice123");
                 Assert.Contains("server: LOGIN alice@mimezo.test", screen);
+                screen = host.Send("tap ImgClosePopup");
                 Assert.Contains("tabs: [Home]", screen);
                 Assert.Contains("Chips 2500", screen);
-                Assert.Contains("VIP points 120", screen);
+                Assert.Contains("lblVIPPoints Label  120", screen);
             }
         }
 

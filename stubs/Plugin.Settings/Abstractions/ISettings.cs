@@ -7,7 +7,9 @@ namespace Plugin.Settings.Abstractions
         bool GetValueOrDefault(string key, bool defaultValue);
         string GetValueOrDefault(string key, string defaultValue);
         double GetValueOrDefault(string key, double defaultValue);
+        int GetValueOrDefault(string key, int defaultValue);
         void AddOrUpdateValue(string key, bool value);
         void AddOrUpdateValue(string key, string value);
+        void AddOrUpdateValue(string key, int value);
     }
 }

@@ -37,48 +37,5 @@ namespace MimeZo.Views.Home
 			IPhoneMenuOption = this.FindByName<MimeZo.Views.IPhone.IPhoneMenuOption>("IPhoneMenuOption");
 			LoginPageLoder = this.FindByName<ActivityIndicator>("LoginPageLoder");
 		}
-
-		private async void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
-		{
-			try
-			{
-				// A tap can arrive with no item; there is nothing to open then.
-				if (e.Item == null)
-				{
-					return;
-				}
-				// The dynamic cast makes the OpenTourneyLobby overload be chosen at runtime from
-				// the item's actual type. If no overload fits, the binder throws and the catch
-				// below logs it.
-				OpenTourneyLobby((dynamic)e.Item);
-			}
-			catch (Exception ex)
-			{
-				ModCommon.TraceLog("Error HomeLobby-Handle_ItemTapped " + ex.Message.ToString());
-			}
-		}
-
-		private async void SetLeaderBoardPage()
-		{
-			try
-			{
-				Encryption encryption = new Encryption();
-				string query = "name=" + App.objMainUserViewModel.UserEmail + "&id=" + App.objMainUserViewModel.SkinID.ToString();
-				encryption.Encrypt(query);
-				// The banner page is chosen only by IsPlayMoneyUser, not by the device platform.
-				if (ModCommon.IsPlayMoneyUser)
-				{
-					CV_AdvertiseBanner.Source = ModCommon.BaseURL + "/APP/mobile/topbanner-ios.asp";
-				}
-				else
-				{
-					CV_AdvertiseBanner.Source = ModCommon.BaseURL + "/APP/mobile/topbanner-android.asp";
-				}
-			}
-			catch (Exception ex)
-			{
-				ModCommon.TraceLog("Error HomePage SetLeaderBoardPage " + ex.Message.ToString());
-			}
-		}
 	}
 }

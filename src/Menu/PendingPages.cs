@@ -1,0 +1,22 @@
+// TEMPORARY, on issue 3's branch only: the pages that other issues build (cashier, profile and settings,
+// tournaments), so that the menus and the home page compile before their branches are merged.
+// Delete this file when merging them.
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace MimeZo.Views.Cashier
+{
+    public class CashierHomePage : ContentPage { public CashierHomePage(string Section) { Title = Section; } }
+}
+
+namespace MimeZo.Views.Profile
+{
+    public class ProfilePage : ContentPage { }
+    public class SettingPopup : PopupPage { }
+    public class SendFeedback : PopupPage { }
+}
+
+namespace MimeZo.Views.GlobalTournaments
+{
+    public class TournamentGameDetails : ContentPage { public TournamentGameDetails(object TourID, bool IsFromHome, object Password) { Title = TourID?.ToString(); } }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace MimeZo.UtilityClasses
+{
+    /// <summary>A row's colour code ("#RRGGBB") as its name's colour; none is white.</summary>
+    public class GameLobbyColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is string s && s.Length > 0 ? Color.FromHex(s) : Color.White;
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+
+    /// <summary>A VIP level as its star image.</summary>
+    public class VIPStarImgConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => ImageSource.FromFile("Star_" + value);
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+
+    /// <summary>A time the server gives in UTC, as the device's local time.</summary>
+    public class UTCDateTimeToDeviceDateTimeConverterClubMTT : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
+            value is DateTime d ? d.ToLocalTime()
+            : value is string s && DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out d) ? d.ToLocalTime().ToString("dd MMM HH:mm", CultureInfo.InvariantCulture) : value;
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+
+    /// <summary>A tournament's status ("Registering", "Announced" ...) as its status image.</summary>
+    public class TournamentsStatusConverterTournament : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => ImageSource.FromFile("TourneyStatus_" + value);
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+}
