@@ -315,6 +315,13 @@ namespace MimeZo.Host
         /// <summary>Taps a node as a finger would: the first thing from it upwards that takes a tap.</summary>
         public static bool Tap(Node node)
         {
+            // A finger hits what lies on top: a later sibling that takes taps and covers the element's centre.
+            if (node.Target is View tapped && tapped.Parent is Layout<View> layout)
+            {
+                var cover = layout.Children.SkipWhile(x => x != tapped).Skip(1)
+                    .LastOrDefault(x => x.IsVisible && x.Bounds.Contains(tapped.Bounds.Center) && (Taps(x).Any() || Toucher(x) != null));
+                if (cover != null) return Tap(new Node { Target = cover });
+            }
             for (var n = node; n != null; n = n.Parent)
             {
                 if (n.Tap != null) { n.Tap(); return true; }
