@@ -9,6 +9,9 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.GameTables
 {
+    /// <summary>A popup's button tells its owner it was pressed.</summary>
+    public delegate void ButtonClickDelegate(string text, double value);
+
     [XamlCompilation(XamlCompilationOptions.Compile)]
     /// <summary>
     /// Code behind for <see cref="GameTableSettingPopup"/>

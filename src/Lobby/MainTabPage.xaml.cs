@@ -15,6 +15,8 @@ namespace MimeZo.Views.Lobby
         {
             InitializeComponent();
             BindingContext = App.objMainUserViewModel;
+            // The open game tables' host listens for its messages from the start.
+            _ = Views.Dashboard.Dashboard.Instance;
         }
 
         /// <summary>Back on the main page asks whether to close the app.</summary>

@@ -7,6 +7,8 @@ namespace MimeZo.Views.Lobby {
 
         private sealed partial class gc {
 
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 Grid window_NEWGameLobby = new Grid();
                 // Two fixed 60-unit rows make each row 120 units tall. The equal 25* columns split

@@ -1,8 +1,6 @@
 using DLToolkit.Forms.Controls;
 using Newtonsoft.Json;
-using MimeZo.Service;
 using MimeZo.UtilityClasses;
-using MimeZo.Views.ViewModel;
 using Plugin.Settings;
 using System;
 using Xamarin.Forms;
@@ -451,7 +449,7 @@ namespace MimeZo.Views.Lobby
             IconSwipeDownGesture.SetBinding(VisualElement.IsVisibleProperty, "IsVisibleGestureAnimation");
             MainGrid.Children.Add(IconSwipeDownGesture);
 
-            rootLayout.Children.Add(MainGrid);
+            ((System.Collections.Generic.ICollection<View>)rootLayout.Children).Add(MainGrid);
             Content = rootLayout;
         }
     }

@@ -170,8 +170,16 @@ namespace MimeZo.Views.Lobby
         {
             try
             {
-                ObjLobbyData = (dynamic)e.Item;
-                await OnTapOpenGameTable();
+                if (e.Item != null)
+                {
+                    ObjLobbyData = (dynamic)e.Item;
+                    // IsTapped blocks a second open while one is in progress.
+                    if (!IsTapped)
+                    {
+                        IsTapped = true;
+                        await OnTapOpenGameTable();
+                    }
+                }
 
             }
             catch (Exception ex)
@@ -258,7 +266,7 @@ namespace MimeZo.Views.Lobby
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit", ex.Message, ex.StackTrace));
+                ModCommon.TraceLog(string.Format("GameTable - SetTableLimit {0} {1}", ex.Message, ex.StackTrace));
             }
             return true;
 

@@ -4,7 +4,6 @@ namespace MimeZo.Views.Lobby {
     
     
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("D:\\Xamarin\\MIMEZO\\MimeZo\\MimeZo\\Views\\Lobby\\NewGameLobby.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class NewGameLobby : global::Xamarin.Forms.ContentPage, global::System.IDisposable {
     }
 }

@@ -1,6 +1,9 @@
 #pragma warning disable 1591
 
 namespace MimeZo.Views.Lobby {
+	/// <summary>Hands a table to be shown to the multi-table host.</summary>
+	public delegate void NotifyChildDelegate (object tableData);
+
 	public class ObjInvokeGameTable {
 		public event NotifyChildDelegate UpdateMultiTable;
 

@@ -9,6 +9,9 @@ using MimeZo.ViewModels.Lobby;
 
 namespace MimeZo.Views.Lobby
 {
+	/// <summary>Tells the lobby whether the right password was given (false: the popup was closed).</summary>
+	public delegate System.Threading.Tasks.Task ProtectedTableCommandDelegate(bool IsPasswordOK);
+
 	#region PasswordProtectedPanel
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PasswordProtectedPanel

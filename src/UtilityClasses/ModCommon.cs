@@ -25,6 +25,10 @@ namespace MimeZo.UtilityClasses
 
         public static bool IsPlayMoneyUser;
         public static bool IsGameTableOpen;
+        /// <summary>The game tables the player has open, by table id, and how many may be open at once.</summary>
+        public static System.Collections.Generic.Dictionary<string, Views.GameTables.GameTable> ActiveGameList = new System.Collections.Generic.Dictionary<string, Views.GameTables.GameTable>();
+        public static int MaxTableOpenCount = 2;
+        public static Views.Lobby.ObjInvokeGameTable ImplemultiTable = new Views.Lobby.ObjInvokeGameTable();
         public static uint AnimationTime = 250;
 
         public static void TraceLog(string message) => Console.Error.WriteLine(message);

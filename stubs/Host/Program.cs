@@ -108,6 +108,15 @@ namespace MimeZo.Host
                 case "quit": Exit(null); return;
                 case "wait": loop.RunFor(long.Parse(rest.Trim())); return;
                 case "back": Back(); return;
+                case "rotate":   // a two-finger rotation on the screen's gesture layout
+                case "pull":     // pull to refresh on a list
+                    {
+                        var m = verb == "rotate" ? "SendRotated" : "SendRefreshing";
+                        var n = Screen.Capture().FirstOrDefault(x => x.Target != null && (verb == "pull" ? x.Name == rest && x.Target is ListView : x.Target.GetType().GetMethod(m) != null));
+                        if (n == null) Out.Line("nothing to " + verb);
+                        else n.Target.GetType().GetMethod(m, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.Invoke(n.Target, null);
+                        return;
+                    }
                 case "tap":
                     {
                         var n = Screen.Find(rest);

@@ -25,6 +25,7 @@ namespace MimeZo.Server
         void RegisterApis()
         {
             Apis["GetUserDetails"] = GetUserDetails;
+            Apis["GetRingTables"] = GetRingTables;
         }
 
         void StartHttp()
@@ -75,6 +76,8 @@ namespace MimeZo.Server
                     HandleApi(context, path.Substring("/api/".Length).Trim('/'));
                 else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/push", StringComparison.OrdinalIgnoreCase))
                     HandleAdminPush(context);
+                else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/drop", StringComparison.OrdinalIgnoreCase))
+                    WriteJson(response, 200, new JObject { ["dropped"] = Drop((string)ReadBody(context.Request)["UserEmail"] ?? "") });
                 else if (method == "GET" || method == "HEAD")
                     WritePage(response, path);
                 else

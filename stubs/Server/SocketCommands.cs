@@ -19,6 +19,9 @@ namespace MimeZo.Server
             CommandsBeforeLogin.Add("LOGIN");
             Commands["CREDITINFO"] = CreditInfo;
             Commands["LOGOUT"] = Logout;
+            Commands["JOINTABLE"] = JoinTable;
+            Commands["FOLD"] = Fold;
+            Commands["LEAVETABLE"] = LeaveTable;
         }
 
         void HandleLine(Connection connection, string line)

@@ -1,0 +1,84 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using MimeZo.Models;
+using MimeZo.UtilityClasses;
+using MimeZo.WebCall;
+using Newtonsoft.Json;
+using Xamarin.Forms;
+
+namespace MimeZo.ViewModels.Lobby
+{
+    public partial class GameLobbyViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+        {
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
+        #region Cash-game lobby (NewGameLobby, PasswordProtectedPanel)
+
+        /// <summary>Raised when the lobby's tables must be loaded again (pull to refresh).</summary>
+        public event Action UpdateGameLobby;
+
+        string imageAllSource, imageTexasSource, imagePLOSource, imageHILOSource, image5CardsSource, image6CardsSource, image7CardsSource, imageFilterSource;
+        public string ImageAllSource { get => imageAllSource; set => Set(ref imageAllSource, value); }
+        public string ImageTexasSource { get => imageTexasSource; set => Set(ref imageTexasSource, value); }
+        public string ImagePLOSource { get => imagePLOSource; set => Set(ref imagePLOSource, value); }
+        public string ImageHILOSource { get => imageHILOSource; set => Set(ref imageHILOSource, value); }
+        public string Image5CardsSource { get => image5CardsSource; set => Set(ref image5CardsSource, value); }
+        public string Image6CardsSource { get => image6CardsSource; set => Set(ref image6CardsSource, value); }
+        public string Image7CardsSource { get => image7CardsSource; set => Set(ref image7CardsSource, value); }
+        public string ImageFilterSource { get => imageFilterSource; set => Set(ref imageFilterSource, value); }
+
+        public bool BtnAllSelected, BtnTexasSelected, BtnPLOSelected, BtnHiLoSelected, Btn5CardsSelected, Btn6CardsSelected, Btn7CardsSelected, BtnFilterSelected;
+
+        bool isIPhoneMenuVisible, isMenuVisible, isBGFrameVisible, isFilterVisible, isShowNoDataFoundIcon, isVisibleGestureAnimation, isBusy, isRefreshing;
+        public bool IsIPhoneMenuVisible { get => isIPhoneMenuVisible; set => Set(ref isIPhoneMenuVisible, value); }
+        public bool IsMenuVisible { get => isMenuVisible; set => Set(ref isMenuVisible, value); }
+        public bool IsBGFrameVisible { get => isBGFrameVisible; set => Set(ref isBGFrameVisible, value); }
+        public bool IsFilterVisible { get => isFilterVisible; set => Set(ref isFilterVisible, value); }
+        public bool IsShowNoDataFoundIcon { get => isShowNoDataFoundIcon; set => Set(ref isShowNoDataFoundIcon, value); }
+        public bool IsVisibleGestureAnimation { get => isVisibleGestureAnimation; set => Set(ref isVisibleGestureAnimation, value); }
+        public bool IsBusy { get => isBusy; set => Set(ref isBusy, value); }
+        public bool IsRefreshing { get => isRefreshing; set => Set(ref isRefreshing, value); }
+
+        /// <summary>The password typed for a protected table.</summary>
+        string password = "";
+        public string Password { get => password; set => Set(ref password, value); }
+
+        public ICommand FlowListRefreshCommand => new Command(() =>
+        {
+            UpdateGameLobby?.Invoke();
+            IsRefreshing = false;
+        });
+
+        /// <summary>The server's ring tables for the lobby's tab and filters; null if it could not be reached.</summary>
+        public async Task<RingTables> GetLobbyTables()
+        {
+            try
+            {
+                string result = await WebServiceCall.GetDataFromAPI("GetRingTables", new
+                {
+                    App.objMainUserViewModel.UserEmail,
+                    LobbyFilters.GameType,
+                    LobbyFilters.HideFullTables,
+                    LobbyFilters.HideEmptyTables
+                });
+                return JsonConvert.DeserializeObject<RingTables>(result);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error GameLobbyViewModel-GetLobbyTables " + ex.Message);
+                return null;
+            }
+        }
+
+        #endregion
+    }
+}
