@@ -17,11 +17,11 @@ namespace MimeZo.Views.GameTables
     {
         Image DealCards1, DealCards2, DealCards3, DealCards4, DealCards5, DealCards6, DealCards7, DealCards8, DealCards9, DealCards10;
         readonly GameTableViewModel vm;
-        bool disposed;
+        bool disposed, joined;
 
         public string TableId => vm.TableId;
 
-        /// <summary>Opens the table and joins it at the server.</summary>
+        /// <summary>Opens the table; it joins at the server when it first shows.</summary>
         public GameTable(string tableId)
         {
             vm = new GameTableViewModel(tableId);
@@ -30,7 +30,16 @@ namespace MimeZo.Views.GameTables
             vm.TableEvent += OnTableEvent;
             ObjCloseGameTableView.PopupCommand += OnPopupCommand;
             MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", sender => vm.TableImage = SettingsImplementationChanges.TABLENAME);
-            vm.JoinTable();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (!joined)
+            {
+                joined = true;
+                vm.JoinTable();
+            }
         }
 
         void OnTableEvent(string name)
