@@ -18,6 +18,8 @@ namespace MimeZo.Views.Lobby
         {
             InitializeComponent();
             BindingContext = App.objMainUserViewModel;
+            // The open game tables' host listens for its messages from the start.
+            _ = Views.Dashboard.Dashboard.Instance;
             // A game table is opening: the loading popup stays until the table is shown.
             MessagingCenter.Subscribe<App>(this, "AddGameLoadingPage", sender =>
             {

@@ -14,6 +14,7 @@ namespace MimeZo.Views.Profile
     public class ProfilePage : ContentPage { }
     public class SettingPopup : PopupPage { }
     public class SendFeedback : PopupPage { }
+    public class ThemeSettingPopupPage : PopupPage { public bool IsPageOpen; }
 }
 
 namespace MimeZo.Views.GlobalTournaments

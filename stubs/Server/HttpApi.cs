@@ -27,6 +27,7 @@ namespace MimeZo.Server
             Apis["GetUserDetails"] = GetUserDetails;
             Apis["GetAllTournaments"] = GetAllTournaments;
             Apis["GetRewardDetails"] = GetRewardDetails;
+            Apis["GetRingTables"] = GetRingTables;
         }
 
         void StartHttp()
@@ -77,6 +78,8 @@ namespace MimeZo.Server
                     HandleApi(context, path.Substring("/api/".Length).Trim('/'));
                 else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/push", StringComparison.OrdinalIgnoreCase))
                     HandleAdminPush(context);
+                else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/drop", StringComparison.OrdinalIgnoreCase))
+                    WriteJson(response, 200, new JObject { ["dropped"] = Drop((string)ReadBody(context.Request)["UserEmail"] ?? "") });
                 else if (method == "GET" || method == "HEAD")
                     WritePage(response, path);
                 else

@@ -21,6 +21,9 @@ namespace MimeZo.Server
             Commands["LOGOUT"] = Logout;
             Commands["LOBBYINFO"] = LobbyInfo;
             Commands["REFILLPLAYMONEY"] = RefillPlayMoney;
+            Commands["JOINTABLE"] = JoinTable;
+            Commands["FOLD"] = Fold;
+            Commands["LEAVETABLE"] = LeaveTable;
         }
 
         void HandleLine(Connection connection, string line)
