@@ -96,7 +96,7 @@ namespace MimeZo.Host
             while (true)
             {
                 string line = null;
-                loop.RunUntil(() => lines.TryDequeue(out line) || (eof && lines.IsEmpty));
+                loop.RunUntil(() => line != null || lines.TryDequeue(out line) || (eof && lines.IsEmpty));
                 if (line == null) Exit(null);
                 if (line.Trim().Length == 0) continue;
                 Out.Line("> " + line);
