@@ -1,5 +1,6 @@
-using MimeZo.Resources;
-using MimeZo.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using MimeZo.UtilityClasses;
 using Xamarin.Essentials;
 using System.Drawing;
@@ -7,19 +8,174 @@ using System.Drawing;
 using Xamarin.Forms;
 using MimeZo.Models;
 using MimeZo.Views.CommanPages;
-using MimeZo.Views.PlayPoker;
-using MimeZo.Controls.CustomControls;
-using MimeZo.Resx;
 using Plugin.Multilingual;
-using MimeZo.Views.Payment;
+using MimeZo.ViewModels.Cashier;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Cashier
 {
+    public delegate void WithdrawBankMenuCommandDelegate(List<string> ArrBank);
+    public delegate void DisableAcctNumFieldWithDrawDelegate();
+    public delegate void RefreshWithdrawTabDelegate();
+
+    /// <summary>The cashier: its sections Dashboard, Deposit, Withdraw and KYC, one shown at a time.</summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CashierHomePage : ContentPage
     {
+        readonly CashierViewModel vm = new CashierViewModel();
+
+        private sealed partial class ub
+        {
+            internal object[] parentValues;
+        }
+
         public CashierHomePage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>Opens on section "DASHBOARD", "DEPOSIT", "WITHDRAW" or "KYCDocument".</summary>
+        public CashierHomePage(string section) : this()
+        {
+            BindingContext = vm;
+            TransactionList.ItemTemplate = new DataTemplate(new ub { parentValues = new object[] { this } }.LoadDataTemplate);
+            BindableLayout.SetItemTemplate(DepositList, CreateTransactionItemTemplate());
+            ShowSection(section);
+            RefreshWithdrawTab();
+        }
+
+        void ShowSection(string section)
+        {
+            foreach (var grid in new View[] { DashboardGrid, DepositGrid, WithdrawGrid, KYCGrid })
+                grid.IsVisible = grid.ClassId == section;
+        }
+
+        void OnSectionClick(object sender, EventArgs args) => ShowSection(((Button)sender).ClassId);
+
+        async void OnBtnClosePage(object sender, EventArgs args)
+        {
+            try
+            {
+                await Navigation.PopModalAsync();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnBtnClosePage " + ex.Message);
+            }
+        }
+
+        async void RefreshWithdrawTab()
+        {
+            try
+            {
+                txtAccountNumber.IsEnabled = true;
+                await vm.GetCashierDetails();
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage RefreshWithdrawTab " + ex.Message);
+            }
+        }
+
+        void OnDepositNoteClick(object sender, EventArgs args) => PopupNavigation.Instance.PushAsync(new CashierDepositNotePopup("CallFromDepositeNote"));
+
+        void OnWithdrawNoteClick(object sender, EventArgs args) => PopupNavigation.Instance.PushAsync(new CashierDepositNotePopup("CallFromWithdrawNote"));
+
+        void OnUploadKYCClick(object sender, EventArgs args) => PopupNavigation.Instance.PushAsync(new UploadKYCDocument(vm));
+
+        /// <summary>The payment gateway is the server's web page for the order.</summary>
+        async void OnDepositClick(object sender, EventArgs args)
+        {
+            try
+            {
+                string url = await vm.Deposit();
+                if (url != null)
+                {
+                    PaymentWebView.Source = url;
+                    PaymentGateway.IsVisible = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnDepositClick " + ex.Message);
+            }
+        }
+
+        async void OnClosePaymentClick(object sender, EventArgs args)
+        {
+            try
+            {
+                var popup = new ClosePaymentGatewayPopup { IsPageOpen = true };
+                popup.PopupClose += OnPaymentGatewayClosed;
+                await PopupNavigation.Instance.PushAsync(popup);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnClosePaymentClick " + ex.Message);
+            }
+        }
+
+        async Task OnPaymentGatewayClosed()
+        {
+            PaymentGateway.IsVisible = false;
+            await vm.CheckDepositStatus();
+        }
+
+        async void OnSelectBankClick(object sender, EventArgs args)
+        {
+            try
+            {
+                txtAccountNumber.IsEnabled = true;
+                var popup = new BankListForWithdrawPopup(vm.Details.Banks);
+                popup.WithdrawBankMenuCommand += OnBankSelected;
+                popup.DisableAcctNumFieldWithDraw += () => txtAccountNumber.IsEnabled = false;
+                await PopupNavigation.Instance.PushAsync(popup);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnSelectBankClick " + ex.Message);
+            }
+        }
+
+        /// <summary>The bank's name and id, then its saved account number and IFSC code when it has them.</summary>
+        void OnBankSelected(List<string> ArrBank)
+        {
+            vm.BankName = ArrBank[0];
+            vm.BankID = ArrBank[1];
+            if (ArrBank.Count > 3)
+            {
+                vm.AccountNumber = ArrBank[2];
+                vm.IFSCCode = ArrBank[3];
+            }
+        }
+
+        async void OnWithdrawClick(object sender, EventArgs args)
+        {
+            try
+            {
+                if (await vm.SendWithdrawRequest())
+                    txtAccountNumber.IsEnabled = true;
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnWithdrawClick " + ex.Message);
+            }
+        }
+
+        async void OnPendingRequestClick(object sender, EventArgs args)
+        {
+            try
+            {
+                await vm.GetCashierDetails();
+                var popup = new CancelWithdrawRequest(vm.Details);
+                popup.RefreshWithdrawTab += RefreshWithdrawTab;
+                await PopupNavigation.Instance.PushAsync(popup);
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error CashierHomePage OnPendingRequestClick " + ex.Message);
+            }
         }
 
         /// <summary>

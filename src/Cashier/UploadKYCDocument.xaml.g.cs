@@ -230,7 +230,7 @@ namespace MimeZo.Views.Cashier
             contentGrid.Children.Add(LoginPageLoder);
 
             MainGrid.Children.Add(contentGrid);
-            relativeLayout.Children.Add(MainGrid);
+            relativeLayout.Children.Insert(0, MainGrid);
             Content = relativeLayout;
         }
 

@@ -26,6 +26,7 @@ namespace MimeZo.Host
             MimeZo.UtilityClasses.ModCommon.SocketHost = "127.0.0.1";
             MimeZo.UtilityClasses.ModCommon.SocketPort = server.SocketPort;
             DependencyService.Register<MimeZo.Models.ICloseApplication, CloseApplication>();
+            DependencyService.Register<MimeZo.NativeControls.ImageCropper.IPictureSource, PictureSource>();
         }
 
         static Application CreateApp()
@@ -47,6 +48,18 @@ namespace MimeZo.Host
         sealed class CloseApplication : MimeZo.Models.ICloseApplication
         {
             public void closeApplication() => Exit("app closed");
+        }
+
+        /// <summary>The camera and the gallery: each hands a small picture file.</summary>
+        sealed class PictureSource : MimeZo.NativeControls.ImageCropper.IPictureSource
+        {
+            public Task<string> TakePicture(bool camera)
+            {
+                string file = Path.Combine(Path.GetTempPath(), "mimezo-picture-" + Guid.NewGuid().ToString("N") + ".png");
+                File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+                Out.Line("picture: " + file);
+                return Task.FromResult(file);
+            }
         }
         // ==================================== end of app wiring ====================================
 
