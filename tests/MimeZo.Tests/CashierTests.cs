@@ -4,10 +4,11 @@ namespace MimeZo.Tests
 {
     public class CashierTests
     {
-        /// <summary>Signs in and opens the cashier from its entry in the main page's menu.</summary>
+        /// <summary>Signs in, closes the notifications the home page opens with, and opens the cashier from its menu entry.</summary>
         static string OpenCashier(HostSession host, string email, string password, string menuEntry)
         {
-            host.SignIn(email, password);
+            if (host.SignIn(email, password).Contains("popup: NotificationBaners"))
+                host.Send("tap ImgClosePopup");
             host.Send("tap Menu");
             return host.Send("tap " + menuEntry);
         }
