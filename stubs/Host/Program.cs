@@ -50,12 +50,12 @@ namespace MimeZo.Host
             public void closeApplication() => Exit("app closed");
         }
 
-        /// <summary>The camera and the gallery: each hands a small picture file.</summary>
+        /// <summary>The camera and the gallery: each hands a small picture file, kept in $MIMEZO_HOME.</summary>
         sealed class PictureSource : MimeZo.NativeControls.ImageCropper.IPictureSource
         {
             public Task<string> TakePicture(bool camera)
             {
-                string file = Path.Combine(Path.GetTempPath(), "mimezo-picture-" + Guid.NewGuid().ToString("N") + ".png");
+                string file = Path.Combine(Environment.GetEnvironmentVariable("MIMEZO_HOME") ?? Path.GetTempPath(), "picture-" + Guid.NewGuid().ToString("N") + ".png");
                 File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
                 Out.Line("picture: " + file);
                 return Task.FromResult(file);
