@@ -6,7 +6,6 @@ using Xamarin.Forms;
 
 namespace MimeZo.Views.Cashier
 {
-    public class CashierHomePage : ContentPage { public CashierHomePage(string Section) { Title = Section; } }
 }
 
 namespace MimeZo.Views.Profile

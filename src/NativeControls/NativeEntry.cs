@@ -1,3 +1,4 @@
+using System.Linq;
 using Xamarin.Forms;
 
 namespace MimeZo.NativeControls
@@ -10,5 +11,16 @@ namespace MimeZo.NativeControls
 
         public bool IsCustomtPassword { get => (bool)GetValue(IsCustomtPasswordProperty); set => SetValue(IsCustomtPasswordProperty, value); }
         public bool IsLoginPassBG { get => (bool)GetValue(IsLoginPassBGProperty); set => SetValue(IsLoginPassBGProperty, value); }
+        public static readonly BindableProperty IsOnlyNumbersProperty = BindableProperty.Create(nameof(IsOnlyNumbers), typeof(bool), typeof(NativeEntry), false,
+            propertyChanged: (b, o, n) => ((Entry)b).Keyboard = (bool)n ? Keyboard.Numeric : Keyboard.Default);
+
+        public bool IsOnlyNumbers { get => (bool)GetValue(IsOnlyNumbersProperty); set => SetValue(IsOnlyNumbersProperty, value); }
+        public bool IsShowBGC { get; set; }
+        public bool IsBorderless { get; set; }
+
+        public NativeEntry()
+        {
+            TextChanged += (s, e) => { if (IsOnlyNumbers && e.NewTextValue != null && !e.NewTextValue.All(char.IsDigit)) Text = e.OldTextValue; };
+        }
     }
 }

@@ -28,6 +28,7 @@ namespace MimeZo.Host
             DependencyService.Register<MimeZo.Models.ICloseApplication, CloseApplication>();
             DependencyService.Register<MimeZo.Models.IDownloader, Downloader>();
             DependencyService.Register<MimeZo.Models.ILocationService, LocationService>();
+            DependencyService.Register<MimeZo.NativeControls.ImageCropper.IPictureSource, PictureSource>();
         }
 
         static Application CreateApp()
@@ -63,6 +64,18 @@ namespace MimeZo.Host
         {
             public bool IsLocationServiceEnabled() => !File.Exists(Path.Combine(Environment.GetEnvironmentVariable("MIMEZO_HOME") ?? ".", "location-off"));
             public void OpenLocationSettings() => Out.Line("open: location settings");
+        }
+
+        /// <summary>The camera and the gallery: each hands a small picture file, kept in $MIMEZO_HOME.</summary>
+        sealed class PictureSource : MimeZo.NativeControls.ImageCropper.IPictureSource
+        {
+            public Task<string> TakePicture(bool camera)
+            {
+                string file = Path.Combine(Environment.GetEnvironmentVariable("MIMEZO_HOME") ?? Path.GetTempPath(), "picture-" + Guid.NewGuid().ToString("N") + ".png");
+                File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+                Out.Line("picture: " + file);
+                return Task.FromResult(file);
+            }
         }
         // ==================================== end of app wiring ====================================
 

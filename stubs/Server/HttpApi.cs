@@ -28,6 +28,7 @@ namespace MimeZo.Server
             Apis["GetAllTournaments"] = GetAllTournaments;
             Apis["GetRewardDetails"] = GetRewardDetails;
             Apis["GetRingTables"] = GetRingTables;
+            RegisterCashierApis();
         }
 
         void StartHttp()
