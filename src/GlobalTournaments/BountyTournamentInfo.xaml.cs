@@ -283,7 +283,7 @@ namespace MimeZo.Views.GlobalTournaments {
             popupGrid.Children.Add(frameGrid);
 
             var relativeLayout = new RelativeLayout();
-            relativeLayout.Children.Add(popupGrid);
+            relativeLayout.Children.Add(popupGrid, (Constraint)null);
 
             var pageScroll = new ScrollView { Content = relativeLayout };
 

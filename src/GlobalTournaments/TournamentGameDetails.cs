@@ -1,5 +1,6 @@
 namespace MimeZo.Views.GlobalTournaments {
     using System;
+    using Xamarin.Forms;
     
     
     public partial class TournamentGameDetails : global::Xamarin.Forms.ContentPage, global::System.IDisposable {

@@ -18,6 +18,12 @@ namespace MimeZo.Views.GlobalTournaments
         private static readonly Color DarkBoxColor = Color.FromHex("#171717");
         private static readonly Color NoteTextColor = Color.FromHex("#FFCE00");
 
+        Label TournamentFeesLbl, lblTbuyIn, lblTAvailable, LblPayCash, LblTournyChips, LblVIPPoints, LblUseTickets, LblTicketName, LblAvailableTicket;
+        Image ImgClosePopup, PopupBG, PayCashBtn1, PayCashBtn2, TourneyChipsBtn1, TourneyChipsBtn2, VIPPointsBtn1, VIPPointsBtn2, UseTicketsBtn1, UseTicketsBtn2, IconSort;
+        BoxView PicketBtn, Bx_Note;
+        Picker TicketPicker;
+        SubmitImage BtnDeposit, BtnCancel, BtnOk;
+
         private void InitializeComponent()
         {
             CloseWhenBackgroundIsClicked = false;

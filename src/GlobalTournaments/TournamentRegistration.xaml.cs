@@ -1,9 +1,8 @@
 using Newtonsoft.Json;
 using MimeZo.Models;
-using MimeZo.StaticClasses;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels.Tournament;
-using MimeZo.Views.Cashier;
+// Cashier (issue 7) not in this build yet: using MimeZo.Views.Cashier;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Linq;
@@ -523,10 +522,10 @@ namespace MimeZo.Views.GlobalTournaments
                     {
                         // The count check comes first because Last() throws on an empty stack. The
                         // type check keeps a second cashier page from being stacked.
-                        if (Navigation.ModalStack.Count == 0 || Navigation.ModalStack.Last().GetType() != typeof(CashierHomePage))
+                        // Cashier (issue 7): if (Navigation.ModalStack.Count == 0 || Navigation.ModalStack.Last().GetType() != typeof(CashierHomePage))
                         {
                             App.objMainUserViewModel.isBackBtnVisible = true;
-                            Navigation.PushModalAsync(new CashierHomePage("DEPOSIT"));
+                            // Cashier (issue 7): Navigation.PushModalAsync(new CashierHomePage("DEPOSIT"));
                         }
                     }
                     catch (Exception) { }

@@ -26,6 +26,8 @@ namespace MimeZo.UtilityClasses
         public static bool IsPlayMoneyUser;
         public static bool IsGameTableOpen;
         public static uint AnimationTime = 250;
+        /// <summary>The running tournaments the player is in, shown by AutoPopupTournament.</summary>
+        public static System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney> RunningTourneyList = new System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney>();
 
         public static void TraceLog(string message) => Console.Error.WriteLine(message);
 

@@ -4,7 +4,9 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.UtilityClasses;
+using MimeZo.Models;
 using MimeZo.Views.CommanPages;
+using MimeZo.Views.GlobalTournaments;
 using MimeZo.WebCall;
 using Rg.Plugins.Popup.Services;
 
@@ -23,6 +25,7 @@ namespace MimeZo.ViewModels
         public AsyncSocketClient objAsyncSocketClient = new AsyncSocketClient();
         TaskCompletionSource<string[]> loginReply;
         TaskCompletionSource<bool> logoutReply;
+        readonly AutoPopupTournament objAutoPopupTournament = new AutoPopupTournament();
 
         string userEmail = "";
         public string UserEmail { get => userEmail; set => Set(ref userEmail, value); }
@@ -117,6 +120,18 @@ namespace MimeZo.ViewModels
                         break;
                     case "ADMINMSG":
                         DisplayAdminMessages?.Invoke(fields[1]);
+                        break;
+                    case "REGISTERPLAYER":
+                    case "UNREGISTERPLAYER":
+                        CustomToast.ShortMessage(fields[3]);
+                        break;
+                    case "RUNNINGTOURNEY":
+                        ModCommon.RunningTourneyList.Add(new RunningTourney { TournamentId = fields[1], TournamentName = fields[2], TournamentGameType = "Icon_" + fields[3] });
+                        if (!objAutoPopupTournament.IsPageOpen)
+                        {
+                            objAutoPopupTournament.IsPageOpen = true;
+                            PopupNavigation.Instance.PushAsync(objAutoPopupTournament, true);
+                        }
                         break;
                 }
             }

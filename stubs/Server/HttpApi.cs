@@ -25,6 +25,11 @@ namespace MimeZo.Server
         void RegisterApis()
         {
             Apis["GetUserDetails"] = GetUserDetails;
+            Apis["GetAllTournaments"] = GetAllTournaments;
+            Apis["GetTournamentDetails"] = GetTournamentDetails;
+            Apis["GetTournamentRegStatus"] = GetTournamentRegStatus;
+            Apis["GetTourTicketList"] = GetTourTicketList;
+            Apis["GetRunningTourneyData"] = GetRunningTourneyData;
         }
 
         void StartHttp()

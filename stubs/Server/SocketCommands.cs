@@ -19,6 +19,8 @@ namespace MimeZo.Server
             CommandsBeforeLogin.Add("LOGIN");
             Commands["CREDITINFO"] = CreditInfo;
             Commands["LOGOUT"] = Logout;
+            Commands["REGISTERPLAYER"] = RegisterPlayer;
+            Commands["UNREGISTERPLAYER"] = UnregisterPlayer;
         }
 
         void HandleLine(Connection connection, string line)
@@ -75,6 +77,7 @@ namespace MimeZo.Server
                 connection.Send("UPDATE");
             if ((bool?)Data["maintenance"] == true)
                 connection.Send("MAINTANANCE");
+            SendRunningTourneys(connection);
         }
 
         /// <summary>True if version a is below b; missing parts count as 0; an unreadable version never is.</summary>

@@ -1,0 +1,75 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace MimeZo.UtilityClasses
+{
+    /// <summary>A binding converter that only converts from the source.</summary>
+    public abstract class OneWayConverter : IValueConverter
+    {
+        public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+
+    /// <summary>A row's ColorCode ("#RRGGBB") as its name's colour; white without one.</summary>
+    public class GameLobbyColorConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => string.IsNullOrEmpty(value as string) ? Color.White : Color.FromHex((string)value);
+    }
+
+    /// <summary>A VIP level as its star image.</summary>
+    public class VIPStarImgConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => ImageSource.FromFile("Star_" + value);
+    }
+
+    /// <summary>A count of rebuys or add-ons as the visibility of its icon.</summary>
+    public class ConvertTourmentRImage : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => System.Convert.ToInt32(value ?? 0) > 0;
+    }
+
+    /// <summary>Late registration as the visibility of its icon.</summary>
+    public class ConvertTourmentLateImage : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => value is bool b && b;
+    }
+
+    /// <summary>A start time in UTC ("yyyy-MM-dd HH:mm") as the device's local time.</summary>
+    public class UTCDateTimeToDeviceDateTimeConverterClubMTT : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) =>
+            DateTime.TryParse(value as string, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var time) ? time.ToLocalTime().ToString("dd MMM HH:mm", CultureInfo.InvariantCulture) : value;
+    }
+
+    /// <summary>A sit-and-go (IsSTT) has no start time: the start time shows for the others.</summary>
+    public class StartTimeVisibility : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => !(value is bool b && b);
+    }
+
+    /// <summary>A header image URL as an image; the plain header without one.</summary>
+    public class TourneyListHeaderImageFromURL : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => string.IsNullOrEmpty(value as string) ? ImageSource.FromFile("TourneyHeader") : ImageSource.FromUri(new Uri((string)value));
+    }
+
+    /// <summary>A tournament's status ("Registering", "Running" ...) as its status image.</summary>
+    public class TournamentsStatusConverterTournament : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => ImageSource.FromFile("Tourney_" + value);
+    }
+
+    /// <summary>A profile image URL as an image; the default avatar without one.</summary>
+    public class ProfileImageFromURL : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => string.IsNullOrEmpty(value as string) ? ImageSource.FromFile("DefaultProfile") : ImageSource.FromUri(new Uri((string)value));
+    }
+
+    /// <summary>A player's chips as the colour of the name: grey once out of chips.</summary>
+    public class WinnerTextColor : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => System.Convert.ToDouble(value ?? 0) > 0 ? Color.White : Color.Gray;
+    }
+}
