@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using MimeZo.Models;
 using MimeZo.NativeControls;
+using MimeZo.ViewModels.Lobby;
 using MimeZo.Views.Menu;
+using DLToolkit.Forms.Controls;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,6 +22,10 @@ namespace MimeZo.Views.Lobby
             this.BackgroundImageSource = UtilityClasses.AnimationCLS.MenuBackImage;
             this.BindingContext = new TourneyViewModel();
             Title = "TourneyView";
+            TourneyList2.SetBinding(FlowListView.FlowItemsSourceProperty, "Items");
+            ImgNoDataFound.SetBinding(IsVisibleProperty, "IsShowNoDataFoundIcon");
+            Appearing += Page_Appearing;
+            Disappearing += Page_Diappearing;
             
         }
         void OnTourneyBtnClicked(object sender, EventArgs e)
@@ -63,7 +69,7 @@ namespace MimeZo.Views.Lobby
                 try {
                     // A fresh MainPage is inserted beneath the current root so that PopToRootAsync
                     // lands on the main menu rather than on whatever page started the stack.
-                    var mainPage = new MainPage();
+                    var mainPage = new MainTabPage();
                     // Any failure of the insert is swallowed, so the pop below still runs and
                     // returns to the existing root instead.
                     Navigation.InsertPageBefore(mainPage, Navigation.NavigationStack.First());

@@ -8,10 +8,11 @@ using RoundedBox = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 namespace MimeZo.Views.Lobby {
 
     [XamlFilePath("D:\\Xamarin\\MIMEZO\\MimeZo\\MimeZo\\Views\\Lobby\\NewTourneyLobby.xaml")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewTourneyLobby : ContentPage, System.IDisposable {
 
-        private sealed partial class gm {
+        private sealed partial class TourneyGridCellTemplateLoader {
+            internal object[] parentValues;
+            internal NewTourneyLobby root;
 
             internal object LoadDataTemplate() {
                 var tourneyGrid = new Grid {
@@ -222,7 +223,7 @@ namespace MimeZo.Views.Lobby {
                 // parentValues is walked in order, so a key defined on both a nearer and a farther
                 // parent resolves to the one that comes first.
                 foreach (var parent in parentValues) {
-                    if (parent is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var value))
+                    if (parent is VisualElement provider && provider.Resources != null && provider.Resources.TryGetValue(key, out var value))
                         return value;
                 }
                 if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue))

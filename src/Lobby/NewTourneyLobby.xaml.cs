@@ -321,7 +321,7 @@ namespace MimeZo.Views.Lobby
             IconSwipeDownGesture.SetBinding(Image.IsVisibleProperty, new Binding("IsVisibleGestureAnimation"));
             MainGrid.Children.Add(IconSwipeDownGesture);
 
-            RLyt.Children.Add(MainGrid);
+            RLyt.Children.Add(MainGrid, (Constraint)null);
             this.Content = RLyt;
         }
     }

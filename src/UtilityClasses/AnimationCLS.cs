@@ -32,5 +32,7 @@ namespace MimeZo.UtilityClasses
         public static readonly ImageSource Image_User1 = ImageSource.FromFile("Image_User1");
         public static readonly ImageSource MenuBackImage = ImageSource.FromFile("MenuBackImage");
         public static readonly ImageSource newrowbg = ImageSource.FromFile("newrowbg");
+        /// <summary>The tournament lobby's game-type tab: "ALL", "TEXAS" or "OMAHA".</summary>
+        public static string Tourneystatus = "ALL";
     }
 }

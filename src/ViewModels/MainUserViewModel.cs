@@ -40,6 +40,8 @@ namespace MimeZo.ViewModels
         public double PlayerChip { get => playerChip; set => Set(ref playerChip, value); }
         public double PlayerTourneyChips { get => playerTourneyChips; set => Set(ref playerTourneyChips, value); }
         public double VIPChips { get => vipChips; set => Set(ref vipChips, value); }
+        /// <summary>The chips as shown beside a price.</summary>
+        public string PlayerChipDisplay => PlayerChip.ToString("0.##", CultureInfo.InvariantCulture);
 
         string profileImageSource;
         public string ProfileImageSource { get => profileImageSource; set => Set(ref profileImageSource, value); }
@@ -48,6 +50,10 @@ namespace MimeZo.ViewModels
         {
             field = value;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            if (name == nameof(PlayerChip))
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(PlayerChipDisplay)));
+            }
         }
 
         /// <summary>
