@@ -14,10 +14,13 @@ namespace MimeZo.Views.GlobalTournaments
         Image ImgClosePopup, ImgFooterBG;
         SubmitImage lblOK;
 
-        public BountyTournamentInfo(object BountyInfo)
+        public BountyTournamentInfo(Models.BountyInfo BountyInfo)
         {
             InitializeComponent();
             BindingContext = BountyInfo;
+            // One pair shows in row 2: the bounty on each player, or else the pool.
+            LblBountyPlayer.IsVisible = LblBountyPlayerTxt.IsVisible = !string.IsNullOrEmpty(BountyInfo.BountyPlayer);
+            LblBountyPool.IsVisible = LblBountyPoolTxt.IsVisible = !LblBountyPlayer.IsVisible;
         }
 
         void OnBtnClosePopup(object sender, EventArgs args)

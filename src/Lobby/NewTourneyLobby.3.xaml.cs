@@ -38,9 +38,10 @@ namespace MimeZo.Views.Lobby
 
         void SetTab(string GameType, Image selected)
         {
-            foreach (var tab in new[] { BtnAllGames_Over, BtnTexas_Over, BtnOmaha_Over })
+            foreach (var tab in new[] { (BtnAllGames, BtnAllGames_Over), (BtnTexas, BtnTexas_Over), (BtnOmaha, BtnOmaha_Over) })
             {
-                tab.Opacity = tab == selected ? 1 : 0;
+                tab.Item2.Opacity = tab.Item2 == selected ? 1 : 0;
+                tab.Item1.Opacity = 1 - tab.Item2.Opacity;
             }
             AnimationCLS.Tourneystatus = GameType;
             vm.RePopulateTourney(GameType);

@@ -15,11 +15,11 @@ namespace MimeZo.Views.Menu
             var layout = new StackLayout { BackgroundColor = Color.FromHex("#232122"), Padding = 10 };
             foreach (var status in new[] { "Registering", "Running" })
             {
-                var option = new Button { Text = status };
+                var option = new Button { Text = status, StyleId = "Btn" + status };
                 option.Clicked += (s, e) => Status = status;
                 layout.Children.Add(option);
             }
-            var reset = new Button { Text = "Reset" };
+            var reset = new Button { Text = "Reset", StyleId = "BtnReset" };
             reset.Clicked += (s, e) =>
             {
                 Status = "";

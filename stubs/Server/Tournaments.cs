@@ -56,8 +56,9 @@ namespace MimeZo.Server
             if (bounty != null)
                 details["Bounty"] = new JObject
                 {
-                    ["BountyType"] = bounty["type"], ["BountyFees"] = bounty["fees"], ["BountyPlayer"] = bounty["fees"],
-                    ["BountyPool"] = (int)bounty["fees"] * players.Count, ["BountyDesc"] = bounty["description"],
+                    ["BountyType"] = bounty["type"], ["BountyFees"] = bounty["fees"], ["BountyDesc"] = bounty["description"],
+                    // a progressive bounty shows its pool, a fixed one the bounty on each player
+                    [(string)bounty["type"] == "Progressive" ? "BountyPool" : "BountyPlayer"] = (string)bounty["type"] == "Progressive" ? (int)bounty["fees"] * players.Count : bounty["fees"],
                 };
             details["PlayerList"] = new JArray(players.Select((p, i) => new JObject
             {
