@@ -5,16 +5,12 @@ namespace MimeZo.Tests
 {
     public class TournamentTests
     {
-        /// <summary>Signs in, closes the running-tournaments popup if it shows, opens the Tournaments tab and runs the
-        /// commands; returns all they printed.</summary>
+        /// <summary>Signs in, opens the Tournaments tab and runs the commands; returns all they printed.</summary>
         static string InLobby(string email, params string[] commands)
         {
             using (var host = new HostSession())
             {
-                if (host.SignIn(email, email.Split('@')[0] + "123").Contains("AutoPopupTournament"))
-                {
-                    host.Send("tap ImgClosePopup");
-                }
+                host.SignIn(email, email.Split('@')[0] + "123");
                 host.Send("tap Tournaments");
                 return string.Concat(commands.Select(host.Send));
             }
@@ -23,11 +19,11 @@ namespace MimeZo.Tests
         [Fact]
         public void ATournamentOpenedFromTheLobbyShowsItsDetailsPlayersAndTables()
         {
-            string screen = InLobby("alice@mimezo.test", "pick TourneyList2 3");
+            string screen = InLobby("bob@mimezo.test", "pick TourneyList2 3");
             Assert.Contains("modal: TournamentGameDetails", screen);
             Assert.Contains("lblTourName Label Night Owl", screen);
             Assert.Contains("lblStatus Label Status: Running", screen);
-            Assert.Contains("Label Alice", screen);
+            Assert.Contains("Label Dave", screen);
             Assert.Contains("Label Chips: 4200", screen);
             Assert.Contains("TablesList ListView 1 rows", screen);
             Assert.Contains("Label Level 3 (50/100)", screen);
@@ -61,18 +57,10 @@ namespace MimeZo.Tests
         [InlineData("tap LblUseTickets", "toast: You don't have any ticket for this tournament")]
         public void ARegistrationTheRulesRefuseShowsItsMessageAndSendsNothing(string choice, string message)
         {
-            using (var host = new HostSession())
-            {
-                host.SignIn("carol@mimezo.test", "carol123");
-                host.Send("tap ImgClosePopup");
-                host.Send("tap Tournaments");
-                host.Send("pick TourneyList2 0");
-                Assert.Contains("LblPayCash Label Pay Cash (disabled)", host.Send("tap BtnRegister"));
-                host.Send(choice);
-                string screen = host.Send("tap BtnOk");
-                Assert.Contains(message, screen);
-                Assert.DoesNotContain("server: REGISTERPLAYER", screen);
-            }
+            string screen = InLobby("carol@mimezo.test", "pick TourneyList2 0", "tap BtnRegister", choice, "tap BtnOk");
+            Assert.Contains("LblPayCash Label Pay Cash (disabled)", screen);
+            Assert.Contains(message, screen);
+            Assert.DoesNotContain("server: REGISTERPLAYER", screen);
         }
 
         [Fact]
@@ -100,7 +88,7 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                string screen = host.SignIn("alice@mimezo.test", "alice123");
+                string screen = host.SignIn("dave@mimezo.test", "dave123");
                 Assert.Contains("popup: AutoPopupTournament", screen);
                 Assert.Contains("Label Night Owl", screen);
                 Assert.Contains("toast: Please select tournament to join!", host.Send("tap ImgJoin"));
@@ -112,11 +100,11 @@ namespace MimeZo.Tests
         }
 
         [Fact]
-        public void TheRunningTournamentsPopupDoesNotShowForAPlayerInNone()
+        public void TheRunningTournamentsPopupDoesNotShowForAPlayerOutOfThem()
         {
             using (var host = new HostSession())
             {
-                Assert.DoesNotContain("AutoPopupTournament", host.SignIn("bob@mimezo.test", "bob123"));
+                Assert.DoesNotContain("AutoPopupTournament", host.SignIn("carol@mimezo.test", "carol123"));
             }
         }
 
