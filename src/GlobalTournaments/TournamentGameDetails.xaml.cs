@@ -11,7 +11,6 @@ namespace MimeZo.Views.GlobalTournaments
     public partial class TournamentGameDetails
     {
         TournamentViewModel vm;
-        string Password;
         Label lblTourName, lblStatus, lblStartTime, lblBuyIn, lblPrize, lblPlayers;
         Button BtnBack, BtnRegister, BtnBountyInfo;
         ListView PlayersList, TablesList;
@@ -21,7 +20,6 @@ namespace MimeZo.Views.GlobalTournaments
         public TournamentGameDetails(object TourID, bool IsBackVisible, string Password)
         {
             vm = new TournamentViewModel(Convert.ToInt32(TourID));
-            this.Password = Password;
             BindingContext = vm;
             InitializeComponent();
             BtnBack.IsVisible = IsBackVisible;
