@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using MimeZo.Models;
-using MimeZo.StaticClasses;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels.Tournament;
 using MimeZo.Views.Cashier;

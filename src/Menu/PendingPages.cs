@@ -4,9 +4,6 @@
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 
-namespace MimeZo.Views.Cashier
-{
-}
 
 namespace MimeZo.Views.Profile
 {
@@ -16,7 +13,3 @@ namespace MimeZo.Views.Profile
     public class ThemeSettingPopupPage : PopupPage { public bool IsPageOpen; }
 }
 
-namespace MimeZo.Views.GlobalTournaments
-{
-    public class TournamentGameDetails : ContentPage { public TournamentGameDetails(object TourID, bool IsFromHome, object Password) { Title = TourID?.ToString(); } }
-}

@@ -30,6 +30,8 @@ namespace MimeZo.UtilityClasses
         public static int MaxTableOpenCount = 2;
         public static Views.Lobby.ObjInvokeGameTable ImplemultiTable = new Views.Lobby.ObjInvokeGameTable();
         public static uint AnimationTime = 250;
+        /// <summary>The running tournaments the player is in, shown by AutoPopupTournament.</summary>
+        public static System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney> RunningTourneyList = new System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney>();
 
         public static void TraceLog(string message) => Console.Error.WriteLine(message);
 

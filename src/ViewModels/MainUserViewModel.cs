@@ -4,7 +4,9 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.UtilityClasses;
+using MimeZo.Models;
 using MimeZo.Views.CommanPages;
+using MimeZo.Views.GlobalTournaments;
 using MimeZo.WebCall;
 using Newtonsoft.Json.Linq;
 using Rg.Plugins.Popup.Pages;
@@ -26,6 +28,7 @@ namespace MimeZo.ViewModels
         public AsyncSocketClient objAsyncSocketClient = new AsyncSocketClient();
         TaskCompletionSource<string[]> loginReply;
         TaskCompletionSource<bool> logoutReply;
+        readonly AutoPopupTournament objAutoPopupTournament = new AutoPopupTournament();
 
         string userEmail = "";
         public string UserEmail { get => userEmail; set => Set(ref userEmail, value); }
@@ -40,6 +43,8 @@ namespace MimeZo.ViewModels
         public double PlayerChip { get => playerChip; set => Set(ref playerChip, value); }
         public double PlayerTourneyChips { get => playerTourneyChips; set => Set(ref playerTourneyChips, value); }
         public double VIPChips { get => vipChips; set => Set(ref vipChips, value); }
+        /// <summary>The chips as shown beside a price.</summary>
+        public string PlayerChipDisplay => PlayerChip.ToString("0.##", CultureInfo.InvariantCulture);
 
         // The home page's values after sign-in: the VIP level (web API), the lobby's counts and jackpot (LOBBYINFO).
         string vipLevel;
@@ -79,6 +84,10 @@ namespace MimeZo.ViewModels
         {
             field = value;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            if (name == nameof(PlayerChip))
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(PlayerChipDisplay)));
+            }
         }
 
         /// <summary>
@@ -156,6 +165,18 @@ namespace MimeZo.ViewModels
                         break;
                     case "ADMINMSG":
                         DisplayAdminMessages?.Invoke(fields[1]);
+                        break;
+                    case "REGISTERPLAYER":
+                    case "UNREGISTERPLAYER":
+                        CustomToast.ShortMessage(fields[3]);
+                        break;
+                    case "RUNNINGTOURNEY":
+                        ModCommon.RunningTourneyList.Add(new RunningTourney { TournamentId = fields[1], TournamentName = fields[2], TournamentGameType = "Icon_" + fields[3] });
+                        if (!objAutoPopupTournament.IsPageOpen)
+                        {
+                            objAutoPopupTournament.IsPageOpen = true;
+                            PopupNavigation.Instance.PushAsync(objAutoPopupTournament, true);
+                        }
                         break;
                 }
             }

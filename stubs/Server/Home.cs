@@ -9,16 +9,6 @@ namespace MimeZo.Server
     {
         JObject Home => Data["home"] as JObject ?? new JObject();
 
-        // GetAllTournaments {"UserEmail"} -> {"MTTGameTables": [the tournaments not yet started, by start time]}
-        JToken GetAllTournaments(JObject request)
-        {
-            RequireUser(request);
-            var upcoming = (Data["tournaments"] as JArray ?? new JArray()).OfType<JObject>()
-                .Where(t => (string)t["Status"] == "Registering" || (string)t["Status"] == "Announced")
-                .OrderBy(t => (DateTime)t["StartAndTime"]);
-            return new JObject { ["MTTGameTables"] = new JArray(upcoming) };
-        }
-
         // GetRewardDetails {"UserEmail"} -> {"Title", "PageLink" (absolute), "Version"}
         JToken GetRewardDetails(JObject request)
         {

@@ -29,6 +29,10 @@ namespace MimeZo.Server
             Apis["GetRewardDetails"] = GetRewardDetails;
             Apis["GetRingTables"] = GetRingTables;
             RegisterCashierApis();
+            Apis["GetTournamentDetails"] = GetTournamentDetails;
+            Apis["GetTournamentRegStatus"] = GetTournamentRegStatus;
+            Apis["GetTourTicketList"] = GetTourTicketList;
+            Apis["GetRunningTourneyData"] = GetRunningTourneyData;
         }
 
         void StartHttp()

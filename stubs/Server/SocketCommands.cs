@@ -24,6 +24,8 @@ namespace MimeZo.Server
             Commands["JOINTABLE"] = JoinTable;
             Commands["FOLD"] = Fold;
             Commands["LEAVETABLE"] = LeaveTable;
+            Commands["REGISTERPLAYER"] = RegisterPlayer;
+            Commands["UNREGISTERPLAYER"] = UnregisterPlayer;
         }
 
         void HandleLine(Connection connection, string line)
@@ -80,6 +82,7 @@ namespace MimeZo.Server
                 connection.Send("UPDATE");
             if ((bool?)Data["maintenance"] == true)
                 connection.Send("MAINTANANCE");
+            SendRunningTourneys(connection);
         }
 
         /// <summary>True if version a is below b; missing parts count as 0; an unreadable version never is.</summary>
