@@ -9,12 +9,21 @@ namespace MimeZo
     {
         /// <summary>The signed-in player, read by every page.</summary>
         public static MainUserViewModel objMainUserViewModel;
+        /// <summary>The screen's measures, as the platform gives them.</summary>
+        public static double DisplayScreenHeight, DisplayScreenWidth, DSF, DisplayScaleX, DisplayScaleY, BarHeight;
+        public static LanguageHelpers.LanguageServices Languageservices = new LanguageHelpers.LanguageServices();
 
         public App()
         {
             InitializeComponent();
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new LoginPage(new MainTabPage());
+        }
+
+        /// <summary>The back arrow of a page opened over the lobby (NavigationBarTemplateCashier).</summary>
+        void OnNavigationBackTapped(object sender, System.EventArgs args)
+        {
+            MainPage.Navigation.PopModalAsync();
         }
     }
 }

@@ -6,6 +6,13 @@ namespace MimeZo.Views.Menu {
 
     public partial class CareerMainMenu : ContentView {
 
+        private Grid CareerAllMainMenu, LobbyMenu, GlobalMenu;
+        private Image DownLG, UpLG, DownGT, UpGT;
+        private Image RB_TexasImageLB, RB_TexasImageLB1, RB_OmahaImageLB, RB_OmahaImageLB1, RB_TRIT, RB_TRIT1, RB_ORIT, RB_ORIT1;
+        private Image RB_O5Card, RB_O5Card1, RB_ORIT5Card, RB_ORIT5Card1, RB_O6Card, RB_O6Card1;
+        private Image RB_SNGGTImage, RB_SNGGTImage1, RB_MTTGTImage, RB_MTTGTImage1;
+        private RoundedBox tornament;
+
         /// <summary>
         /// Near-black grey, about 49 of 255 per channel.
         /// </summary>

@@ -11,6 +11,8 @@ using MimeZo.Models;
 
 namespace MimeZo.Views.Menu
 {
+    public delegate void CareerMenuDelegate(string GameType);
+
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CareerMainMenu : ContentView
     {
@@ -372,6 +374,7 @@ namespace MimeZo.Views.Menu
                 UpGT.Opacity = 1;
 
                 GlobalMenu.IsVisible = false;
+                tornament.IsVisible = false;
             }
             else if (DownLG.Opacity == 1)
             {

@@ -9,6 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Menu
 {
+    public delegate void WinningTextColorCommandDelegate(string ThemeColor);
+
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WinningTextColorPicker : ContentView
     {

@@ -547,7 +547,7 @@ namespace MimeZo.Views.Profile
             popupGrid.Children.Add(lblSaveButton);
 
             rootGrid.Children.Add(popupGrid);
-            mainLayout.Children.Add(rootGrid);
+            mainLayout.Children.Add(rootGrid, widthConstraint: Constraint.RelativeToParent(parent => parent.Width), heightConstraint: Constraint.RelativeToParent(parent => parent.Height));
             this.Content = mainLayout;
         }
     }

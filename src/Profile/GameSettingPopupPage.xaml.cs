@@ -1,6 +1,4 @@
-using MimeZo.Helpers;
 using MimeZo.Models;
-using MimeZo.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -7,6 +7,10 @@ namespace MimeZo.Views.Profile {
     
     
     public partial class GeneralSettingPopupPage : global::Rg.Plugins.Popup.Pages.PopupPage {
+
+        private Label lblGnrlSettHeader, lbllogout, lblExit, lblPopuppg, lblEnblspsrlnk, lblBlkInvite;
+        private Image ImgClosePopup, ExitBtn, ExitBtn1, DisableBtn, DisableBtn1, EnableSponsorBtn, EnableSponsorBtn1, BinvitationBtn, BinvitationBtn1, ImgFooterBG;
+        private SubmitImage LblBack, lblSaveButton;
         
         /// <summary>
         /// Builds the popup in code: a 3x3 star grid centres the card in the middle 94% width and

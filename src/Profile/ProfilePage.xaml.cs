@@ -1,11 +1,8 @@
 using System;
 using Newtonsoft.Json;
-using MimeZo.Services;
 using MimeZo.UtilityClasses;
-using MimeZo.ViewModels.Lobby;
 using MimeZo.ViewModels.Profile;
 using MimeZo.Views.CocossharpGameTable.POPUPPAGES;
-using MimeZo.Views.Popup;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -35,6 +32,7 @@ namespace MimeZo.Views.Profile
             {
                 Menuoption();
             });
+            SetLoadValues();
         }
         protected override void OnAppearing()
         {

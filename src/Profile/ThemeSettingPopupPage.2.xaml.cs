@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ThemeSettingPopupPage : PopupPage
     {
         private static DataTemplate CreateTableItemTemplate()

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ThemeSettingPopupPage : PopupPage
     {
         /// <summary>
@@ -82,6 +81,21 @@ namespace MimeZo.Views.Profile
                 grid.Children.Add(nameLabel);
 
                 return grid;
+            });
+        }
+
+        /// <summary>A back card: its picture, the selected marker over it and its name.</summary>
+        private static DataTemplate CreateBackCardTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var backCardImage = new Image { Aspect = Aspect.AspectFit, HeightRequest = 80, Margin = new Thickness(5) };
+                backCardImage.SetBinding(Image.SourceProperty, "BackCardImage");
+                var selectedImage = new Image { Source = "SelectedTableTheme", Aspect = Aspect.AspectFit, HeightRequest = 80 };
+                selectedImage.SetBinding(VisualElement.IsVisibleProperty, "ImageOpacity2");
+                var nameLabel = new Label { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.End, TextColor = Color.FromHex("#F7C639"), FontSize = 13 };
+                nameLabel.SetBinding(Label.TextProperty, "BackCardName");
+                return new Grid { Children = { backCardImage, selectedImage, nameLabel } };
             });
         }
     }

@@ -1,7 +1,5 @@
 using DLToolkit.Forms.Controls;
-using MimeZo.Controller;
 using MimeZo.LanguageHelpers;
-using MimeZo.Model;
 using MimeZo.UtilityClasses;
 using MimeZo.Views.ActionButton;
 using Rg.Plugins.Popup.Animations;
@@ -11,33 +9,10 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using static MimeZo.UtilityClasses.InGameCLS;
-
 namespace MimeZo.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ThemeSettingPopupPage : PopupPage
     {
-        private Label lblThemeSettHdr;
-        private Image ImgClosePopup;
-        private Label lbltable;
-        /// <summary>
-        /// Each of the three lists shows two items per row.
-        /// </summary>
-        private FlowListView TableItemList;
-        private Label lblFacecard;
-        private FlowListView FaceCardItemList;
-        private Label lblBackcard;
-        private FlowListView BackCardItemList;
-        private Image ImgFooterBG;
-        private SubmitImage LblBack;
-        private SubmitImage lblSaveButton;
-
-        public ThemeSettingPopupPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the whole popup in code. Background taps are ignored, so the page closes only
         /// through the close image or the two footer buttons. The content rows use fixed heights,
@@ -206,7 +181,7 @@ namespace MimeZo.Views.Profile
             TableItemList.FlowColumnCount = 2;
             TableItemList.VerticalOptions = LayoutOptions.FillAndExpand;
             TableItemList.HorizontalOptions = LayoutOptions.FillAndExpand;
-            TableItemList.FlowColumnTemplate = new DataTemplate(LoadTableItemTemplate);
+            TableItemList.FlowColumnTemplate = CreateTableItemTemplate();
             contentGrid.Children.Add(TableItemList);
 
             var faceCardLabelBackground = new Image { Source = "label_bg", Aspect = Aspect.Fill };
@@ -253,7 +228,7 @@ namespace MimeZo.Views.Profile
             FaceCardItemList.HasUnevenRows = true;
             FaceCardItemList.FlowColumnCount = 2;
             FaceCardItemList.VerticalOptions = LayoutOptions.Start;
-            FaceCardItemList.FlowColumnTemplate = new DataTemplate(LoadFaceCardItemTemplate);
+            FaceCardItemList.FlowColumnTemplate = CreateFaceCardTemplate();
             contentGrid.Children.Add(FaceCardItemList);
 
             var backCardLabelBackground = new Image { Source = "label_bg", Aspect = Aspect.Fill };
@@ -300,7 +275,7 @@ namespace MimeZo.Views.Profile
             BackCardItemList.HasUnevenRows = true;
             BackCardItemList.FlowColumnCount = 2;
             BackCardItemList.VerticalOptions = LayoutOptions.Start;
-            BackCardItemList.FlowColumnTemplate = new DataTemplate(LoadBackCardItemTemplate);
+            BackCardItemList.FlowColumnTemplate = CreateBackCardTemplate();
             contentGrid.Children.Add(BackCardItemList);
 
             contentScroll.Content = contentGrid;

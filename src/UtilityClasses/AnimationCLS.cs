@@ -32,5 +32,22 @@ namespace MimeZo.UtilityClasses
         public static readonly ImageSource Image_User1 = ImageSource.FromFile("Image_User1");
         public static readonly ImageSource MenuBackImage = ImageSource.FromFile("MenuBackImage");
         public static readonly ImageSource newrowbg = ImageSource.FromFile("newrowbg");
+
+        /// <summary>Plays a game sound (its id names the sound file) at the chosen volume.</summary>
+        public static void PlayGameSoundEffect(string soundId)
+        {
+            var player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+            player.Stop();
+            player.Volume = double.Parse(SettingsImplementationChanges.MaxVolume, System.Globalization.CultureInfo.InvariantCulture);
+            player.Load(soundId);
+            player.Play();
+        }
+
+        /// <summary>A button's press: shrinks and grows back.</summary>
+        public static async void ButtonPressAnimation(View view)
+        {
+            await view.ScaleTo(0.9, 100);
+            await view.ScaleTo(1, 100);
+        }
     }
 }

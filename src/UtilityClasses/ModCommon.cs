@@ -27,6 +27,10 @@ namespace MimeZo.UtilityClasses
         public static bool IsGameTableOpen;
         public static uint AnimationTime = 250;
 
+        /// <summary>The face-card deck the tables draw, as the theme settings chose it.</summary>
+        public static string FaceCardName;
+        public static void SetFaceCard() => FaceCardName = SettingsImplementationChanges.CARDDECK;
+
         public static void TraceLog(string message) => Console.Error.WriteLine(message);
 
         public static void ConsoleWriteLine(string message) => Console.Error.WriteLine(message);

@@ -23,6 +23,10 @@ namespace MimeZo.UtilityClasses
         public static bool IsVibrationOnturn { get => GetBool(nameof(IsVibrationOnturn)); set => SetBool(nameof(IsVibrationOnturn), value); }
         public static bool IsFoldToAnyBet { get => GetBool(nameof(IsFoldToAnyBet)); set => SetBool(nameof(IsFoldToAnyBet), value); }
         public static bool IsRunItTwice { get => GetBool(nameof(IsRunItTwice)); set => SetBool(nameof(IsRunItTwice), value); }
+        public static string DealerChatColor { get => GetString(nameof(DealerChatColor), "#F7C639"); set => SetString(nameof(DealerChatColor), value); }
+        public static string PlayerChatColor { get => GetString(nameof(PlayerChatColor), "#FFFFFF"); set => SetString(nameof(PlayerChatColor), value); }
+        public static string WinningTextColor { get => GetString(nameof(WinningTextColor), "#39B54A"); set => SetString(nameof(WinningTextColor), value); }
+        public static string ChatFontSize { get => GetString(nameof(ChatFontSize), "14"); set => SetString(nameof(ChatFontSize), value); }
         public static bool DisableEmoticons { get => GetBool(nameof(DisableEmoticons)); set => SetBool(nameof(DisableEmoticons), value); }
         public static bool IsMuteGameSound { get => GetBool(nameof(IsMuteGameSound)); set => SetBool(nameof(IsMuteGameSound), value); }
         public static bool IsMuteEmojiSound { get => GetBool(nameof(IsMuteEmojiSound)); set => SetBool(nameof(IsMuteEmojiSound), value); }

@@ -25,6 +25,15 @@ namespace MimeZo.Server
         void RegisterApis()
         {
             Apis["GetUserDetails"] = GetUserDetails;
+            Apis["GetProfileImage"] = GetProfileImage;
+            Apis["SavePlayerAvatar"] = SavePlayerAvatar;
+            Apis["UploadProfileImage"] = UploadProfileImage;
+            Apis["UpdatePassword"] = UpdatePassword;
+            Apis["SendEmailOTP"] = SendEmailOTP;
+            Apis["VerifyEmailOTP"] = VerifyEmailOTP;
+            Apis["SendFeedback"] = SendFeedback;
+            Apis["GetFeedbackList"] = GetFeedbackList;
+            Apis["GetCareerSessions"] = GetCareerSessions;
         }
 
         void StartHttp()
