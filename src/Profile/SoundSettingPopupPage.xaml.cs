@@ -321,10 +321,9 @@ namespace MimeZo.Views.Profile
                 // as they are.
                 vm.lblVolume = "1";
                 vm.IsMuteAll = true;
-                // This call is not awaited, so ItemsSource is assigned before the refreshed list
-                // is ready. allSoundType still refers to the earlier list.
-                vm.ShowSoundList();
-                SoundList.ItemsSource = vm.SoundList;
+                RB_MuteImage.Opacity = 1;
+                RB_MuteImage1.Opacity = 0;
+                GetSoundList();
                 SaveSoundSetting();
                 CustomToast.ShortMessage("Sound settings set successfully!!!");
             }

@@ -331,6 +331,10 @@ namespace MimeZo.Host
                 if (touch != null) { touch.Invoke(e, touch.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray()); return true; }
                 var taps = Taps(e).ToList();
                 if (taps.Count > 0 && e is View v) { foreach (var t in taps) t.SendTapped(v); return true; }
+                // What is drawn over it takes the finger: a later sibling with a tap covering its centre.
+                if (e is View ev && ev.Parent is Layout<View> pl
+                    && pl.Children.Skip(pl.Children.IndexOf(ev) + 1).LastOrDefault(o => o.IsVisible && o.IsEnabled && Taps(o).Any() && o.Bounds.Contains(ev.Bounds.Center)) is View over)
+                { foreach (var t in Taps(over).ToList()) t.SendTapped(over); return true; }
             }
             return false;
         }
