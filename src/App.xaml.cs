@@ -18,6 +18,14 @@ namespace MimeZo
             InitializeComponent();
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new LoginPage(new MainTabPage());
+            // "Ask for the language at start" (general settings): the language is chosen before signing in.
+            if (UtilityClasses.SettingsImplementationChanges.ShowLangPopup == "YES")
+            {
+                if (Device.RuntimePlatform == Device.iOS)
+                    MainPage = new Views.Profile.LanguagePageIOS("Login");
+                else
+                    Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new Views.Profile.LanguagePopup("Login"));
+            }
         }
 
         /// <summary>The back arrow of a page opened over the lobby (NavigationBarTemplateCashier).</summary>

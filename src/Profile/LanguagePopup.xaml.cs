@@ -50,6 +50,12 @@ namespace MimeZo.Views.Profile
                     lblSaveButton.IsVisible = true;
                     LblLanguageNote.IsVisible = true;
                 }
+                else
+                {
+                    ImgBackgroundImagePopup.IsVisible = true;
+                    btnConfirm.IsVisible = true;
+                    lblConfirm.IsVisible = true;
+                }
             }
             catch (Exception ex)
             {
@@ -177,6 +183,10 @@ namespace MimeZo.Views.Profile
                 if (callFrom == "Settings")
                 {
                     await PopupNavigation.Instance.PushAsync(new ConfirmLanguageSetting(), true);
+                }
+                else
+                {
+                    await PopupNavigation.Instance.RemovePageAsync(this);
                 }
             }
             catch (Exception ex)

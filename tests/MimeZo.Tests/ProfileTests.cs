@@ -70,6 +70,27 @@ namespace MimeZo.Tests
         }
 
         [Fact]
+        public void AskingForTheLanguageAtStartShowsTheChoiceBeforeSignIn()
+        {
+            string home;
+            using (var host = new HostSession())
+            {
+                home = host.Home;
+                Assert.DoesNotContain("LanguagePopup", host.Start);
+                OpenSettings(host, "alice@mimezo.test", "alice123");
+                host.Send("tap General");
+                host.Send("tap lblExit");
+                host.Send("tap lblSaveButton");
+            }
+            using (var host = new HostSession(home))
+            {
+                Assert.Contains("popup: LanguagePopup", host.Start);
+                host.Send("tap HindiBtn");
+                Assert.Contains("screen: LoginPage", host.Send("tap lblConfirm"));
+            }
+        }
+
+        [Fact]
         public void SoundChatAndLanguageChoicesAreSavedAndShownOnReopening()
         {
             using (var host = new HostSession())
