@@ -17,7 +17,7 @@ namespace MimeZo.Models
     /// <summary>One session of the player's career.</summary>
     public class CareerSession
     {
-        public string StartDate { get; set; }
+        public System.DateTime StartDate { get; set; }
         public string Sessionid { get; set; }
         public int HandsCount { get; set; }
         public double Balance { get; set; }
