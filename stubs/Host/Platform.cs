@@ -120,7 +120,7 @@ namespace MimeZo.Host
         public void RunFor(long ms) { long end = Now + ms; while (Now < end) { RunDue(); WaitForWork(end); } }
 
         /// <summary>Pumps until until() is true (checked whenever woken).</summary>
-        public void RunUntil(Func<bool> until) { while (!until()) { RunDue(); if (!until()) WaitForWork(Now + 1000); } }
+        public void RunUntil(Func<bool> until) { while (!until()) { RunDue(); if (until()) return; WaitForWork(Now + 1000); } }
     }
 
     /// <summary>Animation ticker: ticked every 16 ms by the UI loop while Xamarin.Forms has it enabled.</summary>
