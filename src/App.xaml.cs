@@ -11,12 +11,29 @@ namespace MimeZo
         public static MainUserViewModel objMainUserViewModel;
         /// <summary>The tournament lobby refreshes itself each time it is shown.</summary>
         public static bool IsNeedTouch = true;
+        /// <summary>The screen's measures, as the platform gives them.</summary>
+        public static double DisplayScreenHeight, DisplayScreenWidth, DSF, DisplayScaleX, DisplayScaleY, BarHeight;
+        public static LanguageHelpers.LanguageServices Languageservices = new LanguageHelpers.LanguageServices();
 
         public App()
         {
             InitializeComponent();
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new LoginPage(new MainTabPage());
+            // "Ask for the language at start" (general settings): the language is chosen before signing in.
+            if (UtilityClasses.SettingsImplementationChanges.ShowLangPopup == "YES")
+            {
+                if (Device.RuntimePlatform == Device.iOS)
+                    MainPage = new Views.Profile.LanguagePageIOS("Login");
+                else
+                    Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new Views.Profile.LanguagePopup("Login"));
+            }
+        }
+
+        /// <summary>The back arrow of a page opened over the lobby (NavigationBarTemplateCashier).</summary>
+        void OnNavigationBackTapped(object sender, System.EventArgs args)
+        {
+            MainPage.Navigation.PopModalAsync();
         }
 
         public static void ShowMessage(string message) => UtilityClasses.CustomToast.ShortMessage(message);

@@ -8,8 +8,5 @@ using Xamarin.Forms;
 namespace MimeZo.Views.Profile
 {
     public class ProfilePage : ContentPage { }
-    public class SettingPopup : PopupPage { }
-    public class SendFeedback : PopupPage { }
-    public class ThemeSettingPopupPage : PopupPage { public bool IsPageOpen; }
 }
 

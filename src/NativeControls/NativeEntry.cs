@@ -16,6 +16,10 @@ namespace MimeZo.NativeControls
 
         public bool IsOnlyNumbers { get => (bool)GetValue(IsOnlyNumbersProperty); set => SetValue(IsOnlyNumbersProperty, value); }
         public bool IsShowBGC { get; set; }
+        public bool IsPlaneTextBG { get; set; }
+
+        /// <summary>The text box itself.</summary>
+        public Entry MyTxt => this;
         public bool IsBorderless { get; set; }
 
         public NativeEntry()

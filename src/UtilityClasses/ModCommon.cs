@@ -33,6 +33,10 @@ namespace MimeZo.UtilityClasses
         /// <summary>The running tournaments the player is in, shown by AutoPopupTournament.</summary>
         public static System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney> RunningTourneyList = new System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney>();
 
+        /// <summary>The face-card deck the tables draw, as the theme settings chose it.</summary>
+        public static string FaceCardName;
+        public static void SetFaceCard() => FaceCardName = SettingsImplementationChanges.CARDDECK;
+
         public static void TraceLog(string message) => Console.Error.WriteLine(message);
 
         public static void ConsoleWriteLine(string message) => Console.Error.WriteLine(message);

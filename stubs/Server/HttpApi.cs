@@ -33,6 +33,15 @@ namespace MimeZo.Server
             Apis["GetTournamentRegStatus"] = GetTournamentRegStatus;
             Apis["GetTourTicketList"] = GetTourTicketList;
             Apis["GetRunningTourneyData"] = GetRunningTourneyData;
+            Apis["GetProfileImage"] = GetProfileImage;
+            Apis["SavePlayerAvatar"] = SavePlayerAvatar;
+            Apis["UploadProfileImage"] = UploadProfileImage;
+            Apis["UpdatePassword"] = UpdatePassword;
+            Apis["SendEmailOTP"] = SendEmailOTP;
+            Apis["VerifyEmailOTP"] = VerifyEmailOTP;
+            Apis["SendFeedback"] = SendFeedback;
+            Apis["GetFeedbackList"] = GetFeedbackList;
+            Apis["GetCareerSessions"] = GetCareerSessions;
         }
 
         void StartHttp()
