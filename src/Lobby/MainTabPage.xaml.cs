@@ -15,6 +15,8 @@ namespace MimeZo.Views.Lobby
         {
             InitializeComponent();
             BindingContext = App.objMainUserViewModel;
+            // The menu's Replayer opens the hand replayer's filter.
+            MessagingCenter.Subscribe<App, string[]>(this, "OPENVISUALIZERFILTER", (sender, args) => PopupNavigation.Instance.PushAsync(new CocossharpGameTable.POPUPPAGES.SelectHandForVisualizer(), true));
         }
 
         /// <summary>Back on the main page asks whether to close the app.</summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace MimeZo.UtilityClasses
@@ -32,5 +34,9 @@ namespace MimeZo.UtilityClasses
         public static readonly ImageSource Image_User1 = ImageSource.FromFile("Image_User1");
         public static readonly ImageSource MenuBackImage = ImageSource.FromFile("MenuBackImage");
         public static readonly ImageSource newrowbg = ImageSource.FromFile("newrowbg");
+
+        /// <summary>The built-in avatars (Key: the name the server keeps) and the emoji sent at a table (Key: its code).</summary>
+        public static readonly Dictionary<string, ImageSource> ObjDefaultAvatar = Enumerable.Range(1, 8).ToDictionary(i => "Avatar" + i, i => ImageSource.FromFile("Avatar" + i));
+        public static readonly Dictionary<string, ImageSource> objEmojiSpriteBtn = Enumerable.Range(1, 8).ToDictionary(i => "Emoji" + i, i => ImageSource.FromFile("Emoji" + i));
     }
 }

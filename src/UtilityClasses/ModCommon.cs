@@ -25,6 +25,11 @@ namespace MimeZo.UtilityClasses
 
         public static bool IsPlayMoneyUser;
         public static bool IsGameTableOpen;
+        /// <summary>The hand history lists the hands of this many days back.</summary>
+        public static int HHDateInterval = 7;
+        /// <summary>The open table's hand in play ("0" or empty: none) and whether the player holds cards in it (1).</summary>
+        public static string TableCurrentHandNo = "0";
+        public static int IsPlayerHasCards;
         public static uint AnimationTime = 250;
 
         public static void TraceLog(string message) => Console.Error.WriteLine(message);

@@ -56,5 +56,11 @@ namespace MimeZo.UtilityClasses
         public static string TABLENAME { get => GetString(nameof(TABLENAME), "GameTable4"); set => SetString(nameof(TABLENAME), value); }
         public static string CARDDECK { get => GetString(nameof(CARDDECK), "facecards1"); set => SetString(nameof(CARDDECK), value); }
         public static string BACKCARDNAME { get => GetString(nameof(BACKCARDNAME), "backcard1"); set => SetString(nameof(BACKCARDNAME), value); }
+
+        // Notes on other players, by user id, kept as JSON
+        public static string PlayerNoteData { get => GetString(nameof(PlayerNoteData)); set => SetString(nameof(PlayerNoteData), value); }
+        static System.Collections.Generic.Dictionary<string, Models.PlayerNoteDetails> objPlayerNote;
+        public static System.Collections.Generic.Dictionary<string, Models.PlayerNoteDetails> ObjPlayerNote => objPlayerNote ??=
+            Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, Models.PlayerNoteDetails>>(PlayerNoteData) ?? new System.Collections.Generic.Dictionary<string, Models.PlayerNoteDetails>();
     }
 }

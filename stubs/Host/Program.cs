@@ -26,6 +26,9 @@ namespace MimeZo.Host
             MimeZo.UtilityClasses.ModCommon.SocketHost = "127.0.0.1";
             MimeZo.UtilityClasses.ModCommon.SocketPort = server.SocketPort;
             DependencyService.Register<MimeZo.Models.ICloseApplication, CloseApplication>();
+            // The camera and the gallery hand over this picture.
+            MimeZo.NativeControls.ImageCropper.PictureFile = Path.Combine(Path.GetTempPath(), "mimezo-picture.png");
+            File.WriteAllBytes(MimeZo.NativeControls.ImageCropper.PictureFile, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
         }
 
         static Application CreateApp()

@@ -25,6 +25,7 @@ namespace MimeZo.Server
         void RegisterApis()
         {
             Apis["GetUserDetails"] = GetUserDetails;
+            RegisterTablePopups();
         }
 
         void StartHttp()

@@ -286,6 +286,12 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             CloseOkPopup();
         }
 
+        /// <summary>Lets go of the table whose facts the popup shows.</summary>
+        public void Dispose()
+        {
+            BindingContext = null;
+        }
+
         #endregion
     }
 }

@@ -3,8 +3,6 @@ using Xamarin.Forms;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {
-    [global::Xamarin.Forms.Xaml.XamlFilePath("Views\\CocossharpGameTable\\POPUPPAGES\\PlayerHandHistory.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : global::Rg.Plugins.Popup.Pages.PopupPage, global::System.IDisposable {
 
         /// <summary>

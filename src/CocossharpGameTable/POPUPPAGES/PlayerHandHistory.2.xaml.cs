@@ -1,6 +1,5 @@
 using System;
-using MimeZo.AISInterfaces;
-using MimeZo.Transactions;
+using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
@@ -9,68 +8,14 @@ using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Plugin.Multilingual;
 using MimeZo.UtilityClasses;
-using MimeZo.Controllers;
 using MimeZo.Views.ActionButton;
 using MimeZo.Views.CommanPages;
 using RoundedBoxViewControl = RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {	
-	[XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : Rg.Plugins.Popup.Pages.PopupPage, IDisposable
 	{
-        /// <summary>
-        /// Only one of these two buttons starts visible; both sit in the same cell.
-        /// </summary>
-        private SubmitImage OnClickHandHistoryImage;
-        private SubmitImage OnClickReturnImage;
-        private Grid LastHandDetails;
-        private Label lblHandStartTime;
-        private Label lblHandNumber;
-        private Label lblHandBlinds;
-        private Label lblTourId;
-        private ListView LastHandDetailsListView;
-        private Grid HandHistoryListGrid;
-        private ListView HandHistoryListview;
-        private Label lblNoHandsPlayed;
-        private LoadingPage PageLoader;
-
-		public PlayerHandHistory()
-		{
-            this.HasKeyboardOffset = false;
-            // Background taps are ignored; the popup closes through the transparent right-hand 20%
-            // column, which InitializeComponent wires to OnBtnClosePopup.
-            this.CloseWhenBackgroundIsClicked = false;
-            this.BackgroundColor = Color.FromRgba(7, 8, 10, 0.6);
-
-            var scaleAnimation = new ScaleAnimation
-            {
-                PositionIn = MoveAnimationOptions.Center
-                        ,
-                PositionOut = MoveAnimationOptions.Center
-                        ,
-                ScaleIn = 1
-                        ,
-                ScaleOut = 1
-                        ,
-                DurationIn = 200
-                        ,
-                DurationOut = 200
-                        ,
-                EasingIn = Easing.CubicIn
-                        ,
-                EasingOut = Easing.SinIn
-                        ,
-                HasBackgroundAnimation = true
-            };
-
-            Animation = scaleAnimation;
-            // This runs after the settings above and assigns background, animation and close
-            // behaviour again, so its values (#99070810 background, slide from the left) are the
-            // ones that apply.
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the layout in code. Both content grids share panel row 1, and the loader spans
         /// rows 1–2, so it also covers the toggle buttons while visible.
@@ -303,7 +248,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                 HasUnevenRows = true,
                 BackgroundColor = Color.FromHex("#1F1F29"),
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadLastHandDetailsTemplate)
+                ItemTemplate = new DataTemplate(LoadHandHistoryTemplate)
             };
             Grid.SetRow(LastHandDetailsListView, 1);
             Grid.SetColumn(LastHandDetailsListView, 0);
@@ -331,7 +276,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                 SeparatorVisibility = SeparatorVisibility.None,
                 HasUnevenRows = true,
                 Margin = new Thickness(0, 0, 0, 10),
-                ItemTemplate = new DataTemplate(LoadHandHistoryTemplate)
+                ItemTemplate = CreateHandTemplate()
             };
             HandHistoryListview.ItemTapped += HandHistoryListview_ItemTapped;
             HandHistoryListGrid.Children.Add(HandHistoryListview);
@@ -366,7 +311,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             panelGrid.Children.Add(PageLoader);
 
             mainGrid.Children.Add(panelGrid);
-            rootLayout.Children.Add(mainGrid);
+            ((ICollection<View>)rootLayout.Children).Add(mainGrid);
             Content = rootLayout;
         }
     }

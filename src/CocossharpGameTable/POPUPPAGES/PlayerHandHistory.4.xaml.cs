@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PlayerHandHistory : Rg.Plugins.Popup.Pages.PopupPage, IDisposable
 	{
-        public PlayerHandHistory ()
-		{
-			InitializeComponent ();
-		}
-
 		// Builds one hand history entry: a header row for the game stage and a list of its actions.
 		private object LoadHandHistoryTemplate()
 		{
@@ -44,7 +38,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 			actionsView.SetBinding(RepeaterView.ItemsSourceProperty, new Binding("GHH"));
 			actionsView.SetValue(RepeaterView.NoOfColumnsProperty, "1");
 			actionsView.IsVisible = true;
-			actionsView.SetValue(RepeaterView.ItemTemplateProperty, new DataTemplate(LoadHandActionTemplate));
+			actionsView.SetValue(RepeaterView.ItemTemplateProperty, new DataTemplate(CreatePlayerActionRow));
 			grid.Children.Add(actionsView);
 
 			var headerBackground = new BoxView

@@ -1,7 +1,4 @@
 using System;
-using MimeZo.ViewModels.CocosSharp.TableViewModel;
-using MimeZo.Validations;
-using MimeZo.Constants;
 using MimeZo.UtilityClasses;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Essentials;
@@ -10,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {        
-        public PlayerHandHistory ()
-        {
-            InitializeComponent ();
-        }                
-
         private View CreatePlayerActionRow()
         {
             var grid = new Grid
@@ -105,18 +96,6 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             grid.Children.Add(creditLabel);
 
             return grid;
-        }
-
-        private IValueConverter GetConverter(string key)
-        {
-            // The page's own resources come first, so a key defined here overrides one with the
-            // same name in the application's resources.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as IValueConverter;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as IValueConverter;
-            // A null converter leaves the binding to show the raw bound value instead of failing.
-            return null;
         }
     }
 }

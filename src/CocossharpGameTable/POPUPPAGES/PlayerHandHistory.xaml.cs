@@ -24,7 +24,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
     [XamlFilePath("D:\\Xamarin\\MIMEZO\\MimeZo\\MimeZo\\Views\\CocossharpGameTable\\POPUPPAGES\\PlayerHandHistory.xaml")]
     public partial class PlayerHandHistory : PopupPage, IDisposable
     {
-        public ObservableCollection<object> objHandHistoryList;
+        public ObservableCollection<HandHistoryRow> objHandHistoryList = new ObservableCollection<HandHistoryRow>();
 
         [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private MimeZo.Views.ActionButton.SubmitImage OnClickHandHistoryImage;
@@ -121,7 +121,43 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
         }
         private async Task LoadHandHistory()
         {
-            if (!this.handle.IsClosed)
+            if (!this.handle.IsClosed && objHandHistoryList.Count > 0)
+            {
+                try
+                {
+                    if (objHandHistoryList.Count > 0)
+                    {
+                        lblNoHandsPlayed.IsVisible = false;
+                        lblHandNumber.IsVisible = true;
+                        lblHandBlinds.IsVisible = true;
+                        // The tournament id label is shown only for tournament games.
+                        if (IsTourney)
+                            lblTourId.IsVisible = true;
+
+                        vm.HHCurentHandBlinds = Blinds;
+                        vm.HHTourId = TourneyId;
+                        HandHistoryListview.ItemsSource = objHandHistoryList;
+                        // The first list item's hand number picks which hand's details open; a
+                        // non-numeric or out-of-range value throws, so only the log records it.
+                        int x = Convert.ToInt32(objHandHistoryList[0].HandNumber);
+                        OnHandTap(x);
+                    }
+                    else
+                    {
+                        LastHandDetails.IsVisible = false;
+                        HandHistoryListGrid.IsVisible = false;
+                        lblNoHandsPlayed.IsVisible = true;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // Errors are logged and not rethrown, so the popup keeps whatever visibility
+                    // changes were already made.
+                    ModCommon.TraceLog($"Hand History LoadHandHistory() {ex.Message} {ex.StackTrace}");
+
+                }
+            }
+            else if (!this.handle.IsClosed)
             {
                 try
                 {
@@ -148,7 +184,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 
                             if (!string.IsNullOrEmpty(Result))
                             {
-                                objHandHistoryList = JsonConvert.DeserializeObject<ObservableCollection<object>>(Result);
+                                objHandHistoryList = JsonConvert.DeserializeObject<ObservableCollection<HandHistoryRow>>(Result);
                                 if (objHandHistoryList != null && objHandHistoryList.Count > 0)
                                 {
                                     HandHistoryListview.ItemsSource = objHandHistoryList;
@@ -157,10 +193,9 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                                     {
                                         lblHandBlinds.IsVisible = true;
                                         lblHandBlinds.Text = "Blind $" + currentHH.GetType().GetProperty("Blinds").GetValue(currentHH, null);
-                                        Blinds = Convert.ToString(currentHH.GetType().GetProperty("Blind").GetValue(currentHH, null));
+                                        Blinds = Convert.ToString(currentHH.GetType().GetProperty("Blinds").GetValue(currentHH, null));
                                     }
                                     lblHandNumber.IsVisible = true;
-                                    lblHandNumber.Text = "HH#" + currentHH.GetType().GetProperty("HandDetails").GetValue(currentHH, null);
                                     HandGameId = Convert.ToString(currentHH.GetType().GetProperty("GameId").GetValue(currentHH, null));
 
                                     object Data = objHandHistoryList?[0];
@@ -178,7 +213,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 
                             if (!string.IsNullOrEmpty(sData))
                             {
-                                objHandHistoryList = JsonConvert.DeserializeObject<ObservableCollection<object>>(sData);
+                                objHandHistoryList = JsonConvert.DeserializeObject<ObservableCollection<HandHistoryRow>>(sData);
 
                                 if (objHandHistoryList != null && objHandHistoryList.Count > 0)
                                 {
@@ -187,7 +222,6 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                                     lblTourId.IsVisible = true;
                                     lblTourId.Text = "TID#" + currentHH.GetType().GetProperty("TourId").GetValue(currentHH, null);
                                     lblHandNumber.IsVisible = true;
-                                    lblHandNumber.Text = "HH#" + currentHH.GetType().GetProperty("HandNumber").GetValue(currentHH, null);
                                     TourneyId = Convert.ToString(currentHH.GetType().GetProperty("TourId").GetValue(currentHH, null));
                                     HandGameId = Convert.ToString(currentHH.GetType().GetProperty("HandGameId").GetValue(currentHH, null));
 
@@ -205,6 +239,8 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 
                         if (objHandHistoryList == null || objHandHistoryList.Count <= 0)
                         {
+                            LastHandDetails.IsVisible = false;
+                            HandHistoryListGrid.IsVisible = false;
                             lblNoHandsPlayed.IsVisible = true;
                             PageLoader.IsVisible = false;
                         }
@@ -222,6 +258,11 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     PageLoader.IsVisible = false;
                 }
             }
+        }
+        /// <summary>Runs the action on the main thread, where the page's views may be changed.</summary>
+        private void RunOnUIThread(Action action)
+        {
+            Device.BeginInvokeOnMainThread(action);
         }
         private void OnClickHandHistory(VisualElement sender, TouchCompletedEventArgs args)
         {
@@ -316,6 +357,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             catch (Exception ex)
             {
                 UtilityClasses.ModCommon.TraceLog(string.Format("Hand History OnHandTap() {0} {1}", ex.Message, ex.StackTrace));
+                ShowLoder(false);
             }
         }
         private async Task<HandHistoryDetails> GetHandData(int HandNumber)

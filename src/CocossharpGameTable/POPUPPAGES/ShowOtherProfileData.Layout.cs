@@ -14,6 +14,11 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {
     public partial class ShowOtherProfileData : PopupPage, IDisposable
     {
+        private Image ImgClosePopup, BG_PlayerAvatar, ImgPlayerAvatar, Tick1, Tick2, Tick3, Tick4, Tick5, Tick6;
+        private NativeEntry ColorNote;
+        private CSTCheckBox chkMutePlayer;
+        private FlowListView EmojiItemList;
+
         /// <summary>
         /// Builds the popup in code: a 5/90/5 by 10/80/10 star frame centres the profile grid, and
         /// the whole layout sits in a ScrollView. Row 0 of the profile grid is a fixed 50 units;
@@ -133,6 +138,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             ColorNote.SetBinding(Entry.TextProperty, "TagText");
+            ColorNote.TextChanged += ClubNotice_TextChanged;
             ColorNote.SetDynamicResource(VisualElement.StyleProperty, "CommonEntryPlaceholder");
             ColorNote.FontSize = 14;
             ColorNote.TextColor = Color.FromRgb(173, 175, 174);
@@ -209,13 +215,13 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             };
             EmojiItemList.SetValue(FlowListView.FlowColumnCountProperty, 4);
             EmojiItemList.FlowItemTapped += Handle_EmojiItemTapped;
-            var emojiTemplate = new DataTemplate(new EmojiItemTemplate { root = this }.LoadDataTemplate);
+            var emojiTemplate = CreateEmojiItemTemplate();
             EmojiItemList.SetValue(FlowListView.FlowColumnTemplateProperty, emojiTemplate);
             profileGrid.Children.Add(Place(EmojiItemList, 8, 1, 2, 3));
 
             frameGrid.Children.Add(profileGrid);
             var relativeLayout = new RelativeLayout();
-            relativeLayout.Children.Add(frameGrid);
+            ((System.Collections.Generic.ICollection<View>)relativeLayout.Children).Add(frameGrid);
             Content = new ScrollView { Content = relativeLayout };
         }
 
@@ -223,6 +229,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
         {
             var colorBox = new RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView
             {
+                StyleId = colorPath,
                 HeightRequest = 35,
                 WidthRequest = 35,
                 VerticalOptions = LayoutOptions.Center,

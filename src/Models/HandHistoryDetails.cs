@@ -1,20 +1,7 @@
-using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-using MimeZo.ViewModels.CocossharpGameTable;
-
-namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
+namespace MimeZo.Models
 {
-    public partial class PlayerHandHistory : PopupPage, IDisposable
-    {
-       
-
-    }
-
     public class HandHistoryDetails
     {
         public HandLevelDetails ObjGamestatus { get; set; }
