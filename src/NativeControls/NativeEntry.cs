@@ -2,15 +2,15 @@ using Xamarin.Forms;
 
 namespace MimeZo.NativeControls
 {
-    /// <summary>The app's entry; its look (plain background, password eye, digits only) is drawn by the platform.</summary>
+    /// <summary>An entry drawn by the platform: a password look and the sign-in background are its options.</summary>
     public class NativeEntry : Entry
     {
-        public bool IsCustomtPassword { get; set; }
-        public bool IsPlaneTextBG { get; set; }
-        public bool IsPlayerEntry { get; set; }
-        public bool IsOnlyNumbers { get => Keyboard == Keyboard.Numeric; set => Keyboard = value ? Keyboard.Numeric : Keyboard.Default; }
+        public static readonly BindableProperty IsCustomtPasswordProperty = BindableProperty.Create(nameof(IsCustomtPassword), typeof(bool), typeof(NativeEntry), false);
+        public static readonly BindableProperty IsLoginPassBGProperty = BindableProperty.Create(nameof(IsLoginPassBG), typeof(bool), typeof(NativeEntry), false);
 
-        /// <summary>The text box itself.</summary>
-        public Entry MyTxt => this;
+        public bool IsCustomtPassword { get => (bool)GetValue(IsCustomtPasswordProperty); set => SetValue(IsCustomtPasswordProperty, value); }
+        public bool IsLoginPassBG { get => (bool)GetValue(IsLoginPassBGProperty); set => SetValue(IsLoginPassBGProperty, value); }
+        /// <summary>The look of the note on another player at the table.</summary>
+        public bool IsPlayerEntry { get; set; }
     }
 }

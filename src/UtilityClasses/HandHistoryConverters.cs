@@ -111,16 +111,4 @@ namespace MimeZo.UtilityClasses
     {
         public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value as string == "WIN" ? Color.FromHex("#E3D41A") : Color.White;
     }
-
-    /// <summary>A number → short form: 1500 → 1.5K, 2000000 → 2M, 3000000000 → 3B; a smaller one stays a number.</summary>
-    public class BigNumberToKMBConverter : OneWayConverter
-    {
-        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            if (!double.TryParse(System.Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out double n))
-                return value;
-            double a = Math.Abs(n);
-            return a >= 1e9 ? (n / 1e9).ToString("0.##") + "B" : a >= 1e6 ? (n / 1e6).ToString("0.##") + "M" : a >= 1e3 ? (n / 1e3).ToString("0.##") + "K" : (object)n;
-        }
-    }
 }

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 namespace MimeZo.Server
 {
     /// <summary>What the game table's popups ask for: the player's hands and a hand's rounds, a tournament's facts,
-    /// another player's figures, reports, the player's picture; and the answers to a tournament's offers.
+    /// another player's figures, reports; and the answers to a tournament's offers.
     /// Data: "tablePopups" in data.json.</summary>
     public partial class GameServer
     {
@@ -20,10 +20,8 @@ namespace MimeZo.Server
             Apis["GetTourneyHandDetailsData"] = HandDetails;
             Apis["GetVisualizerHands"] = VisualizerHands;
             Apis["GetTourneyInfoData"] = r => Popups["tourneyInfo"][(string)r["TourId"] ?? ""] ?? throw new ApiError(404, "unknown tournament");
-            Apis["GetProfileDataOnTable"] = r => Popups["profiles"][(string)r["UserId"] ?? ""] ?? throw new ApiError(404, "unknown player");
+            Apis["GetProfileDataOnTable"] = r => Popups["profiles"].OfType<JProperty>().FirstOrDefault(p => p.Name == (string)r["UserId"] || (string)p.Value["Name"] == (string)r["UserId"])?.Value ?? throw new ApiError(404, "unknown player");
             Apis["SaveComplaint"] = SaveComplaint;
-            Apis["SavePlayerAvatar"] = r => SetPicture(r, (string)r["AvatarName"]);
-            Apis["UploadProfileImage"] = r => SetPicture(r, null);
             Commands["REBUYBREAK1"] = (c, f) => BuyChips(c, f, "rebuyCost", 1);
             Commands["REBUYBREAK2"] = (c, f) => BuyChips(c, f, "rebuyCost", 2);
             Commands["ADDON"] = (c, f) => BuyChips(c, f, "addOnCost", 1);
@@ -110,23 +108,6 @@ namespace MimeZo.Server
                 throw new ApiError(400, "empty complaint");
             ((JArray)(Popups["complaints"] ??= new JArray())).Add(r);
             return new JObject { ["Message"] = "Thank you. Your report about " + r["ComplaintUserName"] + " has been sent." };
-        }
-
-        /// <summary>The user's picture: a built-in avatar by name, or the uploaded image (Base64), kept at a page of its own.</summary>
-        JToken SetPicture(JObject r, string avatar)
-        {
-            var user = RequireUser(r);
-            if (avatar == null)
-            {
-                if (string.IsNullOrEmpty((string)r["Image"]))
-                    throw new ApiError(400, "no image");
-                ((JObject)(Popups["uploads"] ??= new JObject()))[(string)user["userId"]] = r["Image"];
-                avatar = BaseUrl + "/profileimage/" + user["userId"] + ".png";
-            }
-            else if (!Popups["avatars"].Any(a => (string)a == avatar))
-                throw new ApiError(400, "unknown avatar");
-            user["profileImage"] = avatar;
-            return new JObject { ["ProfileImage"] = avatar };
         }
 
         // REBUYBREAK1|REBUYBREAK2|ADDON \t tableId: the chips' price is taken from the player's balance

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace MimeZo.Views.GameTables.SubViews
 {
-    /// <summary>A check box with its text: a tap turns it on or off and tells OnCheckedChanged its CheckID and state.</summary>
+    /// <summary>A tick box with its caption; a tap flips it and raises OnCheckedChanged(CheckID, IsChecked).</summary>
     public class CSTCheckBox : ContentView
     {
         public static readonly BindableProperty CheckIDProperty = BindableProperty.Create(nameof(CheckID), typeof(string), typeof(CSTCheckBox), "");
@@ -11,20 +11,21 @@ namespace MimeZo.Views.GameTables.SubViews
         public event Action<string, bool> OnCheckedChanged;
 
         readonly Image box = new Image { Source = "CheckBoxOff", WidthRequest = 25, HeightRequest = 25 };
-        readonly Label text = new Label { TextColor = Color.White, VerticalTextAlignment = TextAlignment.Center };
+        readonly Label caption = new Label { TextColor = Color.FromHex("#f5f5f5"), VerticalTextAlignment = TextAlignment.Center };
         bool isChecked;
 
         public CSTCheckBox()
         {
-            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { box, text } };
             var tap = new TapGestureRecognizer();
-            tap.Tapped += (s, e) => IsChecked = !IsChecked;
+            tap.Tapped += (s, e) => { if (IsEnabled) IsChecked = !IsChecked; };
             GestureRecognizers.Add(tap);
+            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { box, caption } };
         }
 
         public string CheckID { get => (string)GetValue(CheckIDProperty); set => SetValue(CheckIDProperty, value); }
-        public string CheckText { get => text.Text; set => text.Text = value; }
-        public string CheckTextColor { get => text.TextColor.ToHex(); set => text.TextColor = Color.FromHex(value); }
+        public string CheckText { get => caption.Text; set => caption.Text = value; }
+        /// <summary>The caption's colour, as "#AARRGGBB" or "#RRGGBB".</summary>
+        public string CheckTextColor { set => caption.TextColor = Color.FromHex(value); }
 
         public bool IsChecked
         {

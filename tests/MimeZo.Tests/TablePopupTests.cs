@@ -1,0 +1,196 @@
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace MimeZo.Tests
+{
+    /// <summary>The game table's popups and overlays, from Alice's seat at Amsterdam (Texas Hold'em, no limit).</summary>
+    public class TablePopupTests
+    {
+        static HostSession AtTable(string email = "alice@mimezo.test", string password = "alice123")
+        {
+            var host = new HostSession();
+            host.SignIn(email, password);
+            host.Send("pick tab 1");
+            Assert.Contains("GameTable \"Amsterdam\"", host.Send("pick GameTableList2 0"));
+            return host;
+        }
+
+        /// <summary>The operator's console pushes a line to the user; returns the screen once it has come.</summary>
+        static string Push(HostSession host, string email, params string[] fields)
+        {
+            string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
+            var body = JsonConvert.SerializeObject(new { UserEmail = email, Message = string.Join("\t", fields) });
+            using (var http = new HttpClient())
+                http.PostAsync(url + "/admin/push", new StringContent(body, Encoding.UTF8, "application/json")).Wait();
+            return host.Send("wait 300");
+        }
+
+        [Fact]
+        public void HandHistoryShowsThePlayersLastHandAndATappedHandsRounds()
+        {
+            using (var host = AtTable())
+            {
+                string screen = host.Send("tap BtnHandHistory");
+                Assert.Contains("server: API GetHandHistoryNew_Limits", screen);
+                Assert.Contains("lblHandNumber Label Hand Id : 5002", screen);
+                Assert.Contains("Label Three Kings", screen);
+                screen = host.Send("tap Hand History");
+                Assert.Contains("HandHistoryListview ListView 2 rows", screen);
+                Assert.DoesNotContain("5003", screen);
+                screen = host.Send("pick HandHistoryListview 1");
+                Assert.Contains("lblHandNumber Label Hand Id : 5001", screen);
+                Assert.Contains("Image facecards1_KH", screen);
+                Assert.Contains("Label Pair of Aces", screen);
+            }
+        }
+
+        [Fact]
+        public void TableInfoShowsTheTablesFactsUntilOk()
+        {
+            using (var host = AtTable())
+            {
+                string screen = host.Send("tap BtnTableInfo");
+                Assert.Contains("popup: GameTableInfoPopup", screen);
+                Assert.Contains("Label Amsterdam", screen);
+                Assert.Contains("Label 200.00", screen);
+                Assert.DoesNotContain("popup:", host.Send("tap ImgConfirm"));
+            }
+        }
+
+        [Fact]
+        public void AnotherPlayersProfileShowsTheirFiguresKeepsTheNotesAndSendsAnEmoji()
+        {
+            using (var host = AtTable())
+            {
+                string screen = host.Send("tap Kim");
+                Assert.Contains("server: API GetProfileDataOnTable", screen);
+                Assert.Contains("Label 31 %", screen);
+                Assert.Contains("Label 640", screen);
+                Assert.Contains("BG_PlayerAvatar Image AvatarSeaGreen", host.Send("tap SNoteColor"));
+                host.Send("type ColorNote calls every river and never folds");
+                host.Send("tap chkMutePlayer");
+                host.Send("tap ImgClosePopup");
+                screen = host.Send("tap Kim");
+                Assert.Contains("ColorNote NativeEntry calls every river and never", screen);
+                Assert.Contains("chkMutePlayer CSTCheckBox Mute Player on", screen);
+                Assert.Contains("BG_PlayerAvatar Image AvatarSeaGreen", screen);
+                screen = host.Send("pick EmojiItemList 2");
+                Assert.Contains("server: EMOJI alice@mimezo.test", screen);
+                Assert.DoesNotContain("popup:", screen);
+            }
+        }
+
+        [Fact]
+        public void AReportNeedsItsTextAndReachesTheServer()
+        {
+            using (var host = AtTable())
+            {
+                host.Send("tap Kim");
+                host.Send("tap btnreportplayer");
+                string screen = host.Send("tap btnSendComplaint");
+                Assert.Contains("toast: Please write what happened.", screen);
+                Assert.DoesNotContain("SaveComplaint", screen);
+                host.Send("type txtComplaint Insults in the chat");
+                screen = host.Send("tap btnSendComplaint");
+                Assert.Contains("server: API SaveComplaint", screen);
+                Assert.Contains("toast: Thank you. Your report about Kim has been sent.", screen);
+                Assert.Contains("popup: ShowOtherProfileData", screen);
+            }
+        }
+
+        [Fact]
+        public void TheReplayerListsTheHandsWonOrLostInTheGameAndDatesAndOpensOne()
+        {
+            using (var host = new HostSession())
+            {
+                host.SignIn("alice@mimezo.test", "alice123");
+                host.Send("tap Menu");
+                Assert.Contains("popup: SelectHandForVisualizer", host.Send("tap Replayer"));
+                host.Send("tap lblGameType");
+                host.Send("tap Texas Hold'em");
+                host.Send("tap VisualizerWonOff");
+                string screen = host.Send("tap btnSearch");
+                Assert.Contains("HandDetailList ListView 2 rows", screen);
+                Assert.DoesNotContain("Label Lou", screen);
+                host.Send("tap VisualizerLostOff");
+                screen = host.Send("tap btnSearch");
+                Assert.Contains("HandDetailList ListView 1 rows", screen);
+                Assert.Contains("Label Lou", screen);
+                host.Send("tap lblGameType");
+                host.Send("tap Omaha");
+                host.Send("tap VisualizerAllOff");
+                Assert.Contains("toast: No hands found for these filters.", host.Send("tap btnSearch"));
+                host.Send("tap lblGameType");
+                host.Send("tap All Games");
+                Assert.Contains("HandDetailList ListView 3 rows", host.Send("tap btnSearch"));
+                // From the 1st of two months back: the Omaha hand of 40 days ago comes in.
+                host.Send("tap BoxStartDate");
+                host.Send("tap leftArrow");
+                host.Send("tap leftArrow");
+                host.Send("tap 1");
+                Assert.Contains("HandDetailList ListView 4 rows", host.Send("tap btnSearch"));
+                screen = host.Send("pick HandDetailList 2");
+                Assert.Contains("lblHandNumber Label Hand Id : 5002", screen);
+                Assert.Contains("Label Three Kings", screen);
+            }
+        }
+
+        [Fact]
+        public void TheAvatarPopupSavesAChosenAvatarAndUploadsTheCamerasPicture()
+        {
+            using (var host = new HostSession())
+            {
+                host.SignIn("alice@mimezo.test", "alice123");
+                host.Send("tap lblUsername");
+                Assert.Contains("DefaultAvatarList FlowListView 8 items", host.Send("tap ImgPlayerAvatar"));
+                string screen = host.Send("pick DefaultAvatarList 2");
+                Assert.Contains("server: API SavePlayerAvatar", screen);
+                Assert.DoesNotContain("popup:", screen);
+                host.Send("tap ImgPlayerAvatar");
+                screen = host.Send("tap CameraIcon");
+                Assert.Contains("server: API UploadProfileImage", screen);
+                Assert.DoesNotContain("popup:", screen);
+            }
+        }
+
+        [Fact]
+        public void RebuyAndAddOnOffersChargeTheChipsAndAnAddOnBeyondThemIsRefused()
+        {
+            using (var host = AtTable())
+            {
+                string screen = Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Rebuy\",\"TotalTime\":30,\"EligibleBalance\":\"2500\",\"RubuyCost\":\"10\",\"ChipsToAdded\":\"1000\",\"TotalRebuys\":\"1\"}");
+                Assert.Contains("lblRebuyCostValue Label 10", screen);
+                screen = host.Send("tap ImgRebuy2");
+                Assert.Contains("server: REBUYBREAK2 alice@mimezo.test", screen);
+                Assert.DoesNotContain("ImgRebuy2", screen);
+                // The rebuy took 2 x 10 of Alice's 2500 chips, so an add-on for 2500 is beyond them.
+                Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Add on\",\"TotalTime\":30,\"AddOnChips\":\"2000\",\"AddOnAmount\":\"2500\"}");
+                screen = host.Send("tap ImgAddOn");
+                Assert.Contains("toast: You do not have enough chips for ADD ON.", screen);
+                Assert.DoesNotContain("server: ADDON", screen);
+                Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Add on\",\"TotalTime\":30,\"AddOnChips\":\"2000\",\"AddOnAmount\":\"20\"}");
+                Assert.Contains("server: ADDON alice@mimezo.test", host.Send("tap ImgAddOn"));
+            }
+        }
+
+        [Fact]
+        public void ADealOfferTakesTheAnswerAndTheWinnerNoticeShowsThePlace()
+        {
+            using (var host = AtTable())
+            {
+                string screen = Push(host, "alice@mimezo.test", "ICMDEAL", "1", "1]alice@mimezo.test-600|2]Kim-400", "30", "5", "2");
+                Assert.Contains("TourneyDealPlayerList ListView 2 rows", screen);
+                Assert.Contains("lblReadyToDeal Label Ready to deal : 2", screen);
+                screen = host.Send("tap ImgReject");
+                Assert.Contains("server: ICMDECLINED alice@mimezo.test", screen);
+                Assert.DoesNotContain("TourneyDealPlayerList", screen);
+                screen = Push(host, "alice@mimezo.test", "TOURNEYWINNER", "1", "Sunday Special", "250", "2nd");
+                Assert.Contains("You placed 2nd in the tournament and won 250", screen);
+                Assert.DoesNotContain("lblMessageHeader", host.Send("tap ImgOk"));
+            }
+        }
+    }
+}
