@@ -10,7 +10,7 @@ namespace MimeZo.Server
     public partial class GameServer
     {
         JObject Popups => (JObject)Data["tablePopups"];
-        IEnumerable<JObject> Hands => Popups["hands"].OfType<JObject>();
+        IEnumerable<JObject> HistoryHands => Popups["hands"].OfType<JObject>();
 
         void RegisterTablePopups()
         {
@@ -42,7 +42,7 @@ namespace MimeZo.Server
         /// <summary>The hands of a kind of cash table in the date range, or of a kind of tournament table; latest first.</summary>
         JToken HandList(JObject r, bool tourney)
         {
-            var hands = Hands.Where(h => (int)h["gameId"] == (int?)r["GameId"] && (int)h["cashType"] == (int?)r["CashType"] && (h["tourId"] != null) == tourney);
+            var hands = HistoryHands.Where(h => (int)h["gameId"] == (int?)r["GameId"] && (int)h["cashType"] == (int?)r["CashType"] && (h["tourId"] != null) == tourney);
             if (!tourney)
             {
                 DateTime from = RequestDate(r, "StartDate"), to = RequestDate(r, "EndDate");
@@ -66,7 +66,7 @@ namespace MimeZo.Server
             return rows;
         }
 
-        JObject FindHand(JObject r) => Hands.FirstOrDefault(h => (int)h["handNumber"] == (int?)r["HandId"] && (int)h["gameId"] == (int?)r["GameId"]
+        JObject FindHand(JObject r) => HistoryHands.FirstOrDefault(h => (int)h["handNumber"] == (int?)r["HandId"] && (int)h["gameId"] == (int?)r["GameId"]
             && (r["TournamentId"] == null || (int?)r["TournamentId"] == 0 || (int?)h["tourId"] == (int?)r["TournamentId"])) ?? throw new ApiError(404, "unknown hand");
 
         /// <summary>A hand's rounds, each with its time, in the order they were played.</summary>
@@ -86,7 +86,7 @@ namespace MimeZo.Server
             DateTime from = RequestDate(r, "StartDate"), to = RequestDate(r, "EndDate");
             int game = (int?)r["GameId"] ?? 0;
             var rows = new JArray();
-            foreach (var h in Hands.Where(h => h["players"].Any(p => string.Equals((string)p, email, StringComparison.OrdinalIgnoreCase))).OrderByDescending(h => (int)h["handNumber"]))
+            foreach (var h in HistoryHands.Where(h => h["players"].Any(p => string.Equals((string)p, email, StringComparison.OrdinalIgnoreCase))).OrderByDescending(h => (int)h["handNumber"]))
             {
                 bool won = string.Equals((string)h["winner"], email, StringComparison.OrdinalIgnoreCase);
                 if ((game != 0 && (int)h["gameId"] != game) || HandStart(h) < from || HandStart(h) > to

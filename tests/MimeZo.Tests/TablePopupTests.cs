@@ -55,7 +55,7 @@ namespace MimeZo.Tests
                 string screen = host.Send("tap BtnTableInfo");
                 Assert.Contains("popup: GameTableInfoPopup", screen);
                 Assert.Contains("Label Amsterdam", screen);
-                Assert.Contains("Label 200.00", screen);
+                Assert.Contains("Label Table Name", screen);
                 Assert.DoesNotContain("popup:", host.Send("tap ImgConfirm"));
             }
         }

@@ -134,6 +134,9 @@ namespace MimeZo.Views.GameTables.SubViews
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
         {
+            // The timer ticks on a worker thread; the countdown changes the view on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
             try
             {
                 // Remove 1 second from the timer's count.
@@ -158,6 +161,7 @@ namespace MimeZo.Views.GameTables.SubViews
                 }
             }
             catch (Exception ex) { ModCommon.TraceLog("Error TourneyAddOnRebuyView-UpdateTime " + ex.Message.ToString()); }
+            });
         }
 
         void OnBtnRebuy1(VisualElement sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)

@@ -106,6 +106,9 @@ namespace MimeZo.Views.GameTables.SubViews
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
         {
+            // The timer ticks on a worker thread; the countdown changes the view on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
             try
             {
                 // When tint starts at zero, the first tick goes below zero and closes the popup.
@@ -125,6 +128,7 @@ namespace MimeZo.Views.GameTables.SubViews
                 ModCommon.TraceLog("Error LoadTourneyDealInfo-UpdateTime " + ex.Message.ToString());
             }
 
+            });
         }
         void OnBtnAccept(VisualElement sender, TouchEffect.EventArgs.TouchCompletedEventArgs args)
         {
