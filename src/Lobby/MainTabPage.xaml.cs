@@ -18,6 +18,8 @@ namespace MimeZo.Views.Lobby
         {
             InitializeComponent();
             BindingContext = App.objMainUserViewModel;
+            // The menu's Replayer opens the hand replayer's filter.
+            MessagingCenter.Subscribe<App, string[]>(this, "OPENVISUALIZERFILTER", (sender, args) => PopupNavigation.Instance.PushAsync(new CocossharpGameTable.POPUPPAGES.SelectHandForVisualizer(), true));
             // The open game tables' host listens for its messages from the start.
             _ = Views.Dashboard.Dashboard.Instance;
             // A game table is opening: the loading popup stays until the table is shown.

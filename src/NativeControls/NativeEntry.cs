@@ -26,5 +26,7 @@ namespace MimeZo.NativeControls
         {
             TextChanged += (s, e) => { if (IsOnlyNumbers && e.NewTextValue != null && !e.NewTextValue.All(char.IsDigit)) Text = e.OldTextValue; };
         }
+        /// <summary>The look of the note on another player at the table.</summary>
+        public bool IsPlayerEntry { get; set; }
     }
 }

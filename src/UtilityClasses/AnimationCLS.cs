@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace MimeZo.UtilityClasses
@@ -51,5 +53,9 @@ namespace MimeZo.UtilityClasses
             await view.ScaleTo(0.9, 100);
             await view.ScaleTo(1, 100);
         }
+
+        /// <summary>The built-in avatars (Key: the name the server keeps) and the emoji sent at a table (Key: its code).</summary>
+        public static readonly Dictionary<string, ImageSource> ObjDefaultAvatar = Enumerable.Range(1, 8).ToDictionary(i => "Avatar" + i, i => ImageSource.FromFile("Avatar" + i));
+        public static readonly Dictionary<string, ImageSource> objEmojiSpriteBtn = Enumerable.Range(1, 8).ToDictionary(i => "Emoji" + i, i => ImageSource.FromFile("Emoji" + i));
     }
 }

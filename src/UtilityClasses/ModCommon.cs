@@ -29,6 +29,11 @@ namespace MimeZo.UtilityClasses
         public static System.Collections.Generic.Dictionary<string, Views.GameTables.GameTable> ActiveGameList = new System.Collections.Generic.Dictionary<string, Views.GameTables.GameTable>();
         public static int MaxTableOpenCount = 2;
         public static Views.Lobby.ObjInvokeGameTable ImplemultiTable = new Views.Lobby.ObjInvokeGameTable();
+        /// <summary>The hand history lists the hands of this many days back.</summary>
+        public static int HHDateInterval = 7;
+        /// <summary>The open table's hand in play ("0" or empty: none) and whether the player holds cards in it (1).</summary>
+        public static string TableCurrentHandNo = "0";
+        public static int IsPlayerHasCards;
         public static uint AnimationTime = 250;
         /// <summary>The running tournaments the player is in, shown by AutoPopupTournament.</summary>
         public static System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney> RunningTourneyList = new System.Collections.ObjectModel.ObservableCollection<Models.RunningTourney>();

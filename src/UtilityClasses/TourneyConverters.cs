@@ -4,14 +4,6 @@ using Xamarin.Forms;
 
 namespace MimeZo.UtilityClasses
 {
-    /// <summary>A binding converter that only converts from the source.</summary>
-    public abstract class OneWayConverter : IValueConverter
-    {
-        public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
-    }
-
     /// <summary>A count of rebuys or add-ons as the visibility of its icon.</summary>
     public class ConvertTourmentRImage : OneWayConverter
     {

@@ -42,6 +42,7 @@ namespace MimeZo.Server
             Apis["SendFeedback"] = SendFeedback;
             Apis["GetFeedbackList"] = GetFeedbackList;
             Apis["GetCareerSessions"] = GetCareerSessions;
+            RegisterTablePopups();
         }
 
         void StartHttp()
