@@ -3,6 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 
+// Each test runs a host process; one at a time, so a busy machine does not cut a screen short.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MimeZo.Tests
 {
     /// <summary>
