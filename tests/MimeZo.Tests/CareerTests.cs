@@ -10,7 +10,7 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                host.SignIn("alice@mimezo.test", "alice123");
+                ProfileTests.SignIn(host, "alice@mimezo.test", "alice123");
                 host.Send("tap lblUsername");
                 string texas = host.Send("tap lblStatistics");
                 Assert.Contains("modal: Career", texas);
@@ -33,7 +33,7 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                host.SignIn("carol@mimezo.test", "carol123");
+                ProfileTests.SignIn(host, "carol@mimezo.test", "carol123");
                 host.Send("tap lblUsername");
                 string sessions = host.Send("tap lblStatistics");
                 Assert.Contains("SessionList ListView 1 rows", sessions);

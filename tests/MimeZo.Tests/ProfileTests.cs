@@ -8,9 +8,20 @@ namespace MimeZo.Tests
     /// <summary>The profile page (the player's name on the home page opens it) and the popups of its settings.</summary>
     public class ProfileTests
     {
+        /// <summary>Signs in and closes the popups (notifications, own tournaments) the home page opens with.</summary>
+        internal static void SignIn(HostSession host, string email, string password)
+        {
+            string screen = host.SignIn(email, password);
+            for (int i = 0; i < 3 && !screen.Contains("screen: HomeLobby"); i++)
+            {
+                screen = host.Send("tap ImgClosePopup");
+            }
+            Assert.Contains("screen: HomeLobby", screen);
+        }
+
         static string OpenSettings(HostSession host, string email, string password)
         {
-            host.SignIn(email, password);
+            SignIn(host, email, password);
             Assert.Contains("modal: ProfilePage", host.Send("tap lblUsername"));
             return host.Send("tap ProfileSettings.png");
         }
@@ -20,7 +31,7 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                host.SignIn("alice@mimezo.test", "alice123");
+                SignIn(host, "alice@mimezo.test", "alice123");
                 string profile = host.Send("tap lblUsername");
                 Assert.Contains("server: API GetProfileImage", profile);
                 Assert.Contains("lblPlayerName Label alice@mimezo.test", profile);
@@ -182,7 +193,7 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                host.SignIn("alice@mimezo.test", "alice123");
+                SignIn(host, "alice@mimezo.test", "alice123");
                 host.Send("pick tab 3");
                 host.Send("tap Feedback");
                 Assert.DoesNotContain("API SendFeedback", host.Send("tap lblSendButton"));
