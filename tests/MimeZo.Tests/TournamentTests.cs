@@ -10,7 +10,11 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                host.SignIn(email, email.Split('@')[0] + "123");
+                if (host.SignIn(email, email.Split('@')[0] + "123").Contains("popup: NotificationBaners"))
+                {
+                    host.Send("tap ImgClosePopup");
+                }
+                host.Send("tap Cash games");
                 host.Send("tap Tournaments");
                 return string.Concat(commands.Select(host.Send));
             }
@@ -33,12 +37,12 @@ namespace MimeZo.Tests
         [Theory]
         [InlineData("LblPayCash", "Chips 2390")]
         [InlineData("LblTournyChips", "Tourney chips 190")]
-        [InlineData("LblVIPPoints", "VIP points 60")]
+        [InlineData("LblVIPPoints", "lblVIPPoints Label  60")]
         [InlineData("LblUseTickets", "Chips 2500")]
         public void RegisteringWithEachWayOfPayingChangesTheBalanceTheServerReports(string way, string balance)
         {
             string screen = InLobby("alice@mimezo.test", "pick TourneyList2 0", "tap BtnRegister", "tap " + way, "tap BtnOk",
-                "wait 300", "tap BtnBack", "tap Home");
+                "wait 300", "tap BtnBack", "tap Home", "tap Menu", "tap Dashboard");
             Assert.Contains("server: REGISTERPLAYER alice@mimezo.test", screen);
             Assert.Contains("toast: You are registered for Sunday Special", screen);
             Assert.Contains(balance, screen);
@@ -67,7 +71,7 @@ namespace MimeZo.Tests
         public void UnregisteringGivesTheFeeBack()
         {
             string screen = InLobby("alice@mimezo.test", "pick TourneyList2 0", "tap BtnRegister", "tap LblTournyChips", "tap BtnOk",
-                "wait 300", "tap BtnRegister", "tap lblBtnConfirm", "wait 300", "tap BtnBack", "tap Home");
+                "wait 300", "tap BtnRegister", "tap lblBtnConfirm", "wait 300", "tap BtnBack", "tap Home", "tap Menu", "tap Dashboard");
             Assert.Contains("server: UNREGISTERPLAYER alice@mimezo.test", screen);
             Assert.Contains("toast: You are unregistered from Sunday Special", screen);
             Assert.Contains("Tourney chips 300", screen);
@@ -88,7 +92,8 @@ namespace MimeZo.Tests
         {
             using (var host = new HostSession())
             {
-                string screen = host.SignIn("dave@mimezo.test", "dave123");
+                Assert.Contains("popup: NotificationBaners", host.SignIn("dave@mimezo.test", "dave123"));
+                string screen = host.Send("tap ImgClosePopup");
                 Assert.Contains("popup: AutoPopupTournament", screen);
                 Assert.Contains("Label Night Owl", screen);
                 Assert.Contains("toast: Please select tournament to join!", host.Send("tap ImgJoin"));
@@ -114,6 +119,7 @@ namespace MimeZo.Tests
             using (var host = new HostSession())
             {
                 host.SignIn("bob@mimezo.test", "bob123");
+                host.Send("tap Cash games");
                 host.Send("tap Tournaments");
                 string screen = host.Send("tap BtnOmaha");
                 Assert.Contains("TourneyList2 FlowListView 1 items", screen);
