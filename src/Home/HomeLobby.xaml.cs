@@ -309,7 +309,9 @@ namespace MimeZo.Views.Home
                 {                    
                     if (MTTListObj.MTTGameTables != null)
                     {
-                        Tournaments_List.ItemsSource = MTTListObj.MTTGameTables;
+                        // the server lists every tournament: the home page shows those not yet started, by start time
+                        Tournaments_List.ItemsSource = MTTListObj.MTTGameTables.Where(t => t.Status == "Registering" || t.Status == "Announced")
+                            .OrderBy(t => DateTime.Parse(t.StartAndTime, System.Globalization.CultureInfo.InvariantCulture)).ToList();
                         Tournaments_List.Animate("SHOWTOURNEYLIST", new Animation(v => Tournaments_List.IsVisible = true, 0, 1), 1, 1);                        
                     }
                     else

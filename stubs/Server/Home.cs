@@ -3,8 +3,7 @@ using Newtonsoft.Json.Linq;
 
 namespace MimeZo.Server
 {
-    /// <summary>The home page's part: upcoming tournaments, rewards, the lobby's counts, play-money refills
-    /// (data: "home" and "tournaments").</summary>
+    /// <summary>The home page's part: rewards, the lobby's counts, play-money refills (data: "home").</summary>
     public partial class GameServer
     {
         JObject Home => Data["home"] as JObject ?? new JObject();

@@ -40,8 +40,8 @@ namespace MimeZo.Tests
                 Assert.Contains("lblJackpot Label  15230.50", screen);
                 Assert.Contains("lblPlayerCount Label  1", screen);
                 Assert.Contains("lblTableCount Label  8", screen);
-                Assert.Contains("Tournaments_List ListView 2 rows", screen);
-                Assert.True(screen.IndexOf("Turbo Bounty") < screen.IndexOf("Sunday Million"), "sorted by start");
+                Assert.Contains("Tournaments_List ListView 3 rows", screen);
+                Assert.True(screen.IndexOf("Daily Freeroll") < screen.IndexOf("Sunday Special") && screen.IndexOf("Sunday Special") < screen.IndexOf("Bounty Hunter"), "sorted by start");
                 Assert.DoesNotContain("Night Owl", screen);
             }
         }
@@ -56,7 +56,7 @@ namespace MimeZo.Tests
                 Assert.DoesNotContain("Tournaments_List", screen);
                 Assert.Contains("img_tourry_expand_collaps Image icon_plus", screen);
                 screen = host.Send("tap lblTournaments");
-                Assert.Contains("Tournaments_List ListView 2 rows", screen);
+                Assert.Contains("Tournaments_List ListView 3 rows", screen);
                 Assert.Contains("img_tourry_expand_collaps Image icon_minus", screen);
             }
         }
@@ -67,7 +67,9 @@ namespace MimeZo.Tests
             using (var host = new HostSession())
             {
                 HomeOfAlice(host);
-                Assert.Contains("modal: TournamentGameDetails \"301\"", host.Send("pick Tournaments_List 1"));
+                string screen = host.Send("pick Tournaments_List 1");
+                Assert.Contains("modal: TournamentGameDetails", screen);
+                Assert.Contains("lblTourName Label Sunday Special", screen);
             }
         }
 
@@ -96,7 +98,7 @@ namespace MimeZo.Tests
                 Assert.DoesNotContain("IconNotification", screen);
                 Assert.DoesNotContain("GetRewardDetails", screen);
                 screen = host.Send("tap Menu");
-                Assert.Contains("tabs: [Home] | Menu", screen);
+                Assert.Contains("tabs: [Home] | Cash games | Tournaments | Menu", screen);
                 Assert.Contains("IPhoneMenuOption", screen);
                 Assert.DoesNotContain("My Account", screen);
             }
