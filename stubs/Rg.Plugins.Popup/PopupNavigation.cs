@@ -30,6 +30,9 @@ namespace Rg.Plugins.Popup.Services
                 return Task.FromException(new InvalidOperationException("The page is already on the popup stack."));
 
             page.Parent = Application.Current;
+            // A popup shows over the app's page: its navigation is that page's.
+            if (page.Navigation is Xamarin.Forms.Internals.NavigationProxy proxy && Application.Current?.MainPage != null)
+                proxy.Inner = Application.Current.MainPage.Navigation;
             stack.Add(page);
             ((IPageController)page).SendAppearing();
             return Task.CompletedTask;
