@@ -1,7 +1,11 @@
 using System;
+using System.Linq;
+using MimeZo.Models;
 using MimeZo.UtilityClasses;
 using MimeZo.ViewModels.GameTables;
+using MimeZo.Views.CocossharpGameTable.POPUPPAGES;
 using MimeZo.Views.GameTables.SubViews;
+using Newtonsoft.Json;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -28,7 +32,11 @@ namespace MimeZo.Views.GameTables
             BindingContext = vm;
             InitializeComponent();
             vm.TableEvent += OnTableEvent;
+            vm.TableMessage += OnTableMessage;
             ObjCloseGameTableView.PopupCommand += OnPopupCommand;
+            ObjTourneyAddOnRebuyView.PopupCommand += OnPopupCommand;
+            ObjTourneyDealDetailsView.PopupCommand += OnPopupCommand;
+            MessagingCenter.Subscribe<App, string[]>(this, "SetPlayerNoteColor", (sender, args) => SetSeatColor(Convert.ToInt32(args[0]), args[1]));
             MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", sender => vm.TableImage = SettingsImplementationChanges.TABLENAME);
         }
 
@@ -48,6 +56,19 @@ namespace MimeZo.Views.GameTables
             {
                 switch (name)
                 {
+                    case "JOINED":
+                        // A seat a player: the name, in the colour of the player's note.
+                        SeatList.Children.Clear();
+                        foreach (string player in vm.Facts[5].Split(',').Select(p => p.Trim()))
+                        {
+                            var seat = new Label { Text = player, TextColor = Color.White };
+                            var tap = new TapGestureRecognizer();
+                            tap.Tapped += OnSeatTapped;
+                            seat.GestureRecognizers.Add(tap);
+                            SeatList.Children.Add(seat);
+                            SetSeatColor(SeatList.Children.Count, SettingsImplementationChanges.ObjPlayerNote.TryGetValue(player, out var note) ? note.PlayerColorCode : "");
+                        }
+                        break;
                     case "DEAL":
                         if (DealCards1 == null)
                         {
@@ -83,10 +104,61 @@ namespace MimeZo.Views.GameTables
             }
         }
 
-        /// <summary>What the table's popups and overlays hand back: "FOLD", "CLOSETABLE".</summary>
+        /// <summary>The server's offers and notices to this table; an emoji from a player not muted.</summary>
+        void OnTableMessage(string[] f)
+        {
+            try
+            {
+                switch (f[0])
+                {
+                    case "REBUYADDON":
+                        ObjTourneyAddOnRebuyView.IsVisible = true;
+                        ObjTourneyAddOnRebuyView.LoadTourneyAddonRebuyInfo(JsonConvert.DeserializeObject<TournamentRebuyAddOnData>(f[2]));
+                        break;
+                    case "ICMDEAL":
+                        ObjTourneyDealDetailsView.IsVisible = true;
+                        ObjTourneyDealDetailsView.ReadyToDeal = f[5];
+                        ObjTourneyDealDetailsView.LoadTourneyDealInfo(f[2], Convert.ToInt32(f[3]), Convert.ToInt32(f[4]));
+                        break;
+                    case "TOURNEYWINNER":
+                        ObjTournamentWinnerView.IsVisible = true;
+                        ObjTournamentWinnerView.AddMessage(f[2], Convert.ToDouble(f[3]), f[4]);
+                        break;
+                    case "EMOJI":
+                        if (!(SettingsImplementationChanges.ObjPlayerNote.TryGetValue(f[4], out var note) && note.IsMutePlayer))
+                            vm.Status = f[4] + " to " + f[2] + ": " + f[3];
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ModCommon.TraceLog("Error GameTable-OnTableMessage " + f[0] + " " + ex.Message);
+            }
+        }
+
+        void SetSeatColor(int seatNo, string color)
+        {
+            if (seatNo >= 1 && seatNo <= SeatList.Children.Count)
+                SeatList.Children[seatNo - 1].BackgroundColor = string.IsNullOrEmpty(color) ? Color.Transparent : Color.FromHex(color);
+        }
+
+        /// <summary>What the table's popups and overlays hand back: "FOLD", "CLOSETABLE", an emoji, the answers to
+        /// the tournament's offers, "DEPOSIT".</summary>
         void OnPopupCommand(params string[] args)
         {
-            if (args[0] == "FOLD")
+            if (args[0] == "EMOJI")
+            {
+                vm.Send("EMOJI\t" + TableId + "\t" + args[1] + "\t" + args[2] + "\n");
+            }
+            else if (args[0] == "DEPOSIT")
+            {
+                Navigation.PushModalAsync(new Cashier.CashierHomePage("DEPOSIT"));
+            }
+            else if (args[0] != "FOLD" && args[0] != "CLOSETABLE")
+            {
+                vm.Send(args[0] + "\t" + TableId + "\n");
+            }
+            else if (args[0] == "FOLD")
             {
                 vm.Fold();
             }
@@ -99,6 +171,34 @@ namespace MimeZo.Views.GameTables
         void OnBtnFold(VisualElement sender, EventArgs args)
         {
             var popup = new FoldCheckPopup();
+            popup.PopupCommand += OnPopupCommand;
+            PopupNavigation.Instance.PushAsync(popup, true);
+        }
+
+        void OnBtnHandHistory(VisualElement sender, EventArgs args)
+        {
+            new GameTablePopupViewModel { TableGameId = vm.Facts[6], TableGameType = "1", TableBetType = vm.Facts[9] };
+            PopupNavigation.Instance.PushAsync(new PlayerHandHistory { IsTourney = false }, true);
+        }
+
+        void OnBtnTableInfo(VisualElement sender, EventArgs args)
+        {
+            string[] f = vm.Facts;
+            PopupNavigation.Instance.PushAsync(new GameTableInfoPopup
+            {
+                BindingContext = new
+                {
+                    tableid = TableId, TableName = f[3], Min_Limit = Convert.ToDouble(f[7]), Max_Limit = Convert.ToDouble(f[8]), Rake = f[10], RakeCap = Convert.ToDouble(f[11]),
+                    ShowGameLimit = f[9] == "NL" ? "No Limit" : f[9] == "PL" ? "Pot Limit" : f[9],
+                    ShowGameType = Menu.GameTypeList.GameTypes.FirstOrDefault(g => g.GameId.ToString() == f[6]).Name,
+                }
+            }, true);
+        }
+
+        void OnSeatTapped(object sender, EventArgs args)
+        {
+            var seat = (Label)sender;
+            var popup = new ShowOtherProfileData { objEmoji = seat.Text, PlayerName = seat.Text, PlayerID = seat.Text, SeatNo = (SeatList.Children.IndexOf(seat) + 1).ToString(), ProfileURL = "" };
             popup.PopupCommand += OnPopupCommand;
             PopupNavigation.Instance.PushAsync(popup, true);
         }
@@ -132,6 +232,7 @@ namespace MimeZo.Views.GameTables
             disposed = true;
             vm.Dispose();
             MessagingCenter.Unsubscribe<App>(this, "ChangeTableTheme");
+            MessagingCenter.Unsubscribe<App, string[]>(this, "SetPlayerNoteColor");
         }
     }
 }

@@ -40,7 +40,7 @@ namespace MimeZo.Server
             return new JObject { ["RingGameTables"] = rows.Count > 0 ? rows : null };
         }
 
-        // JOINTABLE \t tableid -> JOINTABLE \t id \t SUCCESS \t name \t blinds \t players, then DEALCARDS; or JOINTABLE \t id \t FAIL \t reason
+        // JOINTABLE \t tableid -> JOINTABLE \t id \t SUCCESS \t name \t blinds \t players \t gameId \t minBuyIn \t maxBuyIn \t limit \t rake \t rakeCap, then DEALCARDS; or JOINTABLE \t id \t FAIL \t reason
         void JoinTable(Connection connection, string[] f)
         {
             string id = f.Length > 1 ? f[1] : "";
@@ -55,7 +55,8 @@ namespace MimeZo.Server
             if (!players.Any(p => (string)p == me))
                 players.Add(me);
             connection.Send(string.Join("\t", "JOINTABLE", id, "SUCCESS", Field(table, "name"),
-                Field(table, "smallBlind") + "/" + Field(table, "bigBlind"), string.Join(", ", players)));
+                Field(table, "smallBlind") + "/" + Field(table, "bigBlind"), string.Join(", ", players), Field(table, "gameId"),
+                Field(table, "minBuyIn"), Field(table, "maxBuyIn"), Field(table, "limit"), Field(table, "rake"), Field(table, "rakeCap")));
             int hand = LastHand[(int)table["tableid"]] = (LastHand.TryGetValue((int)table["tableid"], out int last) ? last : 0) + 1;
             Hands[id + " " + connection.UserEmail] = hand;
             connection.Send(string.Join("\t", "DEALCARDS", id, hand.ToString(), Card(), Card()));
@@ -84,6 +85,15 @@ namespace MimeZo.Server
             players?.FirstOrDefault(p => (string)p == (string)UserOf(connection)["name"])?.Remove();
             Hands.Remove(id + " " + connection.UserEmail);
             connection.Send("LEAVETABLE\t" + id);
+        }
+
+        // EMOJI \t tableid \t to \t emoji -> to the others seated there: EMOJI \t id \t to \t emoji \t from
+        void Emoji(Connection connection, string[] f)
+        {
+            var players = (JArray)FindTable(f[1])?["players"] ?? new JArray();
+            string me = (string)UserOf(connection)["name"];
+            foreach (var other in Connections.Where(c => c != connection && c.UserEmail != null && players.Any(p => (string)p == (string)UserOf(c)["name"])))
+                other.Send(string.Join("\t", "EMOJI", f[1], f[2], f[3], me));
         }
 
         /// <summary>The operator's console: closes a user's connections, as a lost network would.</summary>

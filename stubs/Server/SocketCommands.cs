@@ -24,6 +24,7 @@ namespace MimeZo.Server
             Commands["JOINTABLE"] = JoinTable;
             Commands["FOLD"] = Fold;
             Commands["LEAVETABLE"] = LeaveTable;
+            Commands["EMOJI"] = Emoji;
             Commands["REGISTERPLAYER"] = RegisterPlayer;
             Commands["UNREGISTERPLAYER"] = UnregisterPlayer;
         }

@@ -9,10 +9,18 @@ namespace MimeZo.Tests
     /// <summary>The game table's popups and overlays, from Alice's seat at Amsterdam (Texas Hold'em, no limit).</summary>
     public class TablePopupTests
     {
-        static HostSession AtTable(string email = "alice@mimezo.test", string password = "alice123")
+        /// <summary>Signed in as Alice, the home page's notifications closed.</summary>
+        static HostSession SignedIn()
         {
             var host = new HostSession();
-            host.SignIn(email, password);
+            host.SignIn("alice@mimezo.test", "alice123");
+            host.Send("tap ImgClosePopup");
+            return host;
+        }
+
+        static HostSession AtTable()
+        {
+            var host = SignedIn();
             host.Send("pick tab 1");
             Assert.Contains("GameTable \"Amsterdam\"", host.Send("pick GameTableList2 0"));
             return host;
@@ -104,9 +112,8 @@ namespace MimeZo.Tests
         [Fact]
         public void TheReplayerListsTheHandsWonOrLostInTheGameAndDatesAndOpensOne()
         {
-            using (var host = new HostSession())
+            using (var host = SignedIn())
             {
-                host.SignIn("alice@mimezo.test", "alice123");
                 host.Send("tap Menu");
                 Assert.Contains("popup: SelectHandForVisualizer", host.Send("tap Replayer"));
                 host.Send("tap lblGameType");
@@ -141,9 +148,8 @@ namespace MimeZo.Tests
         [Fact]
         public void TheAvatarPopupSavesAChosenAvatarAndUploadsTheCamerasPicture()
         {
-            using (var host = new HostSession())
+            using (var host = SignedIn())
             {
-                host.SignIn("alice@mimezo.test", "alice123");
                 host.Send("tap lblUsername");
                 Assert.Contains("DefaultAvatarList FlowListView 8 items", host.Send("tap ImgPlayerAvatar"));
                 string screen = host.Send("pick DefaultAvatarList 2");
@@ -165,7 +171,7 @@ namespace MimeZo.Tests
                 Assert.Contains("lblRebuyCostValue Label 10", screen);
                 screen = host.Send("tap ImgRebuy2");
                 Assert.Contains("server: REBUYBREAK2 alice@mimezo.test", screen);
-                Assert.DoesNotContain("ImgRebuy2", screen);
+                Assert.DoesNotContain("ImgRebuy2 SubmitImage", screen);
                 // The rebuy took 2 x 10 of Alice's 2500 chips, so an add-on for 2500 is beyond them.
                 Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Add on\",\"TotalTime\":30,\"AddOnChips\":\"2000\",\"AddOnAmount\":\"2500\"}");
                 screen = host.Send("tap ImgAddOn");

@@ -8,16 +8,20 @@ namespace MimeZo.ViewModels.GameTables
 {
     /// <summary>
     /// One table's state as the server tells it (JOINTABLE, DEALCARDS, HANDEND, LEAVETABLE), and the
-    /// player's commands to it. TableEvent tells the page: DEAL, HANDEND, LOST (the connection) or CLOSE.
+    /// player's commands to it. TableEvent tells the page: JOINED, DEAL, HANDEND, LOST (the connection) or CLOSE;
+    /// TableMessage hands it the table's other messages (offers, a winner notice, an emoji).
     /// </summary>
     public class GameTableViewModel : INotifyPropertyChanged, IDisposable
     {
         public event PropertyChangedEventHandler PropertyChanged;
         public event Action<string> TableEvent;
+        public event Action<string[]> TableMessage;
 
         readonly AsyncSocketClient socket = App.objMainUserViewModel.objAsyncSocketClient;
         public string TableId { get; }
         public int SeatedCount;
+        /// <summary>The JOINTABLE answer: the players, the game, buy-ins, limit and rake.</summary>
+        public string[] Facts;
 
         string tableName, tableInfo, players, handText, myCards, status;
         string tableDealCard = SettingsImplementationChanges.BACKCARDNAME, tableImage = SettingsImplementationChanges.TABLENAME;
@@ -47,7 +51,7 @@ namespace MimeZo.ViewModels.GameTables
             socket.ConnectionLost += OnConnectionLost;
         }
 
-        void Send(string line) => socket.SendCommand?.Execute(line);
+        public void Send(string line) => socket.SendCommand?.Execute(line);
 
         public void JoinTable() => Send("JOINTABLE\t" + TableId + "\n");
 
@@ -81,6 +85,8 @@ namespace MimeZo.ViewModels.GameTables
                         TableInfo = "Blinds " + fields[4];
                         Players = "Players: " + fields[5];
                         SeatedCount = fields[5].Split(',').Length;
+                        Facts = fields;
+                        TableEvent?.Invoke("JOINED");
                         break;
                     case "DEALCARDS":
                         HandText = "Hand #" + fields[2];
@@ -97,6 +103,9 @@ namespace MimeZo.ViewModels.GameTables
                         break;
                     case "LEAVETABLE":
                         TableEvent?.Invoke("CLOSE");
+                        break;
+                    default:
+                        TableMessage?.Invoke(fields);
                         break;
                 }
             }
