@@ -57,7 +57,7 @@ namespace MimeZo.Views.GameTables
                 switch (name)
                 {
                     case "JOINED":
-                        // A seat a player: the name, in the colour of the player's note.
+                        // A seat per player: the name, in the colour of the player's note.
                         SeatList.Children.Clear();
                         foreach (string player in vm.Facts[5].Split(',').Select(p => p.Trim()))
                         {
@@ -146,7 +146,15 @@ namespace MimeZo.Views.GameTables
         /// the tournament's offers, "DEPOSIT".</summary>
         void OnPopupCommand(params string[] args)
         {
-            if (args[0] == "EMOJI")
+            if (args[0] == "FOLD")
+            {
+                vm.Fold();
+            }
+            else if (args[0] == "CLOSETABLE")
+            {
+                Dashboard.Dashboard.Instance.CloseGameTable(this);
+            }
+            else if (args[0] == "EMOJI")
             {
                 vm.Send("EMOJI\t" + TableId + "\t" + args[1] + "\t" + args[2] + "\n");
             }
@@ -154,17 +162,9 @@ namespace MimeZo.Views.GameTables
             {
                 Navigation.PushModalAsync(new Cashier.CashierHomePage("DEPOSIT"));
             }
-            else if (args[0] != "FOLD" && args[0] != "CLOSETABLE")
+            else
             {
                 vm.Send(args[0] + "\t" + TableId + "\n");
-            }
-            else if (args[0] == "FOLD")
-            {
-                vm.Fold();
-            }
-            else if (args[0] == "CLOSETABLE")
-            {
-                Dashboard.Dashboard.Instance.CloseGameTable(this);
             }
         }
 
