@@ -30,7 +30,7 @@ namespace MimeZo.Tests
                 Assert.DoesNotContain("Cairo", screen);
                 Assert.Contains("lblFilterGame Label Texas Hold'em", host.Send("tap BtnFilterGames"));
                 host.Send("check chkHideFull");
-                screen = host.Send("tap BackgroungBG");
+                screen = host.Send("tap MainGrid");
                 Assert.Contains("GameTableList2 FlowListView 3 items", screen);
                 Assert.DoesNotContain("Essen", screen);
                 host.Send("tap BtnFilterGames");
@@ -163,7 +163,9 @@ namespace MimeZo.Tests
                 {
                     (await http.PostAsync(url + "/admin/drop", new StringContent("{\"UserEmail\":\"alice@mimezo.test\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
                 }
-                string screen = host.Send("wait 500");
+                Assert.Contains("lblNoInternet", host.Send("wait 500"));
+                // The no-internet notice lies over the table; under it the table offers to close.
+                string screen = host.Send("back");
                 Assert.Contains("Could not connect to server!!", screen);
                 screen = host.Send("tap ImgExit");
                 Assert.Contains("NewGameLobby", screen);
