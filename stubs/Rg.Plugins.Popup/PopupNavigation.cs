@@ -67,7 +67,11 @@ namespace Rg.Plugins.Popup.Services
         {
             stack.Remove(page);
             ((IPageController)page).SendDisappearing();
+            var proxy = page.Navigation as Xamarin.Forms.Internals.NavigationProxy;
+            var navigation = proxy?.Inner;
             page.Parent = null;
+            // A closing popup's code may still open a page: over the app's page, as while it showed.
+            if (proxy != null) proxy.Inner = navigation;
         }
     }
 }

@@ -49,6 +49,12 @@ namespace MimeZo.Tests
         }
 
         [Fact]
+        public void DepositInTheRegistrationOpensTheCashier()
+        {
+            Assert.Contains("modal: CashierHomePage", InLobby("carol@mimezo.test", "pick TourneyList2 0", "tap BtnRegister", "tap BtnDeposit"));
+        }
+
+        [Fact]
         public void AFreerollRegistersWithoutPaying()
         {
             string screen = InLobby("bob@mimezo.test", "pick TourneyList2 2", "tap BtnRegister", "tap BtnOk", "wait 300");
