@@ -26,6 +26,8 @@ namespace MimeZo.Views.Lobby
             ImgNoDataFound.SetBinding(IsVisibleProperty, "IsShowNoDataFoundIcon");
             Appearing += Page_Appearing;
             Disappearing += Page_Diappearing;
+            // The main page's menu tab opens and closes the menu, as on the other lobbies.
+            MessagingCenter.Subscribe<App>((App)Application.Current, "SetMenuOptionTabActive", (sender) => MenuOption_OnMenuClicked(!(MenuOption.IsVisible || IPhoneMenuOption.IsVisible)));
             
         }
         void OnTourneyBtnClicked(object sender, EventArgs e)
