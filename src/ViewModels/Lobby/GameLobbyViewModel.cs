@@ -38,7 +38,7 @@ namespace MimeZo.ViewModels.Lobby
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
 
-        /// <summary>The upcoming tournaments; null when the server gives none.</summary>
+        /// <summary>The server's tournaments (the home page keeps the upcoming ones); null when it gives none.</summary>
         public async Task<MTTTables> GetAllTournaments()
         {
             try
