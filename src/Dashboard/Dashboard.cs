@@ -46,10 +46,18 @@ namespace MimeZo.Views.Dashboard
             }
         }
 
-        /// <summary>An open table becomes the current tab.</summary>
+        /// <summary>An open table becomes the current tab; a running tournament's table comes as the server's facts
+        /// (tableid, TourID) and opens here.</summary>
         void ShowTable(object tableData)
         {
-            var table = (GameTable)tableData;
+            if (!(tableData is GameTable table))
+            {
+                string tableId = Convert.ToString(((dynamic)tableData).tableid);
+                if (!ModCommon.ActiveGameList.TryGetValue(tableId, out table))
+                {
+                    table = ModCommon.ActiveGameList[tableId] = new GameTable(tableId) { TourneyId = Convert.ToString(((dynamic)tableData).TourID) };
+                }
+            }
             if (!Children.Contains(table))
             {
                 Children.Add(table);

@@ -24,6 +24,8 @@ namespace MimeZo.Views.GameTables
         bool disposed, joined;
 
         public string TableId => vm.TableId;
+        /// <summary>The tournament, at a tournament's table.</summary>
+        public string TourneyId;
 
         /// <summary>Opens the table; it joins at the server when it first shows.</summary>
         public GameTable(string tableId)
@@ -178,12 +180,17 @@ namespace MimeZo.Views.GameTables
         void OnBtnHandHistory(VisualElement sender, EventArgs args)
         {
             new GameTablePopupViewModel { TableGameId = vm.Facts[6], TableGameType = "1", TableBetType = vm.Facts[9] };
-            PopupNavigation.Instance.PushAsync(new PlayerHandHistory { IsTourney = false }, true);
+            PopupNavigation.Instance.PushAsync(new PlayerHandHistory { IsTourney = TourneyId != null }, true);
         }
 
         void OnBtnTableInfo(VisualElement sender, EventArgs args)
         {
             string[] f = vm.Facts;
+            if (TourneyId != null)
+            {
+                PopupNavigation.Instance.PushAsync(new TourneyInfo { TourneyId = TourneyId, MyRank = f[12] }, true);
+                return;
+            }
             PopupNavigation.Instance.PushAsync(new GameTableInfoPopup
             {
                 BindingContext = new
@@ -205,7 +212,7 @@ namespace MimeZo.Views.GameTables
 
         void OnBtnSettings(VisualElement sender, EventArgs args)
         {
-            var popup = new GameTableSettingPopup(false, false) { IsPageOpen = true };
+            var popup = new GameTableSettingPopup(false, TourneyId != null) { IsPageOpen = true };
             popup.OnButtonClickEvent += (text, value) =>
             {
                 // The table plays by the confirmed settings from now on.

@@ -40,11 +40,31 @@ namespace MimeZo.Server
             return new JObject { ["RingGameTables"] = rows.Count > 0 ? rows : null };
         }
 
-        // JOINTABLE \t tableid -> JOINTABLE \t id \t SUCCESS \t name \t blinds \t players \t gameId \t minBuyIn \t maxBuyIn \t limit \t rake \t rakeCap, then DEALCARDS; or JOINTABLE \t id \t FAIL \t reason
+        /// <summary>A running tournament's table as a ring table of the players seated there, none to join; its "rank"
+        /// is the player's place by chips among those still in ("Rank:1/2").</summary>
+        JObject FindTourneyTable(string id, string email)
+        {
+            var tour = Tournaments.FirstOrDefault(t => (string)t["status"] == "Running" && t["tables"].Any(x => Field((JObject)x, "tableId") == id));
+            if (tour == null)
+                return null;
+            var seated = tour["players"].OfType<JObject>().Where(p => Field(p, "table") == id).ToList();
+            var inPlay = tour["players"].Where(p => (double)p["chips"] > 0).OrderByDescending(p => (double)p["chips"]).ToList();
+            var blinds = ((string)tour["tables"].First(x => Field((JObject)x, "tableId") == id)["blinds"]).Split('/');
+            return new JObject
+            {
+                ["tableid"] = int.Parse(id), ["name"] = tour["name"], ["gameId"] = 1, ["smallBlind"] = blinds[0], ["bigBlind"] = blinds[1],
+                ["minBuyIn"] = 0, ["maxBuyIn"] = 0, ["limit"] = "NL", ["rake"] = 0, ["rakeCap"] = 0, ["maxPlayers"] = seated.Count,
+                ["players"] = new JArray(seated.Select(p => FindUser((string)p["email"])?["name"] ?? p["email"])),
+                ["rank"] = "Rank:" + (inPlay.FindIndex(p => string.Equals((string)p["email"], email, StringComparison.OrdinalIgnoreCase)) + 1) + "/" + inPlay.Count,
+            };
+        }
+
+        // JOINTABLE \t tableid -> JOINTABLE \t id \t SUCCESS \t name \t blinds \t players \t gameId \t minBuyIn \t maxBuyIn \t limit \t rake \t rakeCap
+        // (\t rank at a tournament's table), then DEALCARDS; or JOINTABLE \t id \t FAIL \t reason
         void JoinTable(Connection connection, string[] f)
         {
             string id = f.Length > 1 ? f[1] : "";
-            var table = FindTable(id);
+            var table = FindTable(id) ?? FindTourneyTable(id, connection.UserEmail);
             var players = (JArray)table?["players"];
             string me = (string)UserOf(connection)["name"];
             if (table == null || (!players.Any(p => (string)p == me) && players.Count >= (int)table["maxPlayers"]))
@@ -56,7 +76,7 @@ namespace MimeZo.Server
                 players.Add(me);
             connection.Send(string.Join("\t", "JOINTABLE", id, "SUCCESS", Field(table, "name"),
                 Field(table, "smallBlind") + "/" + Field(table, "bigBlind"), string.Join(", ", players), Field(table, "gameId"),
-                Field(table, "minBuyIn"), Field(table, "maxBuyIn"), Field(table, "limit"), Field(table, "rake"), Field(table, "rakeCap")));
+                Field(table, "minBuyIn"), Field(table, "maxBuyIn"), Field(table, "limit"), Field(table, "rake"), Field(table, "rakeCap"), Field(table, "rank")).TrimEnd('\t'));
             int hand = LastHand[(int)table["tableid"]] = (LastHand.TryGetValue((int)table["tableid"], out int last) ? last : 0) + 1;
             Hands[id + " " + connection.UserEmail] = hand;
             connection.Send(string.Join("\t", "DEALCARDS", id, hand.ToString(), Card(), Card()));

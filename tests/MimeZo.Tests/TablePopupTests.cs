@@ -56,6 +56,37 @@ namespace MimeZo.Tests
         }
 
         [Fact]
+        public void AtATournamentsTableTheInfoIsTheTournamentsAndTheHistoryWaitsForTheHandsEnd()
+        {
+            using (var host = new HostSession())
+            {
+                host.SignIn("dave@mimezo.test", "dave123");
+                host.Send("tap ImgClosePopup");
+                host.Send("pick ActiveTourneyList 0");
+                Assert.Contains("modal: GameTable \"Night Owl\"", host.Send("tap ImgJoin"));
+                string screen = host.Send("tap BtnTableInfo");
+                Assert.Contains("server: API GetTourneyInfoData", screen);
+                Assert.Contains("Label My Position : \n    - Label 1/1", screen.Replace("\r", ""));
+                Assert.Contains("Label Prize Pool : \n    - Label 800", screen.Replace("\r", ""));
+                host.Send("tap ImgClosePopup");
+                Assert.Contains("chkAutoPostBlind CSTCheckBox Auto post blind off (disabled)", host.Send("tap BtnSettings"));
+                host.Send("back");
+                // Dealt in, the history lists the hands but opens none.
+                screen = host.Send("tap BtnHandHistory");
+                Assert.Contains("server: API GetTourneyHandHistory", screen);
+                Assert.DoesNotContain("GetTourneyHandDetailsData", screen);
+                host.Send("back");
+                host.Send("tap BtnFold");
+                host.Send("tap ImgConfirm");
+                screen = host.Send("tap BtnHandHistory");
+                Assert.Contains("server: API GetTourneyHandDetailsData", screen);
+                Assert.Contains("lblHandNumber Label Hand Id : 7001", screen);
+                Assert.Contains("lblTourId Label TID#504", screen);
+                Assert.Contains("LastHandDetailsListView ListView 2 rows", screen);
+            }
+        }
+
+        [Fact]
         public void TableInfoShowsTheTablesFactsUntilOk()
         {
             using (var host = AtTable())

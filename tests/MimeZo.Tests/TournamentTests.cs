@@ -106,6 +106,8 @@ namespace MimeZo.Tests
                 Assert.Contains("Tourney_TickOn", host.Send("pick ActiveTourneyList 0"));
                 screen = host.Send("tap ImgJoin");
                 Assert.Contains("server: API GetRunningTourneyData", screen);
+                Assert.Contains("server: JOINTABLE dave@mimezo.test", screen);
+                Assert.Contains("modal: GameTable \"Night Owl\"", screen);
                 Assert.DoesNotContain("AutoPopupTournament", screen);
             }
         }

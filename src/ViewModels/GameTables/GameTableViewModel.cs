@@ -20,7 +20,7 @@ namespace MimeZo.ViewModels.GameTables
         readonly AsyncSocketClient socket = App.objMainUserViewModel.objAsyncSocketClient;
         public string TableId { get; }
         public int SeatedCount;
-        /// <summary>The JOINTABLE answer: the players, the game, buy-ins, limit and rake.</summary>
+        /// <summary>The JOINTABLE answer: the players, the game, buy-ins, limit and rake; at a tournament's table, the player's rank.</summary>
         public string[] Facts;
 
         string tableName, tableInfo, players, handText, myCards, status;
@@ -93,12 +93,15 @@ namespace MimeZo.ViewModels.GameTables
                         MyCards = "Your cards: " + fields[3] + " " + fields[4];
                         Status = "";
                         IsInHand = true;
+                        ModCommon.TableCurrentHandNo = fields[2];
+                        ModCommon.IsPlayerHasCards = 1;
                         TableEvent?.Invoke("DEAL");
                         break;
                     case "HANDEND":
                         MyCards = "";
                         Status = fields[3];
                         IsInHand = false;
+                        ModCommon.IsPlayerHasCards = 0;
                         TableEvent?.Invoke("HANDEND");
                         break;
                     case "LEAVETABLE":
