@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using MimeZo.UtilityClasses;
 using MimeZo.WebCall;
@@ -10,9 +8,8 @@ using Xamarin.Forms;
 namespace MimeZo.ViewModels
 {
     /// <summary>Binding a mail to the account: the server mails a code to the address, and the code entered binds it.</summary>
-    public class LoginViewModel : INotifyPropertyChanged
+    public class LoginViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>Shows (true) or hides the named loader ("SENDEMAILOTP") while the server works.</summary>
         public event Action<string, bool> ShowHideRegistrationLoader;
 
@@ -27,12 +24,6 @@ namespace MimeZo.ViewModels
         public LoginViewModel()
         {
             SendEmailOTPEmailBinding = new Command(SendEmailOTP);
-        }
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
 
         static async System.Threading.Tasks.Task<JObject> Call(string api, object request)

@@ -1,7 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.UtilityClasses;
 using MimeZo.Models;
@@ -19,9 +17,8 @@ namespace MimeZo.ViewModels
     /// The signed-in player: the values the server gives at sign-in and in CREDITINFO, and the
     /// socket to the game server.
     /// </summary>
-    public class MainUserViewModel : INotifyPropertyChanged
+    public class MainUserViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>Raised with the text of each message the server's administrator sends.</summary>
         public event Action<string> DisplayAdminMessages;
 
@@ -40,7 +37,7 @@ namespace MimeZo.ViewModels
         public bool isBackBtnVisible { get; set; }
 
         double playerChip, playerTourneyChips, vipChips;
-        public double PlayerChip { get => playerChip; set => Set(ref playerChip, value); }
+        public double PlayerChip { get => playerChip; set { Set(ref playerChip, value); OnPropertyChanged(nameof(PlayerChipDisplay)); } }
         public double PlayerTourneyChips { get => playerTourneyChips; set => Set(ref playerTourneyChips, value); }
         public double VIPChips { get => vipChips; set => Set(ref vipChips, value); }
         /// <summary>The chips as shown beside a price.</summary>
@@ -79,16 +76,6 @@ namespace MimeZo.ViewModels
 
         string profileImageSource;
         public string ProfileImageSource { get => profileImageSource; set => Set(ref profileImageSource, value); }
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-            if (name == nameof(PlayerChip))
-            {
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(PlayerChipDisplay)));
-            }
-        }
 
         /// <summary>
         /// Connects to the game server and signs in. Returns null when the server accepts, else

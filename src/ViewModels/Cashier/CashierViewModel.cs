@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.Models;
 using MimeZo.UtilityClasses;
@@ -18,25 +16,13 @@ namespace MimeZo.ViewModels.Cashier
     /// The cashier: the player's balances, transactions, saved banks and pending withdrawals from the
     /// server, and the deposit, withdrawal and KYC requests sent to it.
     /// </summary>
-    public class CashierViewModel : INotifyPropertyChanged
+    public class CashierViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
-
         /// <summary>A saved bank; the two opacities show its radio image as chosen (ImageOpacity2 = 1) or not.</summary>
-        public class AllBanks : INotifyPropertyChanged
+        public class AllBanks : ChoiceRow
         {
-            public event PropertyChangedEventHandler PropertyChanged;
-            double imageOpacity1, imageOpacity2;
             public string MyBankName { get; set; }
             public string BankID { get; set; }
-            public double ImageOpacity1 { get => imageOpacity1; set { imageOpacity1 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity1))); } }
-            public double ImageOpacity2 { get => imageOpacity2; set { imageOpacity2 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity2))); } }
         }
 
         /// <summary>What the server gives for the cashier's sections.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.Models;
@@ -11,16 +10,14 @@ using Xamarin.Forms;
 namespace MimeZo.ViewModels.GameTables
 {
     /// <summary>The binding context of the game table's popups.</summary>
-    public class GameTablePopupViewModel : INotifyPropertyChanged
+    public class GameTablePopupViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
         T Get<T>([CallerMemberName] string name = null) => values.TryGetValue(name, out var v) ? (T)v : default;
 
         void Set(object value, [CallerMemberName] string name = null)
         {
             values[name] = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            OnPropertyChanged(name);
         }
 
         readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();

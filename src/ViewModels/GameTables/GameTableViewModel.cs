@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using MimeZo.UtilityClasses;
 using MimeZo.WebCall;
 
@@ -11,9 +9,8 @@ namespace MimeZo.ViewModels.GameTables
     /// player's commands to it. TableEvent tells the page: JOINED, DEAL, HANDEND, LOST (the connection) or CLOSE;
     /// TableMessage hands it the table's other messages (offers, a winner notice, an emoji).
     /// </summary>
-    public class GameTableViewModel : INotifyPropertyChanged, IDisposable
+    public class GameTableViewModel : BaseViewModel, IDisposable
     {
-        public event PropertyChangedEventHandler PropertyChanged;
         public event Action<string> TableEvent;
         public event Action<string[]> TableMessage;
 
@@ -36,12 +33,6 @@ namespace MimeZo.ViewModels.GameTables
         public string TableDealCard { get => tableDealCard; set => Set(ref tableDealCard, value); }
         public string TableImage { get => tableImage; set => Set(ref tableImage, value); }
         public bool IsInHand { get => isInHand; set => Set(ref isInHand, value); }
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
 
         public GameTableViewModel(string tableId)
         {

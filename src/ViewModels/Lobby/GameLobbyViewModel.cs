@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using MimeZo.Models;
@@ -14,9 +12,8 @@ namespace MimeZo.ViewModels.Lobby
     public enum LeaderBoardTypes { FreePlay, Weekly }
 
     /// <summary>The lobbies' data from the server.</summary>
-    public class GameLobbyViewModel : INotifyPropertyChanged
+    public class GameLobbyViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>Asks the page to reload its tournament list.</summary>
         public event Action UpdateTournamentLobby;
 
@@ -31,12 +28,6 @@ namespace MimeZo.ViewModels.Lobby
             UpdateTournamentLobby?.Invoke();
             IsRefreshing = false;
         });
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
 
         /// <summary>The server's tournaments (the home page keeps the upcoming ones); null when it gives none.</summary>
         public async Task<MTTTables> GetAllTournaments()

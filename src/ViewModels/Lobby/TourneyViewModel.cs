@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using MimeZo.Models;
@@ -16,10 +14,8 @@ namespace MimeZo.ViewModels.Lobby
 {
     /// <summary>The tournament lobby: the server's tournaments of the chosen game type ("ALL", "TEXAS", "OMAHA")
     /// that pass the filter.</summary>
-    public class TourneyViewModel : INotifyPropertyChanged
+    public class TourneyViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
         ObservableCollection<TourneyClass> items = new ObservableCollection<TourneyClass>();
         bool isRefreshing, isBusy, isVisibleGestureAnimation, isShowNoDataFoundIcon;
         public ObservableCollection<TourneyClass> Items { get => items; set => Set(ref items, value); }
@@ -28,12 +24,6 @@ namespace MimeZo.ViewModels.Lobby
         public bool IsVisibleGestureAnimation { get => isVisibleGestureAnimation; set => Set(ref isVisibleGestureAnimation, value); }
         public bool IsShowNoDataFoundIcon { get => isShowNoDataFoundIcon; set => Set(ref isShowNoDataFoundIcon, value); }
         public ICommand RefreshCommand => new Command(() => RePopulateTourney(AnimationCLS.Tourneystatus));
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
 
         public async void RePopulateTourney(string GameType)
         {

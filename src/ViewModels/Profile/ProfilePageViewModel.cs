@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.Models;
 using MimeZo.UtilityClasses;
@@ -18,26 +16,14 @@ namespace MimeZo.ViewModels.Profile
     /// The profile page and its settings popups: the player's name and picture, the settings as stored on the
     /// device, the choices the popups list, and the player's feedback.
     /// </summary>
-    public class ProfilePageViewModel : INotifyPropertyChanged
+    public class ProfilePageViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
-
         /// <summary>A row of a settings list (a sound, a colour): ImageOpacity2 = 1 is ticked, ImageOpacity1 = 1 not.</summary>
-        public class AllSoundType : INotifyPropertyChanged
+        public class AllSoundType : ChoiceRow
         {
-            public event PropertyChangedEventHandler PropertyChanged;
-            double opacity1, opacity2;
             public string SoundID { get; set; }
             public string SoundName { get; set; }
             public string BackColor { get; set; }
-            public double ImageOpacity1 { get => opacity1; set { opacity1 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity1))); } }
-            public double ImageOpacity2 { get => opacity2; set { opacity2 = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImageOpacity2))); } }
         }
 
         /// <summary>A table, face-card or back-card theme.</summary>

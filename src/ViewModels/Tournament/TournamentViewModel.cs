@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MimeZo.Models;
 using MimeZo.UtilityClasses;
@@ -14,10 +12,8 @@ namespace MimeZo.ViewModels.Tournament
     public delegate void RegisterCommandDelegate();
 
     /// <summary>A tournament: its details from the server, and the player's registration status and tickets.</summary>
-    public class TournamentViewModel : INotifyPropertyChanged
+    public class TournamentViewModel : BaseViewModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
         public TournamentViewModel(int TourID)
         {
             this.TourID = TourID;
@@ -41,12 +37,6 @@ namespace MimeZo.ViewModels.Tournament
         public string TicketName { get => ticketName; set => Set(ref ticketName, value); }
         public string RegisterTicketNote { get => registerTicketNote; set => Set(ref registerTicketNote, value); }
         public TournamentInfo Details { get => details; set => Set(ref details, value); }
-
-        void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
 
         async Task<T> Call<T>(string api, long TourID)
         {
