@@ -28,8 +28,7 @@ namespace MimeZo.UtilityClasses
     public class UTCDateTimeToDeviceDateTimeConverterClubMTT : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
-            value is DateTime d ? d.ToLocalTime()
-            : value is string s && DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out d) ? d.ToLocalTime().ToString("dd MMM HH:mm", CultureInfo.InvariantCulture) : value;
+            value is DateTime d || value is string s && DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out d) ? d.ToLocalTime().ToString("dd MMM HH:mm", CultureInfo.InvariantCulture) : value;
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }
 
