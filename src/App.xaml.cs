@@ -18,6 +18,8 @@ namespace MimeZo
         public App()
         {
             InitializeComponent();
+            // The stored language, for the sign-in page and for the language asked for at start alike.
+            Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = new System.Globalization.CultureInfo(UtilityClasses.SettingsImplementationChanges.Lang);
             objMainUserViewModel = new MainUserViewModel();
             MainPage = new LoginPage(new MainTabPage());
             // "Ask for the language at start" (general settings): the language is chosen before signing in.

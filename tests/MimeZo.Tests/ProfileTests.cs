@@ -81,7 +81,7 @@ namespace MimeZo.Tests
         }
 
         [Fact]
-        public void AskingForTheLanguageAtStartShowsTheChoiceBeforeSignIn()
+        public void AskingForTheLanguageAtStartShowsTheChoiceBeforeSignInInTheStoredLanguage()
         {
             string home;
             using (var host = new HostSession())
@@ -92,12 +92,18 @@ namespace MimeZo.Tests
                 host.Send("tap General");
                 host.Send("tap lblExit");
                 host.Send("tap lblSaveButton");
+                host.Send("tap Language");
+                host.Send("tap HindiBtn");
+                host.Send("tap lblSaveButton");
+                Assert.Contains("app closed", host.Send("tap ImgYes"));
             }
             using (var host = new HostSession(home))
             {
                 Assert.Contains("popup: LanguagePopup", host.Start);
-                host.Send("tap HindiBtn");
-                Assert.Contains("screen: LoginPage", host.Send("tap lblConfirm"));
+                Assert.Contains("LanguageLbl Label भाषा", host.Start);
+                string login = host.Send("tap lblConfirm");
+                Assert.Contains("screen: LoginPage", login);
+                Assert.Contains("btnLogin Button लॉग इन करें", login);
             }
         }
 
