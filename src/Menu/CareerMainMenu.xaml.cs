@@ -310,7 +310,7 @@ namespace MimeZo.Views.Menu
 
 
         /// <summary>
-        /// These two entries reset only Texas, Omaha and the other tournament entry before marking
+        /// The tournament entries, like the ring-game ones, reset every other entry before marking
         /// themselves.
         /// </summary>
         void OnGlobalSNGClick(object sender, EventArgs args)
@@ -328,6 +328,21 @@ namespace MimeZo.Views.Menu
 
                 RB_MTTGTImage.Opacity = 1;
                 RB_MTTGTImage1.Opacity = 0;
+
+                RB_TRIT.Opacity = 1;
+                RB_TRIT1.Opacity = 0;
+
+                RB_ORIT.Opacity = 1;
+                RB_ORIT1.Opacity = 0;
+
+                RB_O5Card.Opacity = 1;
+                RB_O5Card1.Opacity = 0;
+
+                RB_ORIT5Card.Opacity = 1;
+                RB_ORIT5Card1.Opacity = 0;
+
+                RB_O6Card.Opacity = 1;
+                RB_O6Card1.Opacity = 0;
             }
 
             ClubItemClicked("GlobalSNG");
@@ -348,6 +363,21 @@ namespace MimeZo.Views.Menu
 
                 RB_SNGGTImage.Opacity = 1;
                 RB_SNGGTImage1.Opacity = 0;
+
+                RB_TRIT.Opacity = 1;
+                RB_TRIT1.Opacity = 0;
+
+                RB_ORIT.Opacity = 1;
+                RB_ORIT1.Opacity = 0;
+
+                RB_O5Card.Opacity = 1;
+                RB_O5Card1.Opacity = 0;
+
+                RB_ORIT5Card.Opacity = 1;
+                RB_ORIT5Card1.Opacity = 0;
+
+                RB_O6Card.Opacity = 1;
+                RB_O6Card1.Opacity = 0;
             }
 
             ClubItemClicked("GlobalMTT");

@@ -46,6 +46,17 @@ namespace MimeZo.UtilityClasses
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }
 
+    /// <summary>A career session's start as its local date (the row template asks for the "Date").</summary>
+    public class ReportDateAndTime : DateTimeToDateConverter
+    {
+    }
+
+    /// <summary>A career session's balance as its colour: a gain green, a loss red.</summary>
+    public class ReportChipsColor : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => System.Convert.ToDouble(value ?? 0) < 0 ? Color.FromHex("#FF5050") : Color.FromHex("#39B54A");
+    }
+
     /// <summary>An account number with all but its last four digits hidden.</summary>
     public class AccountNumberConverter : IValueConverter
     {

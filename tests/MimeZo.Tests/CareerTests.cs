@@ -16,15 +16,19 @@ namespace MimeZo.Tests
                 Assert.Contains("modal: Career", texas);
                 Assert.Contains("SessionList ListView 2 rows", texas);
                 Assert.Contains("- Label S1014", texas);
+                Assert.Matches(@"row 1:\s+- Label \d\d Nov 2026\s+- Label S1014", texas);
                 string omaha = host.Send("tap Omaha");
                 Assert.Contains("SessionList ListView 1 rows", omaha);
                 Assert.Contains("- Label S1022", omaha);
                 Assert.Contains("RB_OmahaImageLB1 Image RadioBtn2", omaha);
+                host.Send("tap PLO5");
                 host.Send("tap Tournament");
                 Assert.Contains("- Label T2007", host.Send("tap SNG"));
                 Assert.Contains("SessionList ListView 0 rows", host.Send("tap MTT"));
+                Assert.DoesNotContain("RadioBtn2", host.Send("tap Ring Game"));
                 Assert.Contains("popup: CareerNotice", host.Send("tap ImgNotice"));
                 Assert.Contains("modal: Career", host.Send("tap ImgConfirm"));
+                Assert.Contains("modal: ProfilePage", host.Send("tap IconBack"));
             }
         }
 
