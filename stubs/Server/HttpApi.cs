@@ -8,7 +8,8 @@ using Newtonsoft.Json.Linq;
 namespace MimeZo.Server
 {
     /// <summary>HTTP: POST /api/{name} (JSON in, JSON out, one handler per name), POST /admin/push (the
-    /// operator's console), and a small HTML page for any other GET (the site's pages a WebView opens).</summary>
+    /// operator's console), GET of an uploaded profile picture, and a small HTML page for any other GET (the
+    /// site's pages a WebView opens).</summary>
     public partial class GameServer
     {
         delegate JToken ApiHandler(JObject request);
@@ -95,6 +96,11 @@ namespace MimeZo.Server
                     HandleAdminPush(context);
                 else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/drop", StringComparison.OrdinalIgnoreCase))
                     WriteJson(response, 200, new JObject { ["dropped"] = Drop((string)ReadBody(context.Request)["UserEmail"] ?? "") });
+                else if (method == "GET" && ProfilePictures.TryGetValue(path, out var picture))
+                {
+                    response.ContentType = "image/jpeg";
+                    response.OutputStream.Write(picture);
+                }
                 else if (method == "GET" || method == "HEAD")
                     WritePage(response, path);
                 else

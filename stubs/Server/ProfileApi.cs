@@ -11,6 +11,9 @@ namespace MimeZo.Server
         /// <summary>Codes mailed for binding a mail, by user: (address, code).</summary>
         readonly Dictionary<string, (string Email, string Code)> MailCodes = new Dictionary<string, (string, string)>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>Uploaded pictures, by the address UploadProfileImage answers.</summary>
+        readonly System.Collections.Concurrent.ConcurrentDictionary<string, byte[]> ProfilePictures = new();
+
         static JObject Status(bool ok, string message) => new JObject { ["statusCode"] = ok, ["message"] = message };
 
         JToken ProfileImageOf(JObject user) => new JObject { ["ProfileImage"] = (string)user["profileImage"] ?? "DefaultAvatar25" };
@@ -26,13 +29,14 @@ namespace MimeZo.Server
             return ProfileImageOf(user);
         }
 
-        // UploadProfileImage {"UserEmail","Image" (Base64)} -> {"ProfileImage"}: the picture's address
+        // UploadProfileImage {"UserEmail","Image" (Base64)} -> {"ProfileImage"}: the picture's address, where a GET returns it
         JToken UploadProfileImage(JObject request)
         {
             var user = RequireUser(request);
-            try { Convert.FromBase64String((string)request["Image"] ?? ""); }
+            string path = "/profileimages/" + user["userId"] + ".jpg";
+            try { ProfilePictures[path] = Convert.FromBase64String((string)request["Image"] ?? ""); }
             catch (FormatException) { throw new ApiError(400, "bad image"); }
-            user["profileImage"] = BaseUrl + "/profileimages/" + user["userId"] + ".jpg";
+            user["profileImage"] = BaseUrl + path;
             return ProfileImageOf(user);
         }
 
