@@ -25,6 +25,9 @@ namespace MimeZo.Views.Cashier
             this.vm = vm;
             BindingContext = vm;
             InitializeComponent();
+            // Opened again: the documents the view model keeps, which Submit sends.
+            KYCDocument1.Source = vm.KYCDocument1 ?? "AddFiles";
+            KYCDocument2.Source = vm.KYCDocument2 ?? "AddFiles";
         }
 
         async void OnBtnClosePopup(object sender, EventArgs args)

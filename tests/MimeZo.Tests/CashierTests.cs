@@ -116,6 +116,9 @@ namespace MimeZo.Tests
                 screen = host.Send("tap LblSubmitButton");
                 Assert.Contains("toast: KYC documents uploaded.", screen);
                 Assert.Contains("KYC: Submitted, awaiting verification", screen);
+                screen = host.Send("tap btnUploadKYC");
+                Assert.Contains("KYCDocument1 Image " + host.Home, screen);
+                Assert.Contains("KYCDocument2 Image " + host.Home, screen);
             }
         }
     }
