@@ -212,8 +212,9 @@ namespace MimeZo.Views.Cashier
                     TextColor = Xamarin.Forms.Color.White
                 };
                 Grid.SetColumn(dateLabel, 1);
-                // The converter runs before stringFormat and gives the local time as text, as the
-                // app's other dates read ("05 Mar 15:07"), which stringFormat leaves as it is.
+                // The converter runs before stringFormat, so the format applies to the converted
+                // value. The backslash keeps the colon between hours and minutes literal, giving
+                // for example "Mar 05, 2024 - 03:07 PM".
                 dateLabel.SetBinding(Label.TextProperty, new Binding(
                     "TransDate",
                     converter: (IValueConverter)FindStaticResource("utcdateTimeToDateConverter"),

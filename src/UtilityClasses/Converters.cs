@@ -32,6 +32,12 @@ namespace MimeZo.UtilityClasses
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }
 
+    /// <summary>A time the server gives in UTC, as the device's local time, for a format of the caller's own.</summary>
+    public class UTCDateTimeToDeviceDateTimeConverter : OneWayConverter
+    {
+        public override object Convert(object value, Type t, object p, CultureInfo c) => value is DateTime d ? d.ToLocalTime() : value;
+    }
+
     /// <summary>A tournament's status ("Registering", "Announced" ...) as its status image.</summary>
     public class TournamentsStatusConverterTournament : IValueConverter
     {
