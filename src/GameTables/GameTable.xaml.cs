@@ -39,7 +39,7 @@ namespace MimeZo.Views.GameTables
             ObjTourneyAddOnRebuyView.PopupCommand += OnPopupCommand;
             ObjTourneyDealDetailsView.PopupCommand += OnPopupCommand;
             MessagingCenter.Subscribe<App, string[]>(this, "SetPlayerNoteColor", (sender, args) => SetSeatColor(Convert.ToInt32(args[0]), args[1]));
-            MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", sender => vm.TableImage = SettingsImplementationChanges.TABLENAME);
+            MessagingCenter.Subscribe<App>(this, "ChangeTableTheme", sender => { vm.TableImage = SettingsImplementationChanges.TABLENAME; vm.TableDealCard = SettingsImplementationChanges.BACKCARDNAME; });
         }
 
         protected override void OnAppearing()
@@ -106,7 +106,7 @@ namespace MimeZo.Views.GameTables
             }
         }
 
-        /// <summary>The server's offers and notices to this table; an emoji from a player not muted.</summary>
+        /// <summary>The server's offers and notices to this table; an emoji from a player not muted, unless emoticons are off.</summary>
         void OnTableMessage(string[] f)
         {
             try
@@ -127,7 +127,7 @@ namespace MimeZo.Views.GameTables
                         ObjTournamentWinnerView.AddMessage(f[2], Convert.ToDouble(f[3]), f[4]);
                         break;
                     case "EMOJI":
-                        if (!(SettingsImplementationChanges.ObjPlayerNote.TryGetValue(f[4], out var note) && note.IsMutePlayer))
+                        if (!SettingsImplementationChanges.DisableEmoticons && !(SettingsImplementationChanges.ObjPlayerNote.TryGetValue(f[4], out var note) && note.IsMutePlayer))
                             vm.Status = f[4] + " to " + f[2] + ": " + f[3];
                         break;
                 }
@@ -179,7 +179,7 @@ namespace MimeZo.Views.GameTables
 
         void OnBtnHandHistory(VisualElement sender, EventArgs args)
         {
-            new GameTablePopupViewModel { TableGameId = vm.Facts[6], TableGameType = "1", TableBetType = vm.Facts[9] };
+            new GameTablePopupViewModel { TableGameId = vm.Facts[6], TableGameType = ModCommon.IsPlayMoneyUser ? "2" : "1", TableBetType = vm.Facts[9] };
             PopupNavigation.Instance.PushAsync(new PlayerHandHistory { IsTourney = TourneyId != null }, true);
         }
 

@@ -3,6 +3,7 @@ namespace MimeZo.Models
     /// <summary>The hand history's request: the player's hands at a kind of table, or one hand.</summary>
     public class HandHistoryFilter
     {
+        public string UserEmail { get; set; }
         public string StartDate { get; set; }
         public string EndDate { get; set; }
         public string Currency { get; set; }

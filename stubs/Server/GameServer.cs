@@ -117,6 +117,8 @@ namespace MimeZo.Server
             int sent = 0;
             lock (Sync)
             {
+                if (line.StartsWith("REBUYADDON\t"))
+                    Offers[userEmail] = JObject.Parse(line.Split('\t')[2]);
                 foreach (var c in Connections)
                     if (c.UserEmail != null && string.Equals(c.UserEmail, userEmail, StringComparison.OrdinalIgnoreCase)
                         && c.Send(line))

@@ -79,10 +79,11 @@ namespace MimeZo.Server
                 Field(table, "minBuyIn"), Field(table, "maxBuyIn"), Field(table, "limit"), Field(table, "rake"), Field(table, "rakeCap"), Field(table, "rank")).TrimEnd('\t'));
             int hand = LastHand[(int)table["tableid"]] = (LastHand.TryGetValue((int)table["tableid"], out int last) ? last : 0) + 1;
             Hands[id + " " + connection.UserEmail] = hand;
-            connection.Send(string.Join("\t", "DEALCARDS", id, hand.ToString(), Card(), Card()));
+            connection.Send(string.Join("\t", "DEALCARDS", id, hand.ToString(), string.Join("\t", Cards(2))));
         }
 
-        string Card() => "23456789TJQKA"[Deck.Next(13)].ToString() + "cdhs"[Deck.Next(4)];
+        /// <summary>A hand's cards, from one shuffled deck: none twice.</summary>
+        IEnumerable<string> Cards(int count) => "23456789TJQKA".SelectMany(r => "cdhs".Select(s => r + "" + s)).OrderBy(c => Deck.Next()).Take(count);
 
         // FOLD \t tableid -> HANDEND \t id \t hand \t text
         void Fold(Connection connection, string[] f)

@@ -22,9 +22,9 @@ namespace MimeZo.Server
             Apis["GetTourneyInfoData"] = r => Popups["tourneyInfo"][(string)r["TourId"] ?? ""] ?? throw new ApiError(404, "unknown tournament");
             Apis["GetProfileDataOnTable"] = r => Popups["profiles"].OfType<JProperty>().FirstOrDefault(p => p.Name == (string)r["UserId"] || (string)p.Value["Name"] == (string)r["UserId"])?.Value ?? throw new ApiError(404, "unknown player");
             Apis["SaveComplaint"] = SaveComplaint;
-            Commands["REBUYBREAK1"] = (c, f) => BuyChips(c, f, "rebuyCost", 1);
-            Commands["REBUYBREAK2"] = (c, f) => BuyChips(c, f, "rebuyCost", 2);
-            Commands["ADDON"] = (c, f) => BuyChips(c, f, "addOnCost", 1);
+            Commands["REBUYBREAK1"] = (c, f) => BuyChips(c, f, "RubuyCost", 1);
+            Commands["REBUYBREAK2"] = (c, f) => BuyChips(c, f, "RubuyCost", 2);
+            Commands["ADDON"] = (c, f) => BuyChips(c, f, "AddOnAmount", 1);
             Commands["ICMACCEPT"] = DealAnswer;
             Commands["ICMDECLINED"] = DealAnswer;
         }
@@ -39,10 +39,12 @@ namespace MimeZo.Server
             return d;
         }
 
-        /// <summary>The hands of a kind of cash table in the date range, or of a kind of tournament table; latest first.</summary>
+        /// <summary>The user's hands of a kind of cash table in the date range, or of a kind of tournament table, with the
+        /// user's cards; latest first.</summary>
         JToken HandList(JObject r, bool tourney)
         {
-            var hands = HistoryHands.Where(h => (int)h["gameId"] == (int?)r["GameId"] && (int)h["cashType"] == (int?)r["CashType"] && (h["tourId"] != null) == tourney);
+            var user = RequireUser(r);
+            var hands = HistoryHands.Where(h => h["playerCards"][(string)user["email"]] != null && (int)h["gameId"] == (int?)r["GameId"] && (int)h["cashType"] == (int?)r["CashType"] && (h["tourId"] != null) == tourney);
             if (!tourney)
             {
                 DateTime from = RequestDate(r, "StartDate"), to = RequestDate(r, "EndDate");
@@ -51,11 +53,11 @@ namespace MimeZo.Server
             var rows = new JArray();
             foreach (var h in hands.OrderByDescending(h => (int)h["handNumber"]))
             {
-                var row = new JObject { ["HandNumber"] = h["handNumber"], ["PlayerName"] = h["playerName"], ["Blinds"] = h["blinds"] };
+                var row = new JObject { ["HandNumber"] = h["handNumber"], ["PlayerName"] = user["name"], ["Blinds"] = h["blinds"] };
                 row[tourney ? "HandGameId" : "GameId"] = h["gameId"];
                 if (tourney)
                     row["TourId"] = h["tourId"];
-                var mine = ((string)h["playerCards"]).Split(',');
+                var mine = ((string)h["playerCards"][(string)user["email"]]).Split(',');
                 for (int i = 0; i < mine.Length; i++)
                     row["MyCard" + (i + 1)] = mine[i];
                 var board = ((string)h["board"]).Split(',');
@@ -110,14 +112,18 @@ namespace MimeZo.Server
             return new JObject { ["Message"] = "Thank you. Your report about " + r["ComplaintUserName"] + " has been sent." };
         }
 
-        // REBUYBREAK1|REBUYBREAK2|ADDON \t tableId: the chips' price is taken from the player's balance
+        /// <summary>The last rebuy or add-on offer pushed to each user (REBUYADDON), whose price the answer pays.</summary>
+        readonly Dictionary<string, JObject> Offers = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
+
+        // REBUYBREAK1|REBUYBREAK2|ADDON \t tableId: the offer's price is taken from the player's balance; a refusal
+        // comes as an admin message
         void BuyChips(Connection connection, string[] f, string price, int times)
         {
             var user = UserOf(connection);
-            double cost = (double)Popups["offer"][price] * times;
-            if ((double)user["chips"] < cost)
+            double? cost = (double?)Offers.GetValueOrDefault(connection.UserEmail)?[price] * times;
+            if (cost == null || (double)user["chips"] < cost)
             {
-                connection.Send("ERROR\t" + f[0] + "\tNot enough chips");
+                connection.Send("ADMINMSG\t" + (cost == null ? "Nothing is on offer" : "Not enough chips for this offer"));
                 return;
             }
             user["chips"] = (double)user["chips"] - cost;

@@ -96,13 +96,13 @@ namespace MimeZo.Server
             return new JArray(tickets.Select(t => new JObject { ["TicketNo"] = t }));
         }
 
-        // GetRunningTourneyData {"UserEmail","TournamentId"} -> the player's table in that tournament
+        // GetRunningTourneyData {"UserEmail","TournamentId"} -> the player's table in that tournament, or {"error"} if not seated there
         JToken GetRunningTourneyData(JObject request)
         {
             var tour = RequireTournament(request);
             var player = PlayerIn(tour, (string)request["UserEmail"]);
             if ((string)tour["status"] != "Running" || player?["table"] == null)
-                throw new ApiError(404, "not seated in this tournament");
+                return new JObject { ["error"] = "not seated in this tournament" };
             return new JObject
             {
                 ["tableid"] = player["table"], ["TourID"] = tour["tourId"], ["TableName"] = tour["name"], ["IsTourney"] = true,

@@ -27,7 +27,7 @@ namespace MimeZo.Tests
         }
 
         /// <summary>The operator's console pushes a line to the user; returns the screen once it has come.</summary>
-        static string Push(HostSession host, string email, params string[] fields)
+        internal static string Push(HostSession host, string email, params string[] fields)
         {
             string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
             var body = JsonConvert.SerializeObject(new { UserEmail = email, Message = string.Join("\t", fields) });
@@ -83,6 +83,11 @@ namespace MimeZo.Tests
                 Assert.Contains("lblHandNumber Label Hand Id : 7001", screen);
                 Assert.Contains("lblTourId Label TID#504", screen);
                 Assert.Contains("LastHandDetailsListView ListView 2 rows", screen);
+                // The list is Dave's own: his name and his cards, not Alice's.
+                screen = host.Send("tap Hand History");
+                Assert.Contains("- Label Dave", screen);
+                Assert.Contains("- Image KS", screen);
+                Assert.DoesNotContain("- Image 7H", screen);
             }
         }
 
@@ -119,6 +124,12 @@ namespace MimeZo.Tests
                 screen = host.Send("pick EmojiItemList 2");
                 Assert.Contains("server: EMOJI alice@mimezo.test", screen);
                 Assert.DoesNotContain("popup:", screen);
+                // Another player's emoji shows, until emoticons are disabled.
+                Assert.Contains("lblStatus Label Bob to Alice: wink", Push(host, "alice@mimezo.test", "EMOJI", "1", "Alice", "wink", "Bob"));
+                host.Send("tap BtnSettings");
+                host.Send("check chkEmoji");
+                host.Send("tap ImgClosePopup");
+                Assert.DoesNotContain("Bob to Alice: smile", Push(host, "alice@mimezo.test", "EMOJI", "1", "Alice", "smile", "Bob"));
             }
         }
 
@@ -210,6 +221,9 @@ namespace MimeZo.Tests
                 Assert.DoesNotContain("server: ADDON", screen);
                 Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Add on\",\"TotalTime\":30,\"AddOnChips\":\"2000\",\"AddOnAmount\":\"20\"}");
                 Assert.Contains("server: ADDON alice@mimezo.test", host.Send("tap ImgAddOn"));
+                // The server charges the offer's price: 2 x 1500 is beyond Alice's chips, and its refusal shows.
+                Push(host, "alice@mimezo.test", "REBUYADDON", "1", "{\"HeaderText\":\"Rebuy\",\"TotalTime\":30,\"EligibleBalance\":\"2460\",\"RubuyCost\":\"1500\",\"ChipsToAdded\":\"1000\",\"TotalRebuys\":\"2\"}");
+                Assert.Contains("toast: Not enough chips for this offer", host.Send("tap ImgRebuy2"));
             }
         }
 

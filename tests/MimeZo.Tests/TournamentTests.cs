@@ -109,6 +109,10 @@ namespace MimeZo.Tests
                 Assert.Contains("server: JOINTABLE dave@mimezo.test", screen);
                 Assert.Contains("modal: GameTable \"Night Owl\"", screen);
                 Assert.DoesNotContain("AutoPopupTournament", screen);
+                // A tournament the player is not seated in: the server's refusal shows.
+                TablePopupTests.Push(host, "dave@mimezo.test", "RUNNINGTOURNEY", "501", "Sunday Special", "TEXAS");
+                host.Send("pick ActiveTourneyList 0");
+                Assert.Contains("toast: not seated in this tournament", host.Send("tap ImgJoin"));
             }
         }
 

@@ -168,8 +168,9 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                         {
                             HandHistoryFilter objHHFilter = new HandHistoryFilter();
 
-                            objHHFilter.StartDate = DateTime.Now.AddDays(-ModCommon.HHDateInterval).ToString("dd/MMM/yyyy") + " 00:00:00";
-                            objHHFilter.EndDate = DateTime.Now.ToString("dd/MMM/yyyy") + " 23:59:59";
+                            objHHFilter.UserEmail = App.objMainUserViewModel.UserEmail;
+                            objHHFilter.StartDate = DateTime.Now.AddDays(-ModCommon.HHDateInterval).ToString("dd/MMM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:00";
+                            objHHFilter.EndDate = DateTime.Now.ToString("dd/MMM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 23:59:59";
                             objHHFilter.Currency = "USD";
                             objHHFilter.GameId = Convert.ToInt32(vm.TableGameId);
                             objHHFilter.CashType = Convert.ToInt32(vm.TableGameType);
@@ -206,6 +207,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                         else
                         {
                             HandHistoryFilter ohandHistoryFilter = new HandHistoryFilter();
+                            ohandHistoryFilter.UserEmail = App.objMainUserViewModel.UserEmail;
                             ohandHistoryFilter.GameId = Convert.ToInt32(vm.TableGameId);
                             ohandHistoryFilter.CashType = Convert.ToInt32(vm.TableGameType);
 

@@ -61,10 +61,11 @@ namespace MimeZo.Views.GameTables.SubViews
                 {
                     try
                     {
-                        // Both modes are hidden first so only the mode matching HeaderText is
-                        // shown, and neither is shown for any other header.
+                        // Both modes and the "* REBUY END" line are hidden first so only the mode
+                        // matching HeaderText is shown, and neither is shown for any other header.
                         IsVisibleRebuy = false;
                         IsVisibleAddOn = false;
+                        lblDeactivateRebuyMsg.IsVisible = false;
                         ObjTourneyRebuyData = ObjTempDataData;
                         // ClosePopup stops the timer and sets it to null, so a popup loaded after
                         // a close needs a new timer.
@@ -79,7 +80,6 @@ namespace MimeZo.Views.GameTables.SubViews
                         if (ObjTourneyRebuyData.HeaderText == "Rebuy")
                         {
                             IsVisibleRebuy = true;
-                            lblDeactivateRebuyMsg.IsVisible = false;
                             ImgRebuy1.IsEnabled = true;
                             ImgRebuy2.IsEnabled = true;
                             lblTourneyPopupHeader.Text = ObjTourneyRebuyData.HeaderText;
