@@ -283,7 +283,7 @@ namespace MimeZo.Views.GlobalTournaments {
             popupGrid.Children.Add(frameGrid);
 
             var relativeLayout = new RelativeLayout();
-            relativeLayout.Children.Add(popupGrid, (Constraint)null);
+            ((System.Collections.Generic.ICollection<View>)relativeLayout.Children).Add(popupGrid);
 
             var pageScroll = new ScrollView { Content = relativeLayout };
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using MimeZo.Views.CommanPages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -10,8 +9,7 @@ namespace MimeZo.Views.Lobby
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainTabPage : TabbedPage
     {
-        readonly CloseApplicationPopup objCloseApplicationPopup = new CloseApplicationPopup();
-        readonly LoadingPagePopup objLoadingPagePopup = new LoadingPagePopup();
+        CloseApplicationPopup objCloseApplicationPopup = new CloseApplicationPopup();
         Page lastPage;
 
         public MainTabPage()
@@ -20,22 +18,8 @@ namespace MimeZo.Views.Lobby
             BindingContext = App.objMainUserViewModel;
             // The menu's Replayer opens the hand replayer's filter.
             MessagingCenter.Subscribe<App, string[]>(this, "OPENVISUALIZERFILTER", (sender, args) => PopupNavigation.Instance.PushAsync(new CocossharpGameTable.POPUPPAGES.SelectHandForVisualizer(), true));
-            // The open game tables' host listens for its messages from the start.
+            // The open game tables' host listens for its messages (the tables, their loading popup) from the start.
             _ = Views.Dashboard.Dashboard.Instance;
-            // A game table is opening: the loading popup stays until the table is shown.
-            MessagingCenter.Subscribe<App>(this, "AddGameLoadingPage", sender =>
-            {
-                if (!objLoadingPagePopup.IsPageOpen)
-                {
-                    objLoadingPagePopup.IsPageOpen = true;
-                    PopupNavigation.Instance.PushAsync(objLoadingPagePopup, true);
-                }
-            });
-            MessagingCenter.Subscribe<App>(this, "RemoveGameLoadingPage", sender =>
-            {
-                if (PopupNavigation.Instance.PopupStack.Contains(objLoadingPagePopup))
-                    PopupNavigation.Instance.RemovePageAsync(objLoadingPagePopup, true);
-            });
         }
 
         /// <summary>The menu tab opens the menu over the lobby that was shown, and stays on that lobby.</summary>
@@ -51,12 +35,12 @@ namespace MimeZo.Views.Lobby
             MessagingCenter.Send<App>((App)Application.Current, "SetMenuOptionTabActive");
         }
 
-        /// <summary>Back on the main page asks whether to close the app.</summary>
+        /// <summary>Back on the main page asks whether to close the app, each time in a new popup (one clears itself as it goes).</summary>
         protected override bool OnBackButtonPressed()
         {
             if (!objCloseApplicationPopup.IsPageOpen)
             {
-                objCloseApplicationPopup.IsPageOpen = true;
+                objCloseApplicationPopup = new CloseApplicationPopup { IsPageOpen = true };
                 PopupNavigation.Instance.PushAsync(objCloseApplicationPopup, true);
             }
             return true;

@@ -87,6 +87,9 @@ namespace MimeZo.Views.Lobby
 
         public void Page_Appearing(object sender, System.EventArgs e)
         {
+            // As the cash lobby: the menus and the filter close, the swipe hint shows as the settings say.
+            OnImageBGTap(sender, e);
+            vm.IsVisibleGestureAnimation = UtilityClasses.SettingsImplementationChanges.IsShowGameLobbyGestures;
             // Refreshing and starting the download are skipped entirely unless App.IsNeedTouch is
             // set.
             if (!App.IsNeedTouch)

@@ -321,7 +321,7 @@ namespace MimeZo.Views.Lobby
             IconSwipeDownGesture.SetBinding(Image.IsVisibleProperty, new Binding("IsVisibleGestureAnimation"));
             MainGrid.Children.Add(IconSwipeDownGesture);
 
-            RLyt.Children.Add(MainGrid, (Constraint)null);
+            ((System.Collections.Generic.ICollection<View>)RLyt.Children).Add(MainGrid);
             this.Content = RLyt;
         }
     }

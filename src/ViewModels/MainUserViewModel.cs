@@ -26,6 +26,7 @@ namespace MimeZo.ViewModels
         TaskCompletionSource<string[]> loginReply;
         TaskCompletionSource<bool> logoutReply;
         readonly AutoPopupTournament objAutoPopupTournament = new AutoPopupTournament();
+        PopupPage objNoInternetPopup;
 
         string userEmail = "";
         public string UserEmail { get => userEmail; set => Set(ref userEmail, value); }
@@ -54,6 +55,8 @@ namespace MimeZo.ViewModels
 
         public MainUserViewModel()
         {
+            objAsyncSocketClient.MessageReceived += OnServerMessage;
+            objAsyncSocketClient.ConnectionLost += OnConnectionLost;
             MessagingCenter.Subscribe<App>(this, "LoadValuesAfterLogin", sender => LoadValuesAfterLogin());
         }
 
@@ -87,9 +90,6 @@ namespace MimeZo.ViewModels
             {
                 if (!objAsyncSocketClient.IsConnected)
                 {
-                    objAsyncSocketClient = new AsyncSocketClient();
-                    objAsyncSocketClient.MessageReceived += OnServerMessage;
-                    objAsyncSocketClient.ConnectionLost += OnConnectionLost;
                     await objAsyncSocketClient.ConnectAsync(ModCommon.SocketHost, ModCommon.SocketPort);
                 }
                 loginReply = new TaskCompletionSource<string[]>();
@@ -173,15 +173,35 @@ namespace MimeZo.ViewModels
             }
         }
 
-        void OnConnectionLost()
+        async void OnConnectionLost()
         {
             loginReply?.TrySetResult(new[] { "LOGIN", "FAIL", "Could not connect to server!!" });
             logoutReply?.TrySetResult(false);
-            // Lost after sign-in: the game can't go on without the server.
-            if (UserId != 0)
+            // Lost after sign-in: the waiting notice stays while the app connects and signs the player in again.
+            if (UserId != 0 && objNoInternetPopup == null)
             {
-                PopupNavigation.Instance.PushAsync(new PopupPage { Content = new NoInternetView() });
+                objNoInternetPopup = new NoInternetPopup();
+                await PopupNavigation.Instance.PushAsync(objNoInternetPopup);
+                do
+                {
+                    await Task.Delay(2000);
+                }
+                while (await Login(UserEmail, Password) != null);
+                PopupNavigation.Instance.RemovePageAsync(objNoInternetPopup);
+                objNoInternetPopup = null;
             }
+        }
+
+        /// <summary>The no-internet notice: neither back nor a tap beside it closes it.</summary>
+        class NoInternetPopup : PopupPage
+        {
+            public NoInternetPopup()
+            {
+                Content = new NoInternetView();
+                CloseWhenBackgroundIsClicked = false;
+            }
+
+            protected override bool OnBackButtonPressed() => true;
         }
 
         /// <summary>Tells the server the player leaves, and waits for its answer.</summary>

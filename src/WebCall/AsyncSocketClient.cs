@@ -24,7 +24,7 @@ namespace MimeZo.WebCall
         public event Action<string[]> MessageReceived;
         public event Action ConnectionLost;
 
-        public bool IsConnected => client != null && client.Connected;
+        public bool IsConnected => SendCommand != null;
 
         public async Task ConnectAsync(string host, int port)
         {

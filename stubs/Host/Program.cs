@@ -23,6 +23,8 @@ namespace MimeZo.Host
             server.Log += line => Out.Line("server: " + line);
             Out.Line($"server: listening at {server.BaseUrl}, socket port {server.SocketPort}");
             MimeZo.UtilityClasses.ModCommon.BaseURL = server.BaseUrl;
+            MimeZo.UtilityClasses.ModCommon.UpdateURL = server.BaseUrl + "/download";
+            MimeZo.UtilityClasses.ModCommon.IOSDownloadLink = server.BaseUrl + "/download/ios";
             MimeZo.UtilityClasses.ModCommon.SocketHost = "127.0.0.1";
             MimeZo.UtilityClasses.ModCommon.SocketPort = server.SocketPort;
             DependencyService.Register<MimeZo.Models.ICloseApplication, CloseApplication>();

@@ -164,12 +164,16 @@ namespace MimeZo.Tests
                     (await http.PostAsync(url + "/admin/drop", new StringContent("{\"UserEmail\":\"alice@mimezo.test\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
                 }
                 Assert.Contains("lblNoInternet", host.Send("wait 500"));
-                // The no-internet notice lies over the table; under it the table offers to close.
-                string screen = host.Send("back");
+                // The no-internet notice waits over the table while the app signs in again; then the table offers to close.
+                Assert.Contains("lblNoInternet", host.Send("back"));
+                string screen = host.Send("wait 3000");
+                Assert.Contains("server: LOGIN alice@mimezo.test", screen);
+                Assert.DoesNotContain("lblNoInternet", screen);
                 Assert.Contains("Could not connect to server!!", screen);
                 screen = host.Send("tap ImgExit");
                 Assert.Contains("NewGameLobby", screen);
                 Assert.DoesNotContain("CloseGameTableView", screen);
+                Assert.Contains("server: JOINTABLE alice@mimezo.test", host.Send("pick GameTableList2 1"));
             }
         }
 

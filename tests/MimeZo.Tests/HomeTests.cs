@@ -119,6 +119,11 @@ namespace MimeZo.Tests
                 host.Send("back");
                 host.Send("tap Menu");
                 Assert.Contains("popup: SettingPopup", host.Send("tap Settings"));
+                // The menu opened on Home is not open on the tournament lobby, and its entries open their pages there too.
+                host.Send("back");
+                Assert.DoesNotContain("MenuOption MenuOption", host.Send("pick tab 2"));
+                host.Send("pick tab 3");
+                Assert.Contains("modal: CashierHomePage", host.Send("tap Deposit"));
             }
         }
 

@@ -37,6 +37,9 @@ namespace MimeZo.Tests
             {
                 host.SignIn("bob@mimezo.test", "bob123");
                 Assert.Contains("CloseApplicationPopup", host.Send("back"));
+                host.Send("tap ImgNo");
+                // After a "No" the next back asks again.
+                Assert.Contains("ImgYes SubmitImage Yes", host.Send("back"));
                 string screen = host.Send("tap ImgYes");
                 Assert.Contains("server: LOGOUT bob@mimezo.test", screen);
                 Assert.Contains("app closed", screen);
