@@ -21,15 +21,20 @@ namespace MimeZo
             // The stored language, for the sign-in page and for the language asked for at start alike.
             Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = new System.Globalization.CultureInfo(UtilityClasses.SettingsImplementationChanges.Lang);
             objMainUserViewModel = new MainUserViewModel();
-            MainPage = new LoginPage(new MainTabPage());
-            // "Ask for the language at start" (general settings): the language is chosen before signing in.
+            // "Ask for the language at start" (general settings): the language is chosen before signing in,
+            // and the sign-in and main pages are built once, after that choice.
             if (UtilityClasses.SettingsImplementationChanges.ShowLangPopup == "YES")
             {
                 if (Device.RuntimePlatform == Device.iOS)
                     MainPage = new Views.Profile.LanguagePageIOS("Login");
                 else
+                {
+                    MainPage = new ContentPage();
                     Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new Views.Profile.LanguagePopup("Login"));
+                }
             }
+            else
+                MainPage = new LoginPage(new MainTabPage());
         }
 
         /// <summary>The back arrow of a page opened over the lobby (NavigationBarTemplateCashier).</summary>

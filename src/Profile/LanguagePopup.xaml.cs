@@ -4,6 +4,8 @@ namespace MimeZo.Views.Profile
     using Rg.Plugins.Popup.Pages;
     using MimeZo.UtilityClasses;
     using MimeZo.ViewModels.Profile;
+    using MimeZo.Views.LOGIN;
+    using MimeZo.Views.Lobby;
     using Rg.Plugins.Popup.Services;
     using TouchEffect.EventArgs;
     using TouchEffect;
@@ -245,6 +247,9 @@ namespace MimeZo.Views.Profile
         {
             base.OnDisappearing();
             IsPageOpen = false;
+            // Asked at start, as LanguagePageIOS: the sign-in page is built once the popup closes, in the language then set.
+            if (callFrom != "Settings")
+                Application.Current.MainPage = new LoginPage(new MainTabPage());
         }
     }
 }

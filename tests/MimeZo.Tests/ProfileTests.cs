@@ -101,9 +101,12 @@ namespace MimeZo.Tests
             {
                 Assert.Contains("popup: LanguagePopup", host.Start);
                 Assert.Contains("LanguageLbl Label भाषा", host.Start);
+                host.Send("tap EnglishBtn");
                 string login = host.Send("tap lblConfirm");
                 Assert.Contains("screen: LoginPage", login);
-                Assert.Contains("btnLogin Button लॉग इन करें", login);
+                Assert.Contains("btnLogin Button Login", login);
+                Assert.Contains("lblNotifiHeader Label Notifications", host.SignIn("alice@mimezo.test", "alice123"));
+                Assert.Contains("lblTournaments Label Tournaments", host.Send("tap ImgClosePopup"));
             }
         }
 
