@@ -235,9 +235,15 @@ namespace MimeZo.Tests
                 string screen = Push(host, "alice@mimezo.test", "ICMDEAL", "1", "1]alice@mimezo.test-600|2]Kim-400", "30", "5", "2");
                 Assert.Contains("TourneyDealPlayerList ListView 2 rows", screen);
                 Assert.Contains("lblReadyToDeal Label Ready to deal : 2", screen);
+                // The offer again while it shows: its countdown still takes a second a second.
+                Push(host, "alice@mimezo.test", "ICMDEAL", "1", "1]alice@mimezo.test-600|2]Kim-400", "30", "5", "2");
+                Assert.Contains("lblTimeSpan Label 00:2", host.Send("wait 3000"));
                 screen = host.Send("tap ImgReject");
                 Assert.Contains("server: ICMDECLINED alice@mimezo.test", screen);
                 Assert.DoesNotContain("TourneyDealPlayerList", screen);
+                // An offer whose time has already run out closes at once.
+                Push(host, "alice@mimezo.test", "ICMDEAL", "1", "1]alice@mimezo.test-600|2]Kim-400", "30", "40", "2");
+                Assert.DoesNotContain("TourneyDealPlayerList", host.Send("wait 1500"));
                 screen = Push(host, "alice@mimezo.test", "TOURNEYWINNER", "1", "Sunday Special", "250", "2nd");
                 Assert.Contains("You placed 2nd in the tournament and won 250", screen);
                 Assert.DoesNotContain("lblMessageHeader", host.Send("tap ImgOk"));

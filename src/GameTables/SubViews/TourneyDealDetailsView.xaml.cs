@@ -83,15 +83,15 @@ namespace MimeZo.Views.GameTables.SubViews
                     // sec".
                     TimerCount = string.Format("{0} sec", RemainingTime);
 
-                    // Formatting to hh:mm:ss and parsing it back fails for 24 hours or more and
-                    // for negative times, so the second block logs and no countdown starts.
+                    // The countdown starts from the remaining time as it is, days and sign kept,
+                    // so a time already run out closes the popup at the first tick.
                     TimeSpan time = TimeSpan.FromSeconds(Convert.ToInt32(RemainingTime));
-                    string str = time.ToString(@"hh\:mm\:ss");
-                    tint = TimeSpan.ParseExact(str, @"hh\:mm\:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    tint = time;
 
                     DealPopupOpenTimer.Interval = 1000;
-                    // The handler is added on every load, so a timer reused across loads without
-                    // being closed fires UpdateTime once per added handler each second.
+                    // Detaching before attaching keeps a single UpdateTime handler when a load
+                    // reuses a timer that was not closed; two would take two seconds off per tick.
+                    DealPopupOpenTimer.Elapsed -= UpdateTime;
                     DealPopupOpenTimer.Elapsed += new ElapsedEventHandler(UpdateTime);
                     DealPopupOpenTimer.Start();
                 }
@@ -101,8 +101,8 @@ namespace MimeZo.Views.GameTables.SubViews
         }
 
         /// <summary>
-        /// The timer raises this off the main thread, and it sets the bindable TimerCount from that
-        /// thread.
+        /// The timer raises this off the main thread; it changes tint and the bindable TimerCount on
+        /// the main thread.
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
         {
