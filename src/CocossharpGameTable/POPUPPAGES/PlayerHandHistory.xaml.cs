@@ -159,9 +159,9 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             }
             else if (!this.handle.IsClosed)
             {
-                try
-                {
                     RunOnUIThread(async () =>
+                    {
+                    try
                     {
                         PageLoader.IsVisible = true;
                         if (!IsTourney)
@@ -252,13 +252,13 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                             PageLoader.IsVisible = false;
                         }
                         PageLoader.IsVisible = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        ModCommon.TraceLog("Error PlayerHandHistoryPage-LoadHandHistory " + ex.Message.ToString());
+                        PageLoader.IsVisible = false;
+                    }
                     });
-                }
-                catch (Exception ex)
-                {
-                    ModCommon.TraceLog("Error PlayerHandHistoryPage-LoadHandHistory " + ex.Message.ToString());
-                    PageLoader.IsVisible = false;
-                }
             }
         }
         /// <summary>Runs the action on the main thread, where the page's views may be changed.</summary>
@@ -337,7 +337,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                 else
                     HandData = await GetTourneyHandData(CurrentHandNo);
 
-                if (HandData.ObjGamestatus != null)
+                if (HandData?.ObjGamestatus != null)
                 {
 
                     LastHandDetailsListView.ItemsSource = HandData.ObjGamestatus.ToList();
@@ -345,7 +345,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     {
                         var result = HandData.ObjGamestatus.Where(x => x.ActionValues == "").Select(x => x.TransDate).ToList();
                         vm.HHCurentHandNo = CurrentHandNo.ToString();
-                        vm.HHCurentHandStartDate = result[0].ToString();
+                        vm.HHCurentHandStartDate = result.FirstOrDefault();
                     }
                 }
                 LastHandDetails.IsVisible = true;
