@@ -141,7 +141,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     vm.NoteColorCode = "";
                     vm.PlayerCodeColor = Color.Transparent;
                     vm.TagText = "";
-                    vm.IsPlayerMute = false;
+                    vm.IsPlayerMute = chkMutePlayer.IsChecked = false;
                 }
             }
             catch (Exception e)
