@@ -49,17 +49,18 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     try
                     {
                         await ClosePopup();
-                        // On iOS the popup is closed before the camera opens, and the cropper is
-                        // disposed when this block ends, after Success has been assigned.
-                        using (NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper())
+                        // On iOS the popup is closed before the camera opens; Success is assigned
+                        // before the camera shows, and the cropper is disposed once it has the picture.
+                        NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper();
                         {
-                            await imgCropper.ShowCamera(this);
-
                             imgCropper.Success = (String imageFile) =>
                             {
                                 ModCommon.TraceLog("SetPlayerAvatarPopup- From OnCameraIcon ");
                                 UploadPlayerAvatar(imageFile);
+                                imgCropper.Dispose();
                             };
+
+                            await imgCropper.ShowCamera(this);
                         };
                     }
                     catch (Exception ex)
@@ -87,15 +88,16 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     try
                     {
                         await ClosePopup();
-                        using (NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper())
+                        NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper();
                         {
-                            await imgCropper.ShowGallary(this);
-
                             imgCropper.Success = (String imageFile) =>
                             {
                                 ModCommon.TraceLog("SetPlayerAvatarPopup- From OnGallaryIcon ");
                                 UploadPlayerAvatar(imageFile);
+                                imgCropper.Dispose();
                             };
+
+                            await imgCropper.ShowGallary(this);
                         };
                     }
                     catch (Exception ex)
