@@ -49,10 +49,11 @@ namespace MimeZo.Views.CommanPages
                     string encodeData = App.objMainUserViewModel.UserEmail + "|" + App.objMainUserViewModel.Password + "|" + App.objMainUserViewModel.SkinID.ToString() + "|" + 0 + "|" + UtilityClasses.ModCommon.GetRandomString();
 
                     string sid = objEnc.Encrypt(encodeData);
-                    liveSource.Url = UtilityClasses.ModCommon.BaseURL + "/myaccount/setSession2.asp?sid=" + sid;
+                    // The session goes in the body of a form posted to the account page, not in its address.
+                    HtmlWebViewSource postSource = new HtmlWebViewSource { Html = "<html><body bgcolor=\"#232122\" onload=\"document.forms[0].submit()\"><form method=\"post\" action=\"" + UtilityClasses.ModCommon.BaseURL + "/myaccount/setSession2.asp\"><input type=\"hidden\" name=\"sid\" value=\"" + sid + "\" /></form></body></html>" };
                     Browser.Source = htmlSource;
                     await System.Threading.Tasks.Task.Delay(1000);
-                    Browser.Source = liveSource;
+                    Browser.Source = postSource;
                 }
                 else if (CallFrom == "TermsOfServices")
                 {

@@ -265,6 +265,13 @@ namespace MimeZo.Host
 
         static string Num(double d) => d.ToString(CultureInfo.InvariantCulture);
 
+        /// <summary>A page that posts a form prints as the address it posts to and its fields' names; else "html".</summary>
+        static string PostedForm(string html)
+        {
+            var form = System.Text.RegularExpressions.Regex.Match(html ?? "", "<form method=\"post\" action=\"([^\"]*)\"");
+            return form.Success ? "POST " + form.Groups[1].Value + " (" + string.Join(", ", System.Text.RegularExpressions.Regex.Matches(html, "name=\"([^\"]*)\"").Select(m => m.Groups[1].Value)) + ")" : "html";
+        }
+
         /// <summary>The text an element shows, or null if it shows none of its own (layouts).</summary>
         public static string TextOf(object e)
         {
@@ -285,7 +292,7 @@ namespace MimeZo.Host
                 case Stepper st: return Num(st.Value);
                 case ProgressBar pb: return Num(pb.Progress);
                 case ActivityIndicator: return "running";
-                case WebView wv: return wv.Source is UrlWebViewSource u ? u.Url : wv.Source is HtmlWebViewSource ? "html" : "";
+                case WebView wv: return wv.Source is UrlWebViewSource u ? u.Url : wv.Source is HtmlWebViewSource h ? PostedForm(h.Html) : "";
                 case ListView: case ItemsView: case null: return null;
             }
             var t = e.GetType();

@@ -8,8 +8,8 @@ using Newtonsoft.Json.Linq;
 namespace MimeZo.Server
 {
     /// <summary>HTTP: POST /api/{name} (JSON in, JSON out, one handler per name), POST /admin/push (the
-    /// operator's console), GET of an uploaded profile picture, and a small HTML page for any other GET (the
-    /// site's pages a WebView opens).</summary>
+    /// operator's console), GET of an uploaded profile picture, and a small HTML page for any other GET or the
+    /// account page's session form (the site's pages a WebView opens).</summary>
     public partial class GameServer
     {
         delegate JToken ApiHandler(JObject request);
@@ -96,6 +96,8 @@ namespace MimeZo.Server
                     HandleAdminPush(context);
                 else if (method == "POST" && string.Equals(path.TrimEnd('/'), "/admin/drop", StringComparison.OrdinalIgnoreCase))
                     WriteJson(response, 200, new JObject { ["dropped"] = Drop((string)ReadBody(context.Request)["UserEmail"] ?? "") });
+                else if (method == "POST" && string.Equals(path, "/myaccount/setSession2.asp", StringComparison.OrdinalIgnoreCase))
+                    WriteAccountPage(context);
                 else if (method == "GET" && ProfilePictures.TryGetValue(path, out var picture))
                 {
                     response.ContentType = "image/jpeg";

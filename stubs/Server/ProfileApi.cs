@@ -68,6 +68,21 @@ namespace MimeZo.Server
             return Status(true, "Password changed.");
         }
 
+        // POST /myaccount/setSession2.asp, form field sid = encrypted "email|password|skin|0|random" -> that player's account page
+        void WriteAccountPage(System.Net.HttpListenerContext context)
+        {
+            string form = new StreamReader(context.Request.InputStream).ReadToEnd();
+            string[] sid = (Decrypt(System.Web.HttpUtility.ParseQueryString(form)["sid"]) ?? "").Split('|');
+            var user = FindUser(sid[0]);
+            if (user == null || sid.Length < 2 || sid[1] != (string)user["password"])
+            {
+                WriteJson(context.Response, 403, new JObject { ["error"] = "no session" });
+                return;
+            }
+            WriteLog("SESSION " + user["email"]);
+            WritePage(context.Response, context.Request.Url.AbsolutePath);
+        }
+
         // SendEmailOTP {"UserEmail","Email"} -> mails a code to Email (the log shows the mail)
         JToken SendEmailOTP(JObject request)
         {

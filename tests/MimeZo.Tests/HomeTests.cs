@@ -112,7 +112,7 @@ namespace MimeZo.Tests
                 HomeOfAlice(host);
                 host.Send("tap Menu");
                 host.Send("tap My Account");
-                Assert.Contains("/myaccount/setSession2.asp?sid=", host.Send("wait 1200"));
+                Assert.Matches(@"Browser WebView POST \S+/myaccount/setSession2\.asp \(sid\)", host.Send("wait 1200"));
                 host.Send("tap ImgClosePopup");
                 host.Send("tap Menu");
                 Assert.Contains("modal: CashierHomePage", host.Send("tap Withdraw"));
