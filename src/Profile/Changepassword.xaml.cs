@@ -329,7 +329,7 @@ namespace MimeZo.Views.Profile
         }
         #endregion
         #region UpdatePassWordApi
-        void UpdatePassword(object sender, EventArgs e)
+        async void UpdatePassword(object sender, EventArgs e)
         {
             tapevents("");
             ApiInterface apideclare = new ApiInterface();
@@ -337,13 +337,17 @@ namespace MimeZo.Views.Profile
             var newpassword = EntryNewpass.Text?.Trim();
             var confpassword = EntryConpass.Text?.Trim();
             bool isStatuscode;
-            if (newpassword != null && newpassword != string.Empty)
+            if (string.IsNullOrEmpty(currentpassword))
             {
-                if (newpassword.Length >= 6 || newpassword.Length > 0)
+                CustomSnakeBar(Strings.strPasswordvalidation);
+            }
+            else if (newpassword != null && newpassword != string.Empty)
+            {
+                if (newpassword.Length >= 4)
                 {
                     if (confpassword != null && confpassword != string.Empty)
                     {
-                        if (confpassword.Length >= 6 || confpassword.Length > 0)
+                        if (confpassword.Length >= 4)
                         {
                             if (confpassword == newpassword)
                             {
@@ -354,13 +358,6 @@ namespace MimeZo.Views.Profile
                                 CrossSimpleAudioPlayer.Current.Volume = opacity;
                                 CrossSimpleAudioPlayer.Current.Load("stock_SFX_UI_Submit_2");
                                 CrossSimpleAudioPlayer.Current.Play();
-
-                                EntryCurrentPass.Text = string.Empty;
-                                EntryCurrentPass.Placeholder = ""; 
-                                EntryNewpass.Text = string.Empty;
-                                EntryNewpass.Placeholder = "";
-                                EntryConpass.Text = string.Empty;
-                                EntryConpass.Placeholder = "";
 
                                 var updatePasswordpaylod = new
                                 {
@@ -373,8 +370,8 @@ namespace MimeZo.Views.Profile
                                 var getjsonforusers = Xamarin.Essentials.Preferences.Get(USERS_AVAILABLE, string.Empty);
                                 var getjsonforpromation = Xamarin.Essentials.Preferences.Get(ALL_PROMOTIONS, string.Empty);
                                 var getjsonforpromos = Xamarin.Essentials.Preferences.Get(ALL_PROMOS, string.Empty);
-                                var updatePasswordResult = Task.Run(async () => await new APIServices().CommonService(apideclare.updatePasswordUrl, updatePasswordpaylod)).Result;
-                                var updateResult = Task.Run(async () => await new APIServices().Update_UserDetailAPI(apideclare.updateUserDeatilUrl)).Result;
+                                var updatePasswordResult = await new APIServices().CommonService(apideclare.updatePasswordUrl, updatePasswordpaylod);
+                                var updateResult = await new APIServices().Update_UserDetailAPI(apideclare.updateUserDeatilUrl);
 
                                 var getjsonforinprogress1 = Xamarin.Essentials.Preferences.Get(IN_PROGRESS_UPCOMING_TOURNAMENTS, string.Empty);
                                 var getjsonforcreated1 = Xamarin.Essentials.Preferences.Get(CREATED_TOURNAMENTS, string.Empty);
@@ -413,9 +410,23 @@ namespace MimeZo.Views.Profile
                                     isStatuscode = data.statusCode;
                                     if (isStatuscode == true)
                                     {
-                                        CrossSettings.Current.AddOrUpdateValue("user_password", confpassword);
+                                        EntryCurrentPass.Text = string.Empty;
+                                        EntryCurrentPass.Placeholder = ""; 
+                                        EntryNewpass.Text = string.Empty;
+                                        EntryNewpass.Placeholder = "";
+                                        EntryConpass.Text = string.Empty;
+                                        EntryConpass.Placeholder = "";
+                                        App.objMainUserViewModel.Password = confpassword;
                                         Dismiss();
                                     }
+                                    else
+                                    {
+                                        CustomSnakeBar((string)data.message);
+                                    }
+                                }
+                                else
+                                {
+                                    CustomSnakeBar(App.Languageservices.gettext("lblNoInternet"));
                                 }
                             }
                             else
@@ -428,11 +439,19 @@ namespace MimeZo.Views.Profile
                             CustomSnakeBar(Strings.strNewPasswordLengthvalidation);
                         }
                     }
+                    else
+                    {
+                        CustomSnakeBar(Strings.strPasswordvalidation);
+                    }
                 }
                 else
                 {
                     CustomSnakeBar(Strings.strNewPasswordLengthvalidation);
                 }
+            }
+            else
+            {
+                CustomSnakeBar(Strings.strPasswordvalidation);
             }
         }
         #endregion

@@ -11,12 +11,21 @@ namespace MimeZo.ServiceCLS
     {
         static readonly HttpClient Client = new HttpClient();
 
+        /// <summary>The answer's JSON, or null when the request fails (no connection).</summary>
         public async Task<string> CommonService(string url, object payload)
         {
-            JObject request = JObject.FromObject(payload);
-            request["UserEmail"] = App.objMainUserViewModel.UserEmail;
-            var response = await Client.PostAsync(url, new StringContent(request.ToString(), Encoding.UTF8, "application/json"));
-            return await response.Content.ReadAsStringAsync();
+            try
+            {
+                JObject request = JObject.FromObject(payload);
+                request["UserEmail"] = App.objMainUserViewModel.UserEmail;
+                var response = await Client.PostAsync(url, new StringContent(request.ToString(), Encoding.UTF8, "application/json"));
+                return await response.Content.ReadAsStringAsync();
+            }
+            catch (System.Exception ex)
+            {
+                UtilityClasses.ModCommon.TraceLog("Error APIServices CommonService " + ex.Message);
+                return null;
+            }
         }
 
         /// <summary>Reads the player's details again after a change.</summary>

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -166,10 +168,27 @@ namespace MimeZo.Tests
                 string empty = host.Send("tap lblSaveButton");
                 Assert.DoesNotContain("API UpdatePassword", empty);
                 Assert.Contains("popup: Changepassword", empty);
+                Assert.Contains("toast: Enter a password", empty);
+                host.Send("type EntryCurrentPass carol123");
+                Assert.Contains("toast: Enter a password", host.Send("tap lblSaveButton"));
+                string tooShort = ChangePassword(host, "carol123", "abc");
+                Assert.DoesNotContain("API UpdatePassword", tooShort);
+                Assert.Contains("toast: The password needs at least 4 characters.", tooShort);
+                string noCurrent = ChangePassword(host, "", "carolNew1");
+                Assert.DoesNotContain("API UpdatePassword", noCurrent);
+                Assert.Contains("toast: Enter a password", noCurrent);
                 string wrong = ChangePassword(host, "nope", "carolNew1");
                 Assert.Contains("server: API UpdatePassword", wrong);
                 Assert.Contains("popup: Changepassword", wrong);
+                Assert.Contains("toast: The current password is wrong.", wrong);
+                Assert.Contains("EntryNewpass NativeEntry ****", wrong);
                 Assert.Contains("popup: SettingPopup", ChangePassword(host, "carol123", "carolNew1"));
+                Assert.DoesNotContain("carolNew1", string.Concat(Directory.GetFiles(host.Home).Select(File.ReadAllText)));
+                // A lost connection signs the player in again, with the new password.
+                string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
+                new HttpClient().PostAsync(url + "/admin/drop", new StringContent("{\"UserEmail\":\"carol@mimezo.test\"}")).Result.EnsureSuccessStatusCode();
+                Assert.Contains("lblNoInternet", host.Send("wait 500"));
+                Assert.DoesNotContain("lblNoInternet", host.Send("wait 3000"));
                 Assert.StartsWith("LOGIN\tFAIL", SocketLogin(host.Start, "carol@mimezo.test", "carol123"));
                 Assert.StartsWith("LOGIN\tSUCCESS", SocketLogin(host.Start, "carol@mimezo.test", "carolNew1"));
             }
