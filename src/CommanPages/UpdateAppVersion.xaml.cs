@@ -73,7 +73,7 @@ namespace MimeZo.Views.CommanPages
         /// Disables the Update button so repeated taps don't start several downloads and logouts;
         /// ShowActivityIndicator(false) re-enables it.
         /// </summary>
-        private void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
+        private async void OnBtnUpdatePopup(VisualElement sender, TouchCompletedEventArgs args)
         {
             try
             {
@@ -87,9 +87,8 @@ namespace MimeZo.Views.CommanPages
 
                     try
                     {
-                        // Not awaited here, unlike the maintenance path, so the close request
-                        // below can be queued before the logout has finished.
-                        App.objMainUserViewModel.SendLogout();
+                        // Awaited so the logout is sent before the socket is closed below.
+                        await App.objMainUserViewModel.SendLogout();
                         ModCommon.UnsubscribeMessage();
                     }
                     catch(Exception ex)
@@ -97,8 +96,7 @@ namespace MimeZo.Views.CommanPages
                         ModCommon.TraceLog(String.Format("ERROR UpdateAppVersion OnBtnYes MESSAGE : {0} ,STACK TRACE : {1}", ex.Message, ex.StackTrace));
                     }
 
-                    // Queued on the main thread, so it runs after this handler returns and the
-                    // socket has already been closed.
+                    // Queued on the main thread, so it runs after the socket below has been closed.
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         ICloseApplication closeApplication = DependencyService.Get<ICloseApplication>();
@@ -117,6 +115,7 @@ namespace MimeZo.Views.CommanPages
                 {
                     Uri uri = new Uri(ModCommon.IOSDownloadLink);
                     openURL(uri.ToString());
+                    ShowActivityIndicator(false);
                 }
             }
             catch (Exception ex)

@@ -37,7 +37,7 @@ namespace MimeZo.Views.Profile
             }
             catch(Exception ex)
             {
-
+                CustomToast.ShortMessage("Something went wrong, Please try again!!");
             }
         }
         void OnItemTapFeedBack(object sender, ItemTappedEventArgs g)

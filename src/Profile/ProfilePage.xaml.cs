@@ -201,14 +201,14 @@ namespace MimeZo.Views.Profile
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        private void OnFairGamingClick(object sender, EventArgs args)
+        private async void OnFairGamingClick(object sender, EventArgs args)
         {
             try
             {
                 if (!IsClicked)
                 {
                     IsClicked = true;
-                    PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView("FairGaming"), true);
+                    await PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView("FairGaming"), true);
                     IsClicked = false;
                 }
             }
@@ -223,7 +223,7 @@ namespace MimeZo.Views.Profile
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        private void OnPrivacyPolicyImgClick(object sender, EventArgs args)
+        private async void OnPrivacyPolicyImgClick(object sender, EventArgs args)
         {
             try
             {
@@ -239,7 +239,7 @@ namespace MimeZo.Views.Profile
                 if (!IsClicked)
                 {
                     IsClicked = true;
-                    PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView(PrivacyPolicy), true);
+                    await PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView(PrivacyPolicy), true);
                     IsClicked = false;
                 }
             }
@@ -254,14 +254,14 @@ namespace MimeZo.Views.Profile
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        private void OnTermsofServiceClick(object sender, EventArgs args)
+        private async void OnTermsofServiceClick(object sender, EventArgs args)
         {
             try
             {
                 if (!IsClicked)
                 {
                     IsClicked = true;
-                    PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView("TermsOfServices"), true);
+                    await PopupNavigation.Instance.PushAsync(new CommanPages.ProfileWebView("TermsOfServices"), true);
                     IsClicked = false;
                 }
             }
