@@ -110,7 +110,7 @@ namespace MimeZo.Views.Cashier
             try
             {
                 // Shows the spinner during the server call; it is cleared after the result is
-                // handled, or stays set if an exception is thrown first.
+                // handled, and when the call fails.
                 IsInProcess = true;
                 var InputData = new CancelPendingRequestFilter
                 {
@@ -147,6 +147,8 @@ namespace MimeZo.Views.Cashier
             catch (Exception Ex)
             {
                 ModCommon.TraceLog("Error CancelWithdrawRequest OnConfirmCancel " + Ex.Message.ToString() + Ex.StackTrace);
+                IsInProcess = false;
+                CustomToast.ShortMessage("Something went wrong, Please try again!!");
 
             }
         }

@@ -80,13 +80,13 @@ namespace MimeZo.Server
             return Answer(true, "Withdrawal request sent.");
         }
 
-        // CancelPendingRequest {"NickName","RequestId","TransactionId"} -> true when the request was pending and is removed, else null
+        // CancelPendingRequest {"NickName","RequestId","TransactionId"} -> true when the request was pending and is removed, else 404
         JToken CancelPendingRequest(JObject request)
         {
             var pending = CashierOf(request).Cashier["pending"].FirstOrDefault(p =>
                 (string)p["RequestId"] == (string)request["RequestId"] && (string)p["TransId"] == (string)request["TransactionId"]);
             if (pending == null)
-                return JValue.CreateNull();
+                throw new ApiError(404, "no such pending request");
             pending.Remove();
             return true;
         }
