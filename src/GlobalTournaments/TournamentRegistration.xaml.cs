@@ -528,7 +528,10 @@ namespace MimeZo.Views.GlobalTournaments
                             Navigation.PushModalAsync(new CashierHomePage("DEPOSIT"));
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        ModCommon.TraceLog("Error " + this.GetType().Name + " OnDeposit " + ex.Message);
+                    }
                 }
                );
 

@@ -81,10 +81,9 @@ namespace MimeZo.Views.Home
                     // toasts.
                     if (App.objMainUserViewModel != null)
                     {
-                        App.objMainUserViewModel.DisplayAdminMessages += (obj) =>
-                        {
-                            DisplayAdminMSG(obj);
-                        };
+                        // Taken off first, so a repeated login message leaves one handler.
+                        App.objMainUserViewModel.DisplayAdminMessages -= DisplayAdminMSG;
+                        App.objMainUserViewModel.DisplayAdminMessages += DisplayAdminMSG;
                     }
                 }
                 catch (Exception ex)
@@ -547,7 +546,7 @@ namespace MimeZo.Views.Home
 
         ~HomeLobby()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()

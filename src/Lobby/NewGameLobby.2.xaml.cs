@@ -306,9 +306,9 @@ namespace MimeZo.Views.Lobby
                     GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ModCommon.TraceLog("Error Lobby-OnBuyInAscDescTap " + ex.Message.ToString());
             }
         }
 
@@ -338,9 +338,9 @@ namespace MimeZo.Views.Lobby
                     GameTableList.ItemsSource = ObjLobbyTables.RingGameTables.OrderByDescending(x => Convert.ToDouble(x.Max_Limit)).ToList();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ModCommon.TraceLog("Error Lobby-OnBlindAscDescTap " + ex.Message.ToString());
             }
         }
 
@@ -627,7 +627,7 @@ namespace MimeZo.Views.Lobby
 
         ~NewGameLobby()
         {
-            Dispose();
+            Dispose(false);
         }
 
         public void Dispose()

@@ -68,9 +68,9 @@ namespace MimeZo.Views.Lobby
 					Password.IsPassword = false;
 				}
 
-				if (_Password != null)
+				if (Password.Text != null)
 				{
-					Password.CursorPosition = _Password.Length + 1;
+					Password.CursorPosition = Password.Text.Length;
 				}
 			}
 			catch (Exception ex)
