@@ -25,7 +25,9 @@ namespace MimeZo.Tests
                 host.Send("tap Tournament");
                 Assert.Contains("- Label T2007", host.Send("tap SNG"));
                 Assert.Contains("SessionList ListView 0 rows", host.Send("tap MTT"));
-                Assert.DoesNotContain("RadioBtn2", host.Send("tap Ring Game"));
+                string ring = host.Send("tap Ring Game");
+                Assert.DoesNotContain("RadioBtn2", ring);
+                Assert.DoesNotContain("tornament", ring);
                 Assert.Contains("popup: CareerNotice", host.Send("tap ImgNotice"));
                 Assert.Contains("modal: Career", host.Send("tap ImgConfirm"));
                 Assert.Contains("modal: ProfilePage", host.Send("tap IconBack"));
