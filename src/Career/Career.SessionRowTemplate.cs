@@ -3,9 +3,9 @@ using Xamarin.Forms;
 
 namespace MimeZo.Views.Career
 {
-    public partial class Career : global::Xamarin.Forms.ContentPage
+    public partial class Career : ContentPage
     {
-        private sealed partial class vf
+        private sealed partial class SessionRowTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -17,7 +17,7 @@ namespace MimeZo.Views.Career
         public Career()
         {
             InitializeComponent();
-            SessionList.ItemTemplate = new DataTemplate(new vf { parentValues = new object[] { this } }.LoadDataTemplate);
+            SessionList.ItemTemplate = new DataTemplate(new SessionRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             OnClubItemClicked("CashGameTexas");
         }
 
@@ -39,7 +39,7 @@ namespace MimeZo.Views.Career
             PopupNavigation.Instance.PushAsync(new CareerNotice(), true);
         }
 
-        private sealed partial class vf
+        private sealed partial class SessionRowTemplate
         {
             /// <summary>The elements whose resources the row template looks in, nearest first.</summary>
             public object[] parentValues;
