@@ -4,7 +4,7 @@ namespace MimeZo.Views.Cashier;
 
 public partial class CashierHomePage : ContentPage
 {
-    private sealed partial class ub
+    private sealed partial class TransactionRowTemplate
     {
         internal object LoadDataTemplate()
         {

@@ -25,7 +25,7 @@ namespace MimeZo.Views.Cashier
     {
         readonly CashierViewModel vm = new CashierViewModel();
 
-        private sealed partial class ub
+        private sealed partial class TransactionRowTemplate
         {
             internal object[] parentValues;
         }
@@ -39,7 +39,7 @@ namespace MimeZo.Views.Cashier
         public CashierHomePage(string section) : this()
         {
             BindingContext = vm;
-            TransactionList.ItemTemplate = new DataTemplate(new ub { parentValues = new object[] { this } }.LoadDataTemplate);
+            TransactionList.ItemTemplate = new DataTemplate(new TransactionRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             BindableLayout.SetItemTemplate(DepositList, CreateTransactionItemTemplate());
             ShowSection(section);
             RefreshWithdrawTab();
