@@ -27,8 +27,8 @@ namespace MimeZo.Views.Cashier
         /// Bindable so the XAML ActivityIndicator can bind IsRunning and IsVisible to IsInProcess;
         /// the default false keeps the spinner hidden on open.
         /// </summary>
-        public static readonly BindableProperty TableDefaultBackgroundProperty = BindableProperty.Create(propertyName: nameof(IsInProcess), returnType: typeof(bool), declaringType: typeof(CancelWithdrawRequest), defaultValue: false, defaultBindingMode: BindingMode.OneWay, validateValue: null, propertyChanged: null);
-        public bool IsInProcess { get { return (bool)GetValue(TableDefaultBackgroundProperty); } set { SetValue(TableDefaultBackgroundProperty, value); } }
+        public static readonly BindableProperty IsInProcessProperty = BindableProperty.Create(propertyName: nameof(IsInProcess), returnType: typeof(bool), declaringType: typeof(CancelWithdrawRequest), defaultValue: false, defaultBindingMode: BindingMode.OneWay, validateValue: null, propertyChanged: null);
+        public bool IsInProcess { get { return (bool)GetValue(IsInProcessProperty); } set { SetValue(IsInProcessProperty, value); } }
 
         public event RefreshWithdrawTabDelegate RefreshWithdrawTab = null;
 
