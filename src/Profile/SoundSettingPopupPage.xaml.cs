@@ -77,15 +77,15 @@ namespace MimeZo.Views.Profile
                 {
                     return;
                 }
-                BankListItemTapped(e.Item);
+                SoundListItemTapped(e.Item);
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Cashier-BankItemTapped " + ex.Message.ToString());
+                ModCommon.TraceLog("Error SoundSettings-SoundItemTapped " + ex.Message.ToString());
             }
         }
 
-        public async void BankListItemTapped(object ObjTemp)
+        public async void SoundListItemTapped(object ObjTemp)
         {
             try
             {
@@ -115,7 +115,7 @@ namespace MimeZo.Views.Profile
             }
             catch (Exception ex)
             {
-                ModCommon.TraceLog("Error Cashier-BankListItemTapped " + ex.Message.ToString());
+                ModCommon.TraceLog("Error SoundSettings-SoundListItemTapped " + ex.Message.ToString());
             }
         }
 
