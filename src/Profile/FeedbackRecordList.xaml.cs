@@ -40,15 +40,15 @@ namespace MimeZo.Views.Profile
                 CustomToast.ShortMessage("Something went wrong, Please try again!!");
             }
         }
-        void OnItemTapFeedBack(object sender, ItemTappedEventArgs g)
+        void OnItemTapFeedBack(object sender, ItemTappedEventArgs e)
         {
             try
             {
-                if (g.Item == null)
+                if (e.Item == null)
                 {
                     return;
                 }
-                OnFeedbackTap(g.Item);
+                OnFeedbackTap(e.Item);
             }
             catch (Exception ex)
             {
@@ -64,10 +64,7 @@ namespace MimeZo.Views.Profile
                     // The flag makes a second tap do nothing while the detail popup push is still
                     // awaited, so quick repeated taps open only one popup.
                     IsClicked = true;
-                    // The dynamic cast picks the DetailedFeedbackMessage constructor overload from
-                    // the item's runtime type.
-                    DetailedFeedbackMessage pg = new DetailedFeedbackMessage((dynamic)TempObj);
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(pg);
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new DetailedFeedbackMessage(TempObj));
                     IsClicked = false;
                 }
             }
