@@ -17,7 +17,6 @@ namespace MimeZo.Views.Profile {
             lblVersionNumber.Text = "V " + ModCommon.CurrentVersion;
             // Logs screen metrics for layout tracing only; nothing here reads them back.
             ModCommon.TraceLog("Height= " + App.DisplayScreenHeight.ToString() + " Width= " + App.DisplayScreenWidth.ToString() + " Density= " + App.DSF.ToString() + " ScaleX= " + App.DisplayScaleX.ToString() + " ScaleY= " + App.DisplayScaleY.ToString() + " BarHeight= " + App.BarHeight.ToString());
-            bool x = ModCommon.IsPlayMoneyUser;
         }
         void OnBtnClosePopup(object sender, global::System.EventArgs args) {
             try {

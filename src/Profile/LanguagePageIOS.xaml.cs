@@ -155,8 +155,7 @@ namespace MimeZo.Views.Profile
                 }
                 // An unknown culture name throws here. The catch logs it, but Lang is already
                 // assigned by then.
-                System.Globalization.CultureInfo c = new System.Globalization.CultureInfo(vm.SelectedLang);
-                CrossMultilingual.Current.CurrentCultureInfo = c;
+                CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(vm.SelectedLang);
             }
             catch (Exception ex)
             {

@@ -211,8 +211,7 @@ namespace MimeZo.Views.Profile
                 }
                 // A culture code that CultureInfo rejects throws here after Lang was already
                 // stored, so the setting changes but the current culture does not.
-                CultureInfo c = new CultureInfo(vm.SelectedLang);
-                CrossMultilingual.Current.CurrentCultureInfo = c;
+                CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(vm.SelectedLang);
             }
             catch (Exception ex)
             {
