@@ -35,7 +35,7 @@ namespace MimeZo.UtilityClasses
     /// <summary>A time the server gives in UTC, as the device's local time, for a format of the caller's own.</summary>
     public class UTCDateTimeToDeviceDateTimeConverter : OneWayConverter
     {
-        public override object Convert(object value, Type t, object p, CultureInfo c) => value is DateTime d ? d.ToLocalTime() : value;
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is DateTime d ? d.ToLocalTime() : value;
     }
 
     /// <summary>A tournament's status ("Registering", "Announced" ...) as its status image.</summary>
@@ -60,7 +60,7 @@ namespace MimeZo.UtilityClasses
     /// <summary>A career session's balance as its colour: a gain green, a loss red.</summary>
     public class ReportChipsColor : OneWayConverter
     {
-        public override object Convert(object value, Type t, object p, CultureInfo c) => System.Convert.ToDouble(value ?? 0) < 0 ? Color.FromHex("#FF5050") : Color.FromHex("#39B54A");
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) => System.Convert.ToDouble(value ?? 0) < 0 ? Color.FromHex("#FF5050") : Color.FromHex("#39B54A");
     }
 
     /// <summary>An account number with all but its last four digits hidden.</summary>
