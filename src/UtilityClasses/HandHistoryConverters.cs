@@ -4,8 +4,9 @@ using Xamarin.Forms;
 
 namespace MimeZo.UtilityClasses
 {
-    /// <summary>The hand history's converters. Cards are two-letter codes ("AS", "TD"), a board or a winner's
-    /// cards a comma-separated list of them; a card's image has the code's name in the player's deck.</summary>
+    /// <summary>A converter that converts one way only, and the card helpers of the hand history's converters. Cards
+    /// are two-letter codes ("AS", "TD"), a board or a winner's cards a comma-separated list of them; a card's image
+    /// has the code's name in the player's deck.</summary>
     public abstract class OneWayConverter : IValueConverter
     {
         public abstract object Convert(object value, Type targetType, object parameter, CultureInfo culture);
