@@ -65,7 +65,7 @@ namespace MimeZo.ViewModels
             try
             {
                 objAsyncSocketClient.SendCommand?.Execute("LOBBYINFO\n");
-                if (DependencyService.Get<Models.ILocationService>()?.IsLocationServiceEnabled() == false)
+                if (DependencyService.Get<ILocationService>()?.IsLocationServiceEnabled() == false)
                 {
                     await PopupNavigation.Instance.PushAsync(new GPSPopup(), true);
                 }
