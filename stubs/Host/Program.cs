@@ -157,8 +157,8 @@ namespace MimeZo.Host
                     }
                 case "type":
                     {
-                        int s2 = rest.IndexOf(' ');
-                        string name = s2 < 0 ? rest : rest.Substring(0, s2), text = s2 < 0 ? "" : rest.Substring(s2 + 1);
+                        int split = rest.IndexOf(' ');
+                        string name = split < 0 ? rest : rest.Substring(0, split), text = split < 0 ? "" : rest.Substring(split + 1);
                         var n = Screen.Find(name);
                         if (n == null) { Out.Line("no such element: " + name); return; }
                         var prop = n.Target?.GetType().GetField("TextProperty", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy)?.GetValue(null) as BindableProperty;
@@ -176,9 +176,9 @@ namespace MimeZo.Host
                     }
                 case "pick":
                     {
-                        int s2 = rest.LastIndexOf(' ');
-                        if (s2 < 0 || !int.TryParse(rest.Substring(s2 + 1), out int i)) { Out.Line("usage: pick NAME N"); return; }
-                        string name = rest.Substring(0, s2);
+                        int split = rest.LastIndexOf(' ');
+                        if (split < 0 || !int.TryParse(rest.Substring(split + 1), out int i)) { Out.Line("usage: pick NAME N"); return; }
+                        string name = rest.Substring(0, split);
                         var n = Screen.Find(name);
                         if (n == null) { Out.Line("no such element: " + name); return; }
                         switch (n.Target)

@@ -296,14 +296,14 @@ namespace MimeZo.Host
                 case ListView: case ItemsView: case null: return null;
             }
             var t = e.GetType();
-            if (!Props.TryGetValue(t, out var p2))
+            if (!Props.TryGetValue(t, out var props))
             {
                 PropertyInfo Find(string n, Type type) { var pi = t.GetProperty(n, BindingFlags.Public | BindingFlags.Instance); return pi?.PropertyType == type && pi.GetIndexParameters().Length == 0 ? pi : null; }
-                Props[t] = p2 = (Find("Text", typeof(string)) ?? Find("LabelText", typeof(string)) ?? Find("CheckText", typeof(string)), Find("IsChecked", typeof(bool)));
+                Props[t] = props = (Find("Text", typeof(string)) ?? Find("LabelText", typeof(string)) ?? Find("CheckText", typeof(string)), Find("IsChecked", typeof(bool)));
             }
-            if (p2.Text == null && p2.IsChecked == null) return null;
-            string text = p2.Text?.GetValue(e) as string ?? "";
-            if (p2.IsChecked != null) text = (text + " " + ((bool)p2.IsChecked.GetValue(e) ? "on" : "off")).Trim();
+            if (props.Text == null && props.IsChecked == null) return null;
+            string text = props.Text?.GetValue(e) as string ?? "";
+            if (props.IsChecked != null) text = (text + " " + ((bool)props.IsChecked.GetValue(e) ? "on" : "off")).Trim();
             return text;
         }
 
