@@ -8,7 +8,8 @@ namespace MimeZo.Server
     /// <summary>
     /// The game server stand-in: a TCP socket for the app's commands and HTTP for its API calls and web pages,
     /// both on 127.0.0.1. Its data is one JSON file, loaded once; what a command changes stays in memory.
-    /// The parts live in partial files: SocketCommands.cs (socket commands), HttpApi.cs (HTTP, APIs, pages).
+    /// The parts live in partial files: SocketCommands.cs (socket commands), HttpApi.cs (HTTP, APIs, pages), and one
+    /// per area: Home.cs, RingTables.cs, Tournaments.cs, Cashier.cs, ProfileApi.cs, TablePopups.cs.
     /// </summary>
     public partial class GameServer : IDisposable
     {
