@@ -10,10 +10,10 @@ namespace MimeZo.Views.Lobby
 			return new global::Xamarin.Forms.DataTemplate(() => new TableRowTemplate().LoadDataTemplate());
 		}
 
-		/// <summary>The grid view's card: a gc, which finds its converters in this page's resources.</summary>
+		/// <summary>The grid view's card: a TableCardTemplate, which finds its converters in this page's resources.</summary>
 		global::Xamarin.Forms.DataTemplate CreateGameTableFlowTemplate()
 		{
-			return new global::Xamarin.Forms.DataTemplate(() => new gc { parentValues = new object[] { this } }.LoadDataTemplate());
+			return new global::Xamarin.Forms.DataTemplate(() => new TableCardTemplate { parentValues = new object[] { this } }.LoadDataTemplate());
 		}
 	}
 }

@@ -5,18 +5,18 @@ namespace MimeZo.Views.Lobby {
 
     public partial class NewGameLobby {
 
-        private sealed partial class gc {
+        private sealed partial class TableCardTemplate {
 
             internal object[] parentValues;
 
             internal object LoadDataTemplate() {
-                Grid window_NEWGameLobby = new Grid();
+                Grid card = new Grid();
                 // Two fixed 60-unit rows make each row 120 units tall. The equal 25* columns split
                 // the width in half.
-                window_NEWGameLobby.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
-                window_NEWGameLobby.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
-                window_NEWGameLobby.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
-                window_NEWGameLobby.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
+                card.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
+                card.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
+                card.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
+                card.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
 
                 // Children are drawn in the order they are added, so the background spanning both
                 // rows and columns must come first.
@@ -28,7 +28,7 @@ namespace MimeZo.Views.Lobby {
                 // A Binding with a Source and no path binds to that source object itself, not to
                 // the row's data item.
                 rowBackground.SetBinding(Image.SourceProperty, new Binding { Source = AnimationCLS.Image_RowBg });
-                window_NEWGameLobby.Children.Add(rowBackground);
+                card.Children.Add(rowBackground);
 
                 Label tableNameLabel = new Label();
                 Grid.SetRow(tableNameLabel, 0);
@@ -47,7 +47,7 @@ namespace MimeZo.Views.Lobby {
                 FormattedString tableNameText = new FormattedString();
                 tableNameText.Spans.Add(tableNameSpan);
                 tableNameLabel.FormattedText = tableNameText;
-                window_NEWGameLobby.Children.Add(tableNameLabel);
+                card.Children.Add(tableNameLabel);
 
                 // This shares row 0 with the table name; the name sits at the top after an 18-unit
                 // margin and this sits at the bottom.
@@ -66,7 +66,7 @@ namespace MimeZo.Views.Lobby {
                 blindsLabel.SetBinding(Label.TextProperty, new Binding("Blinds", BindingMode.Default,
                     (IValueConverter)FindTemplateResource("BigNumberToKMBConverter"), null, "Blinds : {0}"));
                 blindsLabel.FontSize = 13D;
-                window_NEWGameLobby.Children.Add(blindsLabel);
+                card.Children.Add(blindsLabel);
 
                 BoxView playersBackground = new BoxView();
                 Grid.SetRow(playersBackground, 1);
@@ -81,7 +81,7 @@ namespace MimeZo.Views.Lobby {
                 playersBackground.Margin = new Thickness(60, -3, 60, 3);
                 // A radius of 10 on a 20-unit-high box gives fully rounded ends.
                 playersBackground.CornerRadius = new CornerRadius(10);
-                window_NEWGameLobby.Children.Add(playersBackground);
+                card.Children.Add(playersBackground);
 
                 // The icon hugs the right edge of column 0 and the count the left edge of column
                 // 1, so they meet at the centre line.
@@ -94,7 +94,7 @@ namespace MimeZo.Views.Lobby {
                 playersIcon.HeightRequest = 14D;
                 playersIcon.WidthRequest = 14D;
                 playersIcon.Margin = new Thickness(0, 0, 0, 0);
-                window_NEWGameLobby.Children.Add(playersIcon);
+                card.Children.Add(playersIcon);
 
                 Label playersLabel = new Label();
                 Grid.SetRow(playersLabel, 1);
@@ -105,7 +105,7 @@ namespace MimeZo.Views.Lobby {
                 playersLabel.SetBinding(Label.TextProperty, new Binding("TotalPlayers"));
                 playersLabel.FontSize = 10D;
                 playersLabel.Margin = new Thickness(-5, 0, 5, 0);
-                window_NEWGameLobby.Children.Add(playersLabel);
+                card.Children.Add(playersLabel);
 
                 // Added last, so it draws above the pill and the player count.
                 Image gameTypeIcon = new Image();
@@ -119,9 +119,9 @@ namespace MimeZo.Views.Lobby {
                 gameTypeIcon.Margin = new Thickness(0, 3, 0, -3);
                 gameTypeIcon.WidthRequest = 50D;
                 gameTypeIcon.HeightRequest = 20D;
-                window_NEWGameLobby.Children.Add(gameTypeIcon);
+                card.Children.Add(gameTypeIcon);
 
-                return window_NEWGameLobby;
+                return card;
             }
 
             /// <summary>
