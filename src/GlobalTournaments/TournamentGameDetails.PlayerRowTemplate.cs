@@ -7,7 +7,7 @@ using MimeZo.NativeControls;
 namespace MimeZo.Views.GlobalTournaments {
     public partial class TournamentGameDetails : global::Xamarin.Forms.ContentPage {
 
-        private sealed partial class it {
+        private sealed partial class PlayerRowTemplate {
 
             /// <summary>
             /// Builds one list row per player as a NativeViewCell. Resources are looked up through

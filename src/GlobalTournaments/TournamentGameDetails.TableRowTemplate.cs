@@ -5,7 +5,7 @@ namespace MimeZo.Views.GlobalTournaments {
     
     public partial class TournamentGameDetails : global::Xamarin.Forms.ContentPage, global::System.IDisposable {
         
-        private sealed partial class iu
+        private sealed partial class TableRowTemplate
         {
             
             /// <summary>

@@ -15,7 +15,7 @@ namespace MimeZo.Views.GlobalTournaments
         Button BtnBack, BtnRegister, BtnBountyInfo;
         ListView PlayersList, TablesList;
 
-        private sealed partial class it { internal object[] parentValues; }
+        private sealed partial class PlayerRowTemplate { internal object[] parentValues; }
 
         public TournamentGameDetails(object TourID, bool IsBackVisible, string Password)
         {
@@ -54,12 +54,12 @@ namespace MimeZo.Views.GlobalTournaments
 
             PlayersList = new ListView { HasUnevenRows = true, BackgroundColor = Color.Transparent };
             PlayersList.SetBinding(ListView.ItemsSourceProperty, "Details.PlayerList");
-            var players = new it();
+            var players = new PlayerRowTemplate();
             players.parentValues = new object[] { PlayersList, this };
             PlayersList.ItemTemplate = new DataTemplate(players.LoadDataTemplate);
             TablesList = new ListView { HasUnevenRows = true, BackgroundColor = Color.Transparent };
             TablesList.SetBinding(ListView.ItemsSourceProperty, "Details.TableList");
-            TablesList.ItemTemplate = new DataTemplate(new iu().LoadDataTemplate);
+            TablesList.ItemTemplate = new DataTemplate(new TableRowTemplate().LoadDataTemplate);
 
             Content = new StackLayout
             {
