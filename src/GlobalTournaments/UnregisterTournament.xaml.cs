@@ -18,9 +18,9 @@ namespace MimeZo.Views.GlobalTournaments
         /// Popup asking to confirm leaving a tournament. The argument is stored as the tournament
         /// id through a dynamic cast, so a mismatched type fails at runtime, not at compile time.
         /// </summary>
-        public UnregisterTournament(object tempObj)
+        public UnregisterTournament(object tourId)
         {
-            vm = new TournamentViewModel(0) { TourID = (dynamic)tempObj };
+            vm = new TournamentViewModel(0) { TourID = (dynamic)tourId };
             this.BindingContext = vm;
             InitializeComponent();
         }

@@ -440,7 +440,7 @@ namespace MimeZo.Views.Home
             }
         }
 
-        void DisplayAdminMSG(string obj)
+        void DisplayAdminMSG(string message)
         {
             // The toast is raised on the main thread because the admin-message event may be raised
             // elsewhere.
@@ -448,7 +448,7 @@ namespace MimeZo.Views.Home
             {
                 try
                 {
-                    CustomToast.ShortMessage(obj);
+                    CustomToast.ShortMessage(message);
                 }
                 catch (Exception ex)
                 {
