@@ -34,9 +34,9 @@ namespace MimeZo.Views.Lobby
             MainGrid.ColumnSpacing = 0;
             RelativeLayout.SetHeightConstraint(MainGrid, Constraint.RelativeToParent((parent) => { return parent.Height - 0; }));
             RelativeLayout.SetWidthConstraint(MainGrid, Constraint.RelativeToParent((parent) => { return parent.Width - 0; }));
-            TapGestureRecognizer TapGestureRecognizerGestureRecognizer = new TapGestureRecognizer();
-            TapGestureRecognizerGestureRecognizer.Tapped += OnImageBGTap;
-            MainGrid.GestureRecognizers.Add(TapGestureRecognizerGestureRecognizer);
+            TapGestureRecognizer backgroundTap = new TapGestureRecognizer();
+            backgroundTap.Tapped += OnImageBGTap;
+            MainGrid.GestureRecognizers.Add(backgroundTap);
             #region Main Grid Layout Rows and columns Initializations
 
             MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50, GridUnitType.Star) });
