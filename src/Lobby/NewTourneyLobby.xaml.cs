@@ -14,7 +14,7 @@ namespace MimeZo.Views.Lobby
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewTourneyLobby : ContentPage
     {
-        callresult contextl = null;
+        callresult selectedTourney = null;
         public NewTourneyLobby()
         {
             InitializeComponent();
@@ -33,12 +33,12 @@ namespace MimeZo.Views.Lobby
         void OnTourneyBtnClicked(object sender, EventArgs e)
         {
 
-            var label = (Grid)sender;
-            var context = (TourneyClass)label.BindingContext;
+            var row = (Grid)sender;
+            var context = (TourneyClass)row.BindingContext;
             // The tapped row's context is kept in a field because the confirmation callback takes
             // no arguments; action reads it later, so a second tap before confirming replaces
             // which tournament gets registered.
-            contextl = (callresult)context;
+            selectedTourney = context;
             // Only status 4 with myStatus 0 opens the confirmation; every other combination
             // ignores the tap silently.
             if (context.status == 4 && context.myStatus == 0)
@@ -53,8 +53,8 @@ namespace MimeZo.Views.Lobby
 
         async void action()
         {
-            string tid = Convert.ToString(contextl.tid);
-            long fee = contextl.curprice;
+            string tid = Convert.ToString(selectedTourney.tid);
+            long fee = selectedTourney.curprice;
             // The current price is sent in the otp field as a decimal string, and the tournament
             // id is sent as a string.
             string param = JsonConvert.SerializeObject(new CallService { tid=tid, otp=fee.ToString() });
