@@ -54,7 +54,7 @@ namespace MimeZo.Views.Menu
             }
         }
 
-        void ColorTapped(Object ObjTemp)
+        void ColorTapped(Object tappedItem)
         {
             try
             {
@@ -63,14 +63,14 @@ namespace MimeZo.Views.Menu
                 {
                     o.ImageOpacity2 = 0;
                 }
-                ((dynamic)ObjTemp).ImageOpacity2 = 1;
-                List<string> ListSelectedSound = vm._ChoosePlayerColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
-                List<string> BankNameWithSeq = vm._ChoosePlayerColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.BackColor).ToList();
+                ((dynamic)tappedItem).ImageOpacity2 = 1;
+                List<string> SelectedTheme = vm._ChoosePlayerColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.SoundID).ToList();
+                List<string> SelectedColor = vm._ChoosePlayerColor.Where(x => x.ImageOpacity2 == 1).Select(x => x.BackColor).ToList();
                 // The count is zero when no item ends up with opacity 1, and then no event is
                 // raised.
-                if (ListSelectedSound.Count > 0)
+                if (SelectedTheme.Count > 0)
                 {
-                    vm.SelectedThemeColor = BankNameWithSeq[0];
+                    vm.SelectedThemeColor = SelectedColor[0];
                     this.PlayerColorCommand?.Invoke(this.vm.SelectedThemeColor);
                 }
             }

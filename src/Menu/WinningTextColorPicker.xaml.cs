@@ -52,7 +52,7 @@ namespace MimeZo.Views.Menu
             }
         }
 
-        private void ColorTapped(dynamic ObjTemp)
+        private void ColorTapped(dynamic tappedItem)
         {
             try
             {
@@ -63,7 +63,7 @@ namespace MimeZo.Views.Menu
 
                 // The tapped item is one of the list's own entries, so after clearing every tick
                 // this leaves exactly one with opacity 1.
-                ObjTemp.ImageOpacity2 = 1;
+                tappedItem.ImageOpacity2 = 1;
 
                 // Both lists filter on the same opacity, so index 0 of each refers to the same
                 // swatch.
