@@ -172,7 +172,7 @@ namespace MimeZo.Views.Lobby
             {
                 if (e.Item != null)
                 {
-                    ObjLobbyData = (dynamic)e.Item;
+                    ObjLobbyData = e.Item;
                     // IsTapped blocks a second open while one is in progress.
                     if (!IsTapped)
                     {
