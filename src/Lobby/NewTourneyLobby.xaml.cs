@@ -1,328 +1,318 @@
 using System;
-using Xamarin.Forms;
-
-using MimeZo.UtilityClasses;
+using System.Linq;
+using MimeZo.Models;
 using MimeZo.NativeControls;
-
+using MimeZo.ViewModels.Lobby;
+using MimeZo.Views.Menu;
 using DLToolkit.Forms.Controls;
+using Newtonsoft.Json;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace MimeZo.Views.Lobby
 {
-    public partial class NewTourneyLobby : ContentPage, IDisposable
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NewTourneyLobby : ContentPage
     {
-        /// <summary>
-        /// Builds the page in code; the grid starts shown, the list hidden.
-        /// </summary>
-        private void InitializeComponent()
+        callresult selectedTourney = null;
+        public NewTourneyLobby()
         {
-            ContentPageLobby = this;
-            Resources = new ResourceDictionary();
-            Resources.Add("TourneyNameColor", new GameLobbyColorConverter());
-            Resources.Add("AssignStarImage", new VIPStarImgConverter());
-            Resources.Add("AssignRImage", new ConvertTourmentRImage());
-            Resources.Add("UTCTimeConverter", new UTCDateTimeToDeviceDateTimeConverterClubMTT());
-            Resources.Add("AssignLate", new ConvertTourmentLateImage());
-            Resources.Add("SetTourneyHeaderImage", new TourneyListHeaderImageFromURL());
-            Resources.Add("InverseBoolConverter", new TournamentsStatusConverterTournament());
-            Resources.Add("StartTimeVisibility", new StartTimeVisibility());
-            Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
-            this.ControlTemplate = (ControlTemplate)Application.Current.Resources["NavigationBarTemplate"];
-            MR.Gestures.RelativeLayout RLyt = new MR.Gestures.RelativeLayout();
-            MainGrid = new Grid();
-            RLyt.Rotated += Cell_Rotated;
-            MainGrid.RowSpacing = 0;
-            MainGrid.ColumnSpacing = 0;
-            RelativeLayout.SetHeightConstraint(MainGrid, Constraint.RelativeToParent((parent) => { return parent.Height - 0; }));
-            RelativeLayout.SetWidthConstraint(MainGrid, Constraint.RelativeToParent((parent) => { return parent.Width - 0; }));
-            TapGestureRecognizer TapGestureRecognizerGestureRecognizer = new TapGestureRecognizer();
-            TapGestureRecognizerGestureRecognizer.Tapped += OnImageBGTap;
-            MainGrid.GestureRecognizers.Add(TapGestureRecognizerGestureRecognizer);
-            #region Main Grid Layout Rows and columns Initializations
-
-            MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50, GridUnitType.Star) });
-            MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20, GridUnitType.Star) });
-            MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(30, GridUnitType.Star) });
-
-            MainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(2, GridUnitType.Star) });
-            MainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(8, GridUnitType.Star) });
-            MainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(80, GridUnitType.Star) });
-
-            #endregion
-
-            #region Background Image control Initializations
-            Image ImageBG = new Image
-            {
-                Aspect = Aspect.Fill
-            };
-            ImageBG.SetBinding(Image.SourceProperty, new Binding(".", source: AnimationCLS.GameLobbyBG));
-            Grid.SetRow(ImageBG, 0);
-            Grid.SetRowSpan(ImageBG, 4);
-            Grid.SetColumn(ImageBG, 0);
-            Grid.SetColumnSpan(ImageBG, 3);
-            RelativeLayout.SetWidthConstraint(ImageBG, Constraint.RelativeToParent((parent) => { return parent.Width; }));
-            RelativeLayout.SetHeightConstraint(ImageBG, Constraint.RelativeToParent((parent) => { return parent.Height; }));
-            MainGrid.Children.Add(ImageBG);
-
-            #endregion
-
-            Grid btn = new Grid();
-            btn.ColumnSpacing = 0; btn.RowSpacing = 0;
-            Grid.SetRow(btn, 0);
-            Grid.SetRowSpan(btn, 2); Grid.SetColumn(btn, 0);
-            Grid.SetColumnSpan(btn, 3);
-            btn.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(26.66, GridUnitType.Star) });
-            btn.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(26.66, GridUnitType.Star) });
-            btn.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(26.66, GridUnitType.Star) });
-            btn.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20, GridUnitType.Star) });
-
-            btn.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+            this.BackgroundImageSource = UtilityClasses.AnimationCLS.MenuBackImage;
+            this.BindingContext = new TourneyViewModel();
+            Title = "TourneyView";
+            TourneyList2.SetBinding(FlowListView.FlowItemsSourceProperty, "Items");
+            ImgNoDataFound.SetBinding(IsVisibleProperty, "IsShowNoDataFoundIcon");
+            Appearing += Page_Appearing;
+            Disappearing += Page_Diappearing;
+            // The main page's menu tab opens and closes the menu, as on the other lobbies.
+            MessagingCenter.Subscribe<App>((App)Application.Current, "SetMenuOptionTabActive", (sender) => MenuOption_OnMenuClicked(!(MenuOption.IsVisible || IPhoneMenuOption.IsVisible)));
             
-            #region Buttons & events
-            BtnAllGames = new Image
+        }
+        void OnTourneyBtnClicked(object sender, EventArgs e)
+        {
+
+            var row = (Grid)sender;
+            var context = (TourneyClass)row.BindingContext;
+            // The tapped row's context is kept in a field because the confirmation callback takes
+            // no arguments; action reads it later, so a second tap before confirming replaces
+            // which tournament gets registered.
+            selectedTourney = context;
+            // Only status 4 with myStatus 0 opens the confirmation; every other combination
+            // ignores the tap silently.
+            if (context.status == 4 && context.myStatus == 0)
             {
-                Source = "btnAll_1",
-                Opacity = 0,
+                string tid = Convert.ToString(context.tid);
+                App.ShowMessage("Calling Tourney" + (tid ?? "Error: null"));
+                // The dialog runs action only if the player confirms; nothing here registers
+                // directly.
+                DependencyService.Get<MessageInterface>().Show("CallingTourney", action);
+            }
+        }
+
+        async void action()
+        {
+            string tid = Convert.ToString(selectedTourney.tid);
+            long fee = selectedTourney.curprice;
+            // The current price is sent in the otp field as a decimal string, and the tournament
+            // id is sent as a string.
+            string param = JsonConvert.SerializeObject(new CallService { tid=tid, otp=fee.ToString() });
+            App.ShowLoader("Loading...");
+            // The loader is hidden whatever the result, but a null response skips both the message
+            // and the navigation, leaving the player on the lobby.
+            var CallServiceObj = await this.CallServicegoService(param);
+            App.HideLoader();
+            if (CallServiceObj != null)
+            {
+                if (CallServiceObj.message != null)
+                    App.ShowMessage(CallServiceObj.message.ToString());
+                /*Jump back to main menu*/
+                try {
+                    // A fresh MainPage is inserted beneath the current root so that PopToRootAsync
+                    // lands on the main menu rather than on whatever page started the stack.
+                    var mainPage = new MainTabPage();
+                    // Any failure of the insert is swallowed, so the pop below still runs and
+                    // returns to the existing root instead.
+                    Navigation.InsertPageBefore(mainPage, Navigation.NavigationStack.First());
+                }
+                catch (Exception e)
+                {
+
+                }
+
+                await Navigation.PopToRootAsync(false);
+            }
+        }
+
+        public void Page_Appearing(object sender, System.EventArgs e)
+        {
+            // As the cash lobby: the menus and the filter close, the swipe hint shows as the settings say.
+            OnImageBGTap(sender, e);
+            vm.IsVisibleGestureAnimation = UtilityClasses.SettingsImplementationChanges.IsShowGameLobbyGestures;
+            // Refreshing and starting the download are skipped entirely unless App.IsNeedTouch is
+            // set.
+            if (!App.IsNeedTouch)
+                return;
+            HomePageViewModel.SharedInstance.DaySel(0);
+            ((TourneyViewModel)this.BindingContext).RePopulateTourney(UtilityClasses.AnimationCLS.Tourneystatus);
+            // Started on appearing and cancelled on disappearing, so the two calls stay paired
+            // with the page's visibility.
+            Interop.DownLoadHack.downloadStart();
+        }
+        public void Page_Diappearing(object sender, System.EventArgs e)
+        {
+            Interop.DownLoadHack.downloadCancel();
+        }
+
+        /// <summary>
+        /// Repopulates with the same status filter as Page_Appearing, so a periodic refresh keeps
+        /// the current view.
+        /// </summary>
+        public void time30sec()
+        {
+            ((TourneyViewModel)this.BindingContext).RePopulateTourney(UtilityClasses.AnimationCLS.Tourneystatus);
+        }
+
+        RippleViewCell LoadTourneyRow()
+        {
+            // Four star columns sized 45:25:15:15 share the row width; on a 360-unit row that
+            // gives 162, 90, 54 and 54.
+            var grid = new Grid { RowSpacing = 1, ColumnSpacing = 0 };
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(45, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(25, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(15, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(15, GridUnitType.Star) });
+            // Row 0 has zero height, so all content lives in rows 1 and 2, making each cell 60
+            // units tall plus spacing.
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+
+            var rowBack = new Image
+            {
+                Opacity = 0.5,
                 Aspect = Aspect.Fill,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
             };
-            Grid.SetRow(BtnAllGames, 0);
-            Grid.SetColumn(BtnAllGames, 0);
-            
-            TapGestureRecognizer TapGestureRecog_btnAll = new TapGestureRecognizer();
-            TapGestureRecog_btnAll.Tapped += OnAllTab_Tapped;
-            BtnAllGames.GestureRecognizers.Add(TapGestureRecog_btnAll);
-            btn.Children.Add(BtnAllGames);
-            BtnAllGames_Over = new Image
-            {
-                Source = "btnAll_2",
-                Opacity = 1,
-                Aspect = Aspect.Fill,
-            };
-            Grid.SetRow(BtnAllGames_Over, 0);
-            Grid.SetColumn(BtnAllGames_Over, 0);
-            TapGestureRecognizer BtnAllGamesover = new TapGestureRecognizer();
-            BtnAllGamesover.Tapped += OnAllTab_Tapped;
-            BtnAllGames_Over.GestureRecognizers.Add(BtnAllGamesover);
-            btn.Children.Add(BtnAllGames_Over);
+            // The background spans both visible rows and all four columns and is added first so
+            // later children draw over it.
+            rowBack.SetBinding(Image.SourceProperty, StaticImage(UtilityClasses.AnimationCLS.newrowbg));
+            Grid.SetColumn(rowBack, 0);
+            Grid.SetRow(rowBack, 1);
+            Grid.SetRowSpan(rowBack, 2);
+            Grid.SetColumnSpan(rowBack, 4);
+            grid.Children.Add(rowBack);
 
-            BtnTexas = new Image
+            var nameLabel = new Label
             {
-                Source = "btnTexas1",
-                Opacity = 1,
-                Aspect = Aspect.Fill,
+                FontSize = 14,
+                LineBreakMode = LineBreakMode.TailTruncation,
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(5, 5, 0, 0)
             };
-            Grid.SetRow(BtnTexas, 0);
-            Grid.SetColumn(BtnTexas, 1);
+            nameLabel.SetBinding(Label.TextProperty, "TourName");
+            nameLabel.SetBinding(Label.TextColorProperty, new Binding("ColorCode", converter: FindConverter("TourneyNameColor")));
+            Grid.SetRow(nameLabel, 1);
+            Grid.SetColumn(nameLabel, 0);
+            grid.Children.Add(nameLabel);
 
-            TapGestureRecognizer TapGestureRecogimg_Texas = new TapGestureRecognizer();
-            TapGestureRecogimg_Texas.Tapped += OnBtnTexasTab_Tapped;
-            BtnTexas.GestureRecognizers.Add(TapGestureRecogimg_Texas);
-            btn.Children.Add(BtnTexas);
-            BtnTexas_Over = new Image
+            var badges = new StackLayout
             {
-                Source = "btnTexas2",
-                Opacity = 0,
-                Aspect = Aspect.Fill,
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(5, 0, 0, 0)
             };
-            Grid.SetRow(BtnTexas_Over, 0);
-            Grid.SetColumn(BtnTexas_Over, 1);
-            TapGestureRecognizer TapGestureRecognizer_TexasOver = new TapGestureRecognizer();
-            TapGestureRecognizer_TexasOver.Tapped += OnBtnTexasTab_Tapped;
-            BtnTexas_Over.GestureRecognizers.Add(TapGestureRecognizer_TexasOver);
-            btn.Children.Add(BtnTexas_Over);
+            Grid.SetRow(badges, 2);
+            Grid.SetColumn(badges, 0);
 
-            BtnOmaha = new Image
+            // The SNG icon and game-type icon are 35 wide; the flag badges after them are 15 wide.
+            var sngIcon = StripIcon(35);
+            sngIcon.SetBinding(Image.SourceProperty, StaticImage(UtilityClasses.AnimationCLS.Image_SNG));
+            sngIcon.SetBinding(VisualElement.IsVisibleProperty, "IsSTT");
+            badges.Children.Add(sngIcon);
+
+            var gameTypeIcon = StripIcon(35);
+            gameTypeIcon.SetBinding(Image.SourceProperty, "ShowGameType");
+            badges.Children.Add(gameTypeIcon);
+
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_LateReg, "IsLateReg"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_Private, "IsPassword"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_Turbo, "IsTourbo"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_Fast, "IsFast"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_Reentry, "IsReEntry"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_Bounty, "IsBounty"));
+            badges.Children.Add(Badge(UtilityClasses.AnimationCLS.Image_DoubleUp, "IsDoubleUp"));
+            grid.Children.Add(badges);
+
+            var startLabel = new Label
             {
-                Source = "btnOmaha_1",
-                Opacity = 1,
-                Aspect = Aspect.Fill,
+                FontSize = 11,
+                TextColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Start,
+                VerticalTextAlignment = TextAlignment.Center,
+                LineBreakMode = LineBreakMode.NoWrap,
+                Margin = new Thickness(0, 5, 0, -5)
             };
-            Grid.SetRow(BtnOmaha, 0);
-            Grid.SetColumn(BtnOmaha, 2);
+            startLabel.SetBinding(Label.TextProperty, new Binding("StartAndTime", converter: FindConverter("UTCTimeConverter")));
+            // The start time shows or hides from IsSTT through a converter, while the SNG badge
+            // uses IsSTT directly.
+            startLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSTT", converter: FindConverter("StartTimeVisibility")));
+            Grid.SetColumn(startLabel, 2);
+            Grid.SetColumnSpan(startLabel, 2);
+            Grid.SetRow(startLabel, 1);
+            grid.Children.Add(startLabel);
 
-            TapGestureRecognizer TapGestureRecogimg_Omaha = new TapGestureRecognizer();
-            TapGestureRecogimg_Omaha.Tapped += OnBtnOmahaTab_Tapped;
-            BtnOmaha.GestureRecognizers.Add(TapGestureRecogimg_Omaha);
-            btn.Children.Add(BtnOmaha);
-
-            BtnOmaha_Over = new Image
+            var cupIcon = new Image
             {
-                Source = "btnOmaha_2",
-                Opacity = 0,
-                Aspect = Aspect.Fill,
-            };
-            Grid.SetRow(BtnOmaha_Over, 0);
-            Grid.SetColumn(BtnOmaha_Over, 2);
-            TapGestureRecognizer TapGestureRecogimg_Omaha_over = new TapGestureRecognizer();
-            TapGestureRecogimg_Omaha_over.Tapped += OnBtnOmahaTab_Tapped;
-            BtnOmaha_Over.GestureRecognizers.Add(TapGestureRecogimg_Omaha_over);
-            btn.Children.Add(BtnOmaha_Over);
-            
-            BtnFilter = new Image
-            {
-                Source = "GameLobbyBtnFilterOff",
-                Aspect = Aspect.AspectFill,
-            };
-            Grid.SetRow(BtnFilter, 0); Grid.SetColumn(BtnFilter, 3);
-            TapGestureRecognizer FilterTouch = new TapGestureRecognizer();
-            FilterTouch.Tapped += OnBtnTourneyFilter_Tapped;
-            BtnFilter.GestureRecognizers.Add(FilterTouch);
-            btn.Children.Add(BtnFilter); MainGrid.Children.Add(btn);
-
-            #endregion
-
-            #region First Tournament List
-            TourneyList1 = new ListView(ListViewCachingStrategy.RecycleElementAndDataTemplate)
-            {
-                BackgroundColor = Color.Transparent,
-                IsVisible = false,
-            };
-            Grid.SetRow(TourneyList1, 2);
-            Grid.SetColumn(TourneyList1, 0);
-            Grid.SetColumnSpan(TourneyList1, 3);
-            TourneyList1.SetBinding(ListView.ItemsSourceProperty, new Binding("Items"));
-            TourneyList1.SetValue(ListView.IsPullToRefreshEnabledProperty, true);
-            TourneyList1.SetBinding(ListView.IsRefreshingProperty, new Binding("IsRefreshing"));
-            TourneyList1.SetBinding(ListView.RefreshCommandProperty, new Binding("RefreshCommand"));
-            TourneyList1.ItemTapped += Handle_ItemTapped;
-            TourneyList1.SeparatorVisibility = SeparatorVisibility.Default;
-            TourneyList1.SeparatorColor = Color.Transparent;
-            TourneyList1.HasUnevenRows = true;
-            TourneyList1.Margin = new Thickness(0, -5, 0, 0);
-            TourneyListCellTemplateLoader TourneyListTemplateLoader = new TourneyListCellTemplateLoader();
-            DataTemplate TourneyListTemplateCell = new DataTemplate(TourneyListTemplateLoader.LoadDataTemplate);
-            TourneyListTemplateLoader.parentValues = new object[] { TourneyListTemplateCell, TourneyList1, MainGrid, RLyt, this };
-            TourneyListTemplateLoader.root = this;
-            TourneyList1.ItemTemplate = TourneyListTemplateCell;
-            MainGrid.Children.Add(TourneyList1);
-            #endregion
-            #region Second Tournament List
-            TourneyList2 = new FlowListView
-            {
-                BackgroundColor = Color.Transparent,
-                IsVisible = true,
-                SeparatorVisibility = SeparatorVisibility.None,
-                HasUnevenRows = true,FlowColumnCount = 2
-            };
-            Grid.SetRow(TourneyList2, 2);
-            Grid.SetColumn(TourneyList2, 0);
-            Grid.SetColumnSpan(TourneyList2, 3);
-            TourneyList2.FlowItemTapped += Handle_ItemTapped;
-            TourneyList2.SetValue(ListView.IsPullToRefreshEnabledProperty, true);
-            TourneyList2.SetBinding(ListView.IsRefreshingProperty, new Binding("IsRefreshing"));
-            TourneyList2.SetBinding(ListView.RefreshCommandProperty, new Binding("RefreshCommand"));
-
-            TourneyGridCellTemplateLoader TourneyListTemplateLoader2 = new TourneyGridCellTemplateLoader();
-            DataTemplate TourneyListTemplateCell2 = new DataTemplate(TourneyListTemplateLoader2.LoadDataTemplate);
-            TourneyListTemplateLoader2.parentValues = new object[] { TourneyListTemplateCell2, TourneyList2, MainGrid, RLyt, this };
-            TourneyListTemplateLoader2.root = this;
-            TourneyList2.FlowColumnTemplate = TourneyListTemplateCell2;
-            MainGrid.Children.Add(TourneyList2);
-
-            #endregion
-            ActPageLoder = new ActivityIndicator()
-            {
-                Color = Color.White,
-            };
-            ActPageLoder.SetValue(Grid.RowProperty, 0);
-            ActPageLoder.SetValue(Grid.RowSpanProperty, 3);
-            ActPageLoder.SetValue(Grid.ColumnProperty, 0);
-            ActPageLoder.SetValue(Grid.ColumnSpanProperty, 3);
-            ActPageLoder.SetValue(ActivityIndicator.HorizontalOptionsProperty, LayoutOptions.Center);
-            ActPageLoder.SetValue(ActivityIndicator.VerticalOptionsProperty, LayoutOptions.Center);
-            ActPageLoder.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsBusy"));
-            ActPageLoder.SetBinding(ActivityIndicator.IsVisibleProperty, new Binding("IsBusy"));
-            MainGrid.Children.Add(ActPageLoder);
-
-            FrameTourn = new BoxView
-            {
-                IsVisible = false,
-                BackgroundColor = new Color(007/ 255.0, 008 / 255.0, 010 / 255.0, 0.6)
-            };
-            Grid.SetRow(FrameTourn, 0);
-            Grid.SetColumn(FrameTourn, 0);
-            Grid.SetColumnSpan(FrameTourn, 3);
-            Grid.SetRowSpan(FrameTourn, 4);
-            MainGrid.Children.Add(FrameTourn);
-            ImgNoDataFound = new Image
-            {
-                Source = "NoDataFound",
-                IsVisible = false,
-                WidthRequest = 336,
-                HeightRequest = 110,
-                HorizontalOptions = LayoutOptions.Center,
-                VerticalOptions = LayoutOptions.Center
-            };
-            Grid.SetRow(ImgNoDataFound, 2);
-            Grid.SetColumn(ImgNoDataFound, 0);
-            Grid.SetColumnSpan(ImgNoDataFound, 3);
-            MainGrid.Children.Add(ImgNoDataFound);
-
-            TourneyFilterOption = new Menu.TourneyFilters
-            {
-                HeightRequest = 700,
-                HorizontalOptions = LayoutOptions.End,
-                VerticalOptions = LayoutOptions.StartAndExpand,
-                IsVisible = false,
-                Margin = new Thickness(0, -10, 0, 10)
-            };
-            Grid.SetRow(TourneyFilterOption, 2);
-            Grid.SetColumn(TourneyFilterOption, 1);
-            Grid.SetColumnSpan(TourneyFilterOption, 2);
-            TourneyFilterOption.ItemClicked_Reset += ItemClicked_Reset;
-            MainGrid.Children.Add(TourneyFilterOption);
-
-            MenuOption = new Menu.MenuOption
-            {
+                WidthRequest = 15,
                 HorizontalOptions = LayoutOptions.Start,
-                VerticalOptions = LayoutOptions.Start,
-                Margin = new Thickness(0, 0, 0, 50),
-                IsVisible = false
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(0, 5, 0, -5)
             };
-            Grid.SetRow(MenuOption, 0);
-            Grid.SetRowSpan(MenuOption, 3);
-            Grid.SetColumn(MenuOption, 0);
-            Grid.SetColumnSpan(MenuOption, 2);
-            MenuOption.OnMenuClicked += MenuOption_OnMenuClicked;
+            cupIcon.SetBinding(Image.SourceProperty, StaticImage(UtilityClasses.AnimationCLS.Image_Cup));
+            Grid.SetColumn(cupIcon, 1);
+            Grid.SetRow(cupIcon, 1);
+            grid.Children.Add(cupIcon);
 
-            MainGrid.Children.Add(MenuOption);
-            IPhoneMenuOption = new IPhone.IPhoneMenuOption
+            // Left margin 16 with right margin −16 shifts the text past the 15-wide cup icon
+            // without shrinking its width.
+            var winningLabel = InfoLabel("WinningAmt", TextAlignment.Start, new Thickness(16, 5, -16, -5));
+            Grid.SetColumn(winningLabel, 1);
+            Grid.SetRow(winningLabel, 1);
+            grid.Children.Add(winningLabel);
+
+            // Opposite vertical margins (−5 top, 5 bottom) pull the second-row text up toward the
+            // first row; the first-row items use the reverse.
+            var buyInLabel = InfoLabel("BuyInPts", TextAlignment.Start, new Thickness(16, -5, -16, 5));
+            Grid.SetColumn(buyInLabel, 1);
+            Grid.SetRow(buyInLabel, 2);
+            grid.Children.Add(buyInLabel);
+
+            var userIcon = StripIcon(15);
+            userIcon.SetBinding(Image.SourceProperty, StaticImage(UtilityClasses.AnimationCLS.Image_User));
+            Grid.SetColumn(userIcon, 2);
+            Grid.SetRow(userIcon, 2);
+            grid.Children.Add(userIcon);
+
+            var playersLabel = InfoLabel("Players", TextAlignment.Center, new Thickness(16, -5, -16, 5));
+            Grid.SetColumn(playersLabel, 2);
+            Grid.SetRow(playersLabel, 2);
+            grid.Children.Add(playersLabel);
+
+            var statusIcon = new Image
             {
-                HeightRequest = 100,
-                WidthRequest = 550,
-                HorizontalOptions = LayoutOptions.Start,
-                VerticalOptions = LayoutOptions.Start,
-                IsVisible = false
-            };
-            Grid.SetRow(IPhoneMenuOption, 0);
-            Grid.SetRowSpan(IPhoneMenuOption, 3);
-            Grid.SetColumn(IPhoneMenuOption, 0);
-            Grid.SetColumnSpan(IPhoneMenuOption, 2);
-            IPhoneMenuOption.OnMenuClicked += MenuOption_OnMenuClicked;
-            MainGrid.Children.Add(IPhoneMenuOption);
-            lblGeastureLable = new NativeLabel { Text = "Drag down to change view", TextColor = Color.White, FontSize = 15,
-                Margin = new Thickness(0,-150,0,0),
-                HorizontalTextAlignment = TextAlignment.Center,VerticalTextAlignment = TextAlignment.Center
-            };
-            Grid.SetRow(lblGeastureLable, 2);
-            Grid.SetColumn(lblGeastureLable, 0);
-            Grid.SetColumnSpan(lblGeastureLable, 3);
-            lblGeastureLable.SetBinding(IsVisibleProperty, new Binding("IsVisibleGestureAnimation"));
-            MainGrid.Children.Add(lblGeastureLable);
-            
-            IconSwipeDownGesture = new Image {
-                Source = "Navigator_DragDown.png",
-                WidthRequest = 120,HeightRequest =120,
+                HeightRequest = 22,
+                WidthRequest = 22,
                 HorizontalOptions = LayoutOptions.Center,
-                VerticalOptions = LayoutOptions.Center
+                VerticalOptions = LayoutOptions.End,
+                Margin = new Thickness(5, -10, 5, 10)
             };
-            Grid.SetRow(IconSwipeDownGesture, 2);
-            Grid.SetColumn(IconSwipeDownGesture, 0);
-            Grid.SetColumnSpan(IconSwipeDownGesture, 3);
-            IconSwipeDownGesture.SetBinding(Image.IsVisibleProperty, new Binding("IsVisibleGestureAnimation"));
-            MainGrid.Children.Add(IconSwipeDownGesture);
+            // The status image source is bound to Status through the converter found under
+            // InverseBoolConverter, so its output decides the image.
+            statusIcon.SetBinding(Image.SourceProperty, new Binding("Status", converter: FindConverter("InverseBoolConverter")));
+            Grid.SetColumn(statusIcon, 3);
+            Grid.SetRow(statusIcon, 1);
+            Grid.SetRowSpan(statusIcon, 2);
+            grid.Children.Add(statusIcon);
 
-            ((System.Collections.Generic.ICollection<View>)RLyt.Children).Add(MainGrid);
-            this.Content = RLyt;
+            var cell = new RippleViewCell();
+            cell.View = grid;
+            return cell;
+        }
+
+        static Binding StaticImage(ImageSource source)
+        {
+            // Binding to "." with an explicit source makes the image fixed, independent of the
+            // row's binding context.
+            return new Binding(".", source: source);
+        }
+
+        static Image StripIcon(double width)
+        {
+            return new Image
+            {
+                WidthRequest = width,
+                HorizontalOptions = LayoutOptions.Start,
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(0, -5, 0, 5)
+            };
+        }
+
+        static Image Badge(ImageSource source, string visiblePath)
+        {
+            var icon = StripIcon(15);
+            icon.SetBinding(Image.SourceProperty, StaticImage(source));
+            icon.SetBinding(VisualElement.IsVisibleProperty, visiblePath);
+            return icon;
+        }
+
+        static Label InfoLabel(string path, TextAlignment horizontal, Thickness margin)
+        {
+            var label = new Label
+            {
+                FontSize = 11,
+                TextColor = Color.White,
+                HorizontalTextAlignment = horizontal,
+                VerticalTextAlignment = TextAlignment.Center,
+                Margin = margin
+            };
+            label.SetBinding(Label.TextProperty, path);
+            return label;
+        }
+
+        /// <summary>
+        /// Page resources are searched before application resources; a missing key, or a resource
+        /// that isn't a converter, yields null and the binding runs without conversion.
+        /// </summary>
+        IValueConverter FindConverter(string key)
+        {
+            object value;
+            if (Resources != null && Resources.TryGetValue(key, out value))
+                return value as IValueConverter;
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+                return value as IValueConverter;
+            return null;
         }
     }
 }
