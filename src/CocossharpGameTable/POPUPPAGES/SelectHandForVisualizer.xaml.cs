@@ -26,7 +26,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
         private int SelectedGameId;
         private string HandFilter = "ALL";
 
-        private sealed partial class rc
+        private sealed partial class HandRowTemplate
         {
             internal SelectHandForVisualizer root;
             internal object[] parentValues;
@@ -40,7 +40,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             vm.EnableVisualizerFilters = true;
             BindingContext = vm;
             InitializeComponent();
-            HandDetailList.ItemTemplate = new DataTemplate(new rc { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            HandDetailList.ItemTemplate = new DataTemplate(new HandRowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             SetHandFilter("ALL");
         }
 

@@ -10,7 +10,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES {
     /// </summary>
     public partial class SelectHandForVisualizer : global::Rg.Plugins.Popup.Pages.PopupPage {
         
-        private sealed partial class rc
+        private sealed partial class HandRowTemplate
         {
             /// <summary>
             /// Builds one list row: hand number, winner, pot and up to seven card images. Every
