@@ -139,8 +139,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                         HandHistoryListview.ItemsSource = objHandHistoryList;
                         // The first list item's hand number picks which hand's details open; a
                         // non-numeric or out-of-range value throws, so only the log records it.
-                        int x = Convert.ToInt32(objHandHistoryList[0].HandNumber);
-                        OnHandTap(x);
+                        OnHandTap(Convert.ToInt32(objHandHistoryList[0].HandNumber));
                     }
                     else
                     {

@@ -346,13 +346,9 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             {
                 dynamic item = e.Item;
 
-                // This local copy of the PopupCommand delegate hides the field vm inside this
-                // method; the null check and the call both use the same copy.
-                var vm = PopupCommand;
-
                 // Table command: "EMOJI", objEmoji, the tapped item's Key, and an empty fourth
                 // slot.
-                vm?.Invoke(new string[] { "EMOJI", Convert.ToString(objEmoji), Convert.ToString(item.Key), "" });
+                PopupCommand?.Invoke(new string[] { "EMOJI", Convert.ToString(objEmoji), Convert.ToString(item.Key), "" });
                 // This path closes without calling OnSaveColorCode, so colour, note and mute
                 // changes made before tapping an emoji are not stored.
                 PopupClose?.Invoke();

@@ -103,7 +103,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
         {
             // PopAsync is only called when the popup stack is non-empty, so a second tap during
             // the close animation does not pop from an empty stack.
-            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack is var popupStack && popupStack.Count > 0)
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
             {
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
             }

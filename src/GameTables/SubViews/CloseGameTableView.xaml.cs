@@ -34,12 +34,10 @@ namespace MimeZo.Views.GameTables.SubViews
         {
             try
             {
-                CloseGameTableView pop = this;
-
                 // Rate 1 and length 1 make a one-millisecond animation, so IsVisible is set on the
                 // animation callback rather than directly.
-                pop.Animate("HIDECLOSEGAMETABLEVIEW", new Animation((v) => {
-                    pop.IsVisible = false;
+                this.Animate("HIDECLOSEGAMETABLEVIEW", new Animation((v) => {
+                    IsVisible = false;
                 }, 0, 1), 1, 1, Easing.Linear);
             }
             catch (Exception ex)

@@ -109,8 +109,7 @@ namespace MimeZo.Views.GameTables.SubViews
 
                         // The countdown starts from TotalTime seconds formatted as hh:mm:ss and
                         // parsed back, so 90 becomes 00:01:30.
-                        string sint = interval.ToString(@"hh\:mm\:ss");
-                        tint = TimeSpan.ParseExact(sint, @"hh\:mm\:ss", System.Globalization.CultureInfo.InvariantCulture);
+                        tint = TimeSpan.ParseExact(interval.ToString(@"hh\:mm\:ss"), @"hh\:mm\:ss", System.Globalization.CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
                         // Detaching before attaching keeps a single UpdateTime handler when this
                         // method runs again on the same timer; two handlers would take two seconds

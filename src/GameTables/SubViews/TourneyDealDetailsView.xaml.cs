@@ -85,8 +85,7 @@ namespace MimeZo.Views.GameTables.SubViews
 
                     // The countdown starts from the remaining time as it is, days and sign kept,
                     // so a time already run out closes the popup at the first tick.
-                    TimeSpan time = TimeSpan.FromSeconds(Convert.ToInt32(RemainingTime));
-                    tint = time;
+                    tint = TimeSpan.FromSeconds(RemainingTime);
 
                     DealPopupOpenTimer.Interval = 1000;
                     // Detaching before attaching keeps a single UpdateTime handler when a load
