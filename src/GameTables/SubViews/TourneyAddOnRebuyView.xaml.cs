@@ -53,7 +53,7 @@ namespace MimeZo.Views.GameTables.SubViews
         /// Fills the popup from the given data and restarts the countdown. All the work is posted
         /// to the main thread because it touches labels and buttons.
         /// </summary>
-        public void LoadTourneyAddonRebuyInfo(TournamentRebuyAddOnData ObjTempDataData)
+        public void LoadTourneyAddonRebuyInfo(TournamentRebuyAddOnData rebuyData)
         {
             try
             {
@@ -66,7 +66,7 @@ namespace MimeZo.Views.GameTables.SubViews
                         IsVisibleRebuy = false;
                         IsVisibleAddOn = false;
                         lblDeactivateRebuyMsg.IsVisible = false;
-                        ObjTourneyRebuyData = ObjTempDataData;
+                        ObjTourneyRebuyData = rebuyData;
                         // ClosePopup stops the timer and sets it to null, so a popup loaded after
                         // a close needs a new timer.
                         if (_timer == null)
@@ -109,7 +109,7 @@ namespace MimeZo.Views.GameTables.SubViews
 
                         // The countdown starts from TotalTime seconds formatted as hh:mm:ss and
                         // parsed back, so 90 becomes 00:01:30.
-                        tint = TimeSpan.ParseExact(interval.ToString(@"hh\:mm\:ss"), @"hh\:mm\:ss", System.Globalization.CultureInfo.InvariantCulture);
+                        timeLeft = TimeSpan.ParseExact(interval.ToString(@"hh\:mm\:ss"), @"hh\:mm\:ss", System.Globalization.CultureInfo.InvariantCulture);
                         _timer.Interval = 1000;
                         // Detaching before attaching keeps a single UpdateTime handler when this
                         // method runs again on the same timer; two handlers would take two seconds
@@ -126,9 +126,9 @@ namespace MimeZo.Views.GameTables.SubViews
             }
             catch (Exception) { }
         }
-        TimeSpan tint;
+        TimeSpan timeLeft;
         /// <summary>
-        /// Runs on every Elapsed event of the one-second timer and removes one second from tint
+        /// Runs on every Elapsed event of the one-second timer and removes one second from timeLeft
         /// each time.
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
@@ -139,22 +139,22 @@ namespace MimeZo.Views.GameTables.SubViews
             try
             {
                 // Remove 1 second from the timer's count.
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
+                timeLeft = timeLeft.Subtract(TimeSpan.FromSeconds(1));
                 // Display the timer.
                 if (ObjTourneyRebuyData.HeaderText == "Rebuy")
                 {
-                    // Rebuy shows only the seconds part of tint, and add-on shows minutes and
+                    // Rebuy shows only the seconds part of timeLeft, and add-on shows minutes and
                     // seconds, so 90 seconds left shows as "01:30 sec" for add-on.
-                    TimerCount = tint.ToString(@"ss") + " sec";
+                    TimerCount = timeLeft.ToString(@"ss") + " sec";
                 }
                 else
                 {
-                    TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                    TimerCount = timeLeft.ToString(@"mm\:ss") + " sec";
                 }
 
                 // The popup closes itself once minutes and seconds both reach zero; hours are not
                 // checked.
-                if (tint.Minutes == 0 && tint.Seconds == 0)
+                if (timeLeft.Minutes == 0 && timeLeft.Seconds == 0)
                 {
                     ClosePopup();
                 }

@@ -22,7 +22,7 @@ namespace MimeZo.Views.GameTables.SubViews
         public string ReadyToDeal { get => (string)GetValue(ReadyToDealProperty); set => SetValue(ReadyToDealProperty, value); }
 
         Timer DealPopupOpenTimer = new Timer();
-        TimeSpan tint;
+        TimeSpan timeLeft;
         public TourneyDealDetailsView()
         {
             BindingContext = this;
@@ -85,7 +85,7 @@ namespace MimeZo.Views.GameTables.SubViews
 
                     // The countdown starts from the remaining time as it is, days and sign kept,
                     // so a time already run out closes the popup at the first tick.
-                    tint = TimeSpan.FromSeconds(RemainingTime);
+                    timeLeft = TimeSpan.FromSeconds(RemainingTime);
 
                     DealPopupOpenTimer.Interval = 1000;
                     // Detaching before attaching keeps a single UpdateTime handler when a load
@@ -100,7 +100,7 @@ namespace MimeZo.Views.GameTables.SubViews
         }
 
         /// <summary>
-        /// The timer raises this off the main thread; it changes tint and the bindable TimerCount on
+        /// The timer raises this off the main thread; it changes timeLeft and the bindable TimerCount on
         /// the main thread.
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
@@ -110,14 +110,14 @@ namespace MimeZo.Views.GameTables.SubViews
             {
             try
             {
-                // When tint starts at zero, the first tick goes below zero and closes the popup.
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
-                TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                // When timeLeft starts at zero, the first tick goes below zero and closes the popup.
+                timeLeft = timeLeft.Subtract(TimeSpan.FromSeconds(1));
+                TimerCount = timeLeft.ToString(@"mm\:ss") + " sec";
 
 
                 // After a close, the timer is stopped and nulled on the main thread, so a tick
                 // already queued can still run.
-                if (tint <= TimeSpan.Zero)
+                if (timeLeft <= TimeSpan.Zero)
                 {
                     ClosePopup();
                 }
