@@ -227,69 +227,69 @@ namespace MimeZo.Views.GameTables
         }
 
         /// <summary>
-        /// arg1 is the CheckID set in the XAML and must match one of these strings exactly. An
+        /// checkId is the CheckID set in the XAML and must match one of these strings exactly. An
         /// unknown id is ignored. No checkbox in this layout uses Straddle, FoldToAnyBet or
         /// RunItTwice.
         /// </summary>
-        private void CSTCheckBox_OnCheckedChanged(string arg1, bool arg2)
+        private void CSTCheckBox_OnCheckedChanged(string checkId, bool isChecked)
         {
-            switch (arg1)
+            switch (checkId)
             {
                 case "Straddle":
                     {
-                        IsStraddle = arg2;
+                        IsStraddle = isChecked;
                     }
                     break;
                 case "AutoMuck":
                     {
-                        AUTOMUCK = arg2;
+                        AUTOMUCK = isChecked;
                     }
                     break;
                 case "AutoPostBlind":
                     {
-                        IsAutopPostBlind = arg2;
+                        IsAutopPostBlind = isChecked;
                     }
                     break;
                 case "AutoReload":
                     {
-                        IsAutoReloadCredit = arg2;
+                        IsAutoReloadCredit = isChecked;
                     }
                     break;
                 case "Emoji":
                     {
                         // The change takes effect at once, even if the popup is then closed
                         // without confirming.
-                        SettingsImplementationChanges.DisableEmoticons = arg2;
+                        SettingsImplementationChanges.DisableEmoticons = isChecked;
                     }
                     break;
                 case "VibrationOn":
                     {
-                        IsVibrationOnturn = arg2;
+                        IsVibrationOnturn = isChecked;
                     }
                     break;
                 case "FoldToAnyBet":
                     {
-                        IsFoldToAnyBet = arg2;
+                        IsFoldToAnyBet = isChecked;
                     }
                     break;
                 case "MuteGame":
                     {
-                        SettingsImplementationChanges.IsMuteGameSound = arg2;
+                        SettingsImplementationChanges.IsMuteGameSound = isChecked;
                     }
                     break;
                 case "RunItTwice":
                     {
-                        IsRunItTwice = arg2;
+                        IsRunItTwice = isChecked;
                     }
                     break;
                 case "MuteEmoji":
                     {
-                        SettingsImplementationChanges.IsMuteEmojiSound = arg2;
+                        SettingsImplementationChanges.IsMuteEmojiSound = isChecked;
                     }
                     break;
                 case "HandStrength":
                     {
-                        SettingsImplementationChanges.IsHideHandStrength = arg2;
+                        SettingsImplementationChanges.IsHideHandStrength = isChecked;
                     }
                     break;
                 default:

@@ -294,15 +294,15 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             }
         }
 
-        private void CSTCheckBox_OnCheckedChanged(string arg1, bool arg2)
+        private void CSTCheckBox_OnCheckedChanged(string checkId, bool isChecked)
         {
             try
             {
-                if (arg1 == "MutePlayer")
+                if (checkId == "MutePlayer")
                 {
                     // Mute is only held in the view model here and is stored when the popup is
                     // closed with its button.
-                    vm.IsPlayerMute = arg2;
+                    vm.IsPlayerMute = isChecked;
                 }
             }
 
