@@ -200,8 +200,8 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             {
                 // Items come from ObjDefaultAvatar and are read dynamically; each must expose Key
                 // (the saved avatar name) and Value (the image shown in the grid).
-                dynamic t = e.Item;
-                vm.AvatarName = Convert.ToString(t.Key);
+                dynamic avatar = e.Item;
+                vm.AvatarName = Convert.ToString(avatar.Key);
                 await vm.SavePlayerAvatar();
                 // The popup closes only after the avatar save completes; if the save throws, the
                 // popup stays open and the error is logged.

@@ -85,11 +85,11 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                      TourId = TourneyId
                 }; 
                 
-                var AllTourneyList = await MimeZo.WebCall.WebServiceCall.GetDataFromAPI("GetTourneyInfoData", RequestData);
+                var response = await MimeZo.WebCall.WebServiceCall.GetDataFromAPI("GetTourneyInfoData", RequestData);
                 // A null or empty response string makes DeserializeObject throw or return null.
                 // The catch then returns either the empty object created above or null, and a null
                 // result leaves the list unbound.
-                ObjTourneyInfo = JsonConvert.DeserializeObject<MimeZo.Models.GetTourneyData>(AllTourneyList);
+                ObjTourneyInfo = JsonConvert.DeserializeObject<MimeZo.Models.GetTourneyData>(response);
                 
             }
             catch (Exception ex)

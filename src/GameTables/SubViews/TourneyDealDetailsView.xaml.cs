@@ -47,19 +47,19 @@ namespace MimeZo.Views.GameTables.SubViews
                                 // Each '|' segment is split on ']' and '-', so parts 0, 1 and 2
                                 // become rank, name and payout; a segment with fewer than three
                                 // parts throws here and the rest of the list is skipped.
-                                var _item = Alldata[i].Split(']', '-');
+                                var parts = Alldata[i].Split(']', '-');
 
                                 // The row matching the current user's email is drawn yellow, every
                                 // other row white.
-                                var color = _item[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
+                                var color = parts[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
 
 
 
                                 TourneyDealPlayerlist.Add(new DealDataClass
                                 {
-                                    PlayerSrNo = _item[0].Trim(),
-                                    PlayerName = _item[1].Trim(),
-                                    PlayerPayout = _item[2].Trim(),
+                                    PlayerSrNo = parts[0].Trim(),
+                                    PlayerName = parts[1].Trim(),
+                                    PlayerPayout = parts[2].Trim(),
                                     PlayerColor = color
                                 });
                             }
