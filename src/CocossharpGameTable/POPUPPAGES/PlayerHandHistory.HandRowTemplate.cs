@@ -1,9 +1,10 @@
 using MimeZo.NativeControls;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
 {
-    public partial class PlayerHandHistory : global::Rg.Plugins.Popup.Pages.PopupPage, global::System.IDisposable {
+    public partial class PlayerHandHistory : Rg.Plugins.Popup.Pages.PopupPage, System.IDisposable {
 
         /// <summary>
         /// Each row gets its own name scope so the "ClubGrid" name is registered per cell rather
@@ -14,8 +15,8 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                 var cardConverter = FindCardConverter();
 
                 var cell = new NativeViewCell();
-                var nameScope = new global::Xamarin.Forms.Internals.NameScope();
-                global::Xamarin.Forms.Internals.NameScope.SetNameScope(cell, nameScope);
+                var nameScope = new NameScope();
+                NameScope.SetNameScope(cell, nameScope);
 
                 var clubGrid = new Grid {
                     StyleId = "ClubGrid",
@@ -23,7 +24,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     RowSpacing = 0,
                     Padding = new Thickness(0)
                 };
-                ((global::Xamarin.Forms.Internals.INameScope)nameScope).RegisterName("ClubGrid", clubGrid);
+                ((INameScope)nameScope).RegisterName("ClubGrid", clubGrid);
 
                 // Ten star columns summing to 104: column 0 is a thin left gutter, 1 holds own
                 // cards 1-3, 2 holds own cards 4-7, 3 is a gap, 4-8 hold the five table cards, 9

@@ -8,7 +8,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES {
     /// <summary>
     /// SelectHandForVisualizer
     /// </summary>
-    public partial class SelectHandForVisualizer : global::Rg.Plugins.Popup.Pages.PopupPage {
+    public partial class SelectHandForVisualizer : Rg.Plugins.Popup.Pages.PopupPage {
         
         private sealed partial class HandRowTemplate
         {
