@@ -85,11 +85,11 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                      TourId = TourneyId
                 }; 
                 
-                var AllTourneyList = await MimeZo.WebCall.WebServiceCall.GetDataFromAPI("GetTourneyInfoData", RequestData);
+                var response = await MimeZo.WebCall.WebServiceCall.GetDataFromAPI("GetTourneyInfoData", RequestData);
                 // A null or empty response string makes DeserializeObject throw or return null.
                 // The catch then returns either the empty object created above or null, and a null
                 // result leaves the list unbound.
-                ObjTourneyInfo = JsonConvert.DeserializeObject<MimeZo.Models.GetTourneyData>(AllTourneyList);
+                ObjTourneyInfo = JsonConvert.DeserializeObject<MimeZo.Models.GetTourneyData>(response);
                 
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
         {
             // PopAsync is only called when the popup stack is non-empty, so a second tap during
             // the close animation does not pop from an empty stack.
-            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack is var popupStack && popupStack.Count > 0)
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
             {
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
             }

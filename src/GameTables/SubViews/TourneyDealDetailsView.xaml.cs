@@ -22,7 +22,7 @@ namespace MimeZo.Views.GameTables.SubViews
         public string ReadyToDeal { get => (string)GetValue(ReadyToDealProperty); set => SetValue(ReadyToDealProperty, value); }
 
         Timer DealPopupOpenTimer = new Timer();
-        TimeSpan tint;
+        TimeSpan timeLeft;
         public TourneyDealDetailsView()
         {
             BindingContext = this;
@@ -47,19 +47,19 @@ namespace MimeZo.Views.GameTables.SubViews
                                 // Each '|' segment is split on ']' and '-', so parts 0, 1 and 2
                                 // become rank, name and payout; a segment with fewer than three
                                 // parts throws here and the rest of the list is skipped.
-                                var _item = Alldata[i].Split(']', '-');
+                                var parts = Alldata[i].Split(']', '-');
 
                                 // The row matching the current user's email is drawn yellow, every
                                 // other row white.
-                                var color = _item[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
+                                var color = parts[1].Trim() == App.objMainUserViewModel.UserEmail ? "#FFFF00" : "#FFFFFF";
 
 
 
                                 TourneyDealPlayerlist.Add(new DealDataClass
                                 {
-                                    PlayerSrNo = _item[0].Trim(),
-                                    PlayerName = _item[1].Trim(),
-                                    PlayerPayout = _item[2].Trim(),
+                                    PlayerSrNo = parts[0].Trim(),
+                                    PlayerName = parts[1].Trim(),
+                                    PlayerPayout = parts[2].Trim(),
                                     PlayerColor = color
                                 });
                             }
@@ -85,8 +85,7 @@ namespace MimeZo.Views.GameTables.SubViews
 
                     // The countdown starts from the remaining time as it is, days and sign kept,
                     // so a time already run out closes the popup at the first tick.
-                    TimeSpan time = TimeSpan.FromSeconds(Convert.ToInt32(RemainingTime));
-                    tint = time;
+                    timeLeft = TimeSpan.FromSeconds(RemainingTime);
 
                     DealPopupOpenTimer.Interval = 1000;
                     // Detaching before attaching keeps a single UpdateTime handler when a load
@@ -101,7 +100,7 @@ namespace MimeZo.Views.GameTables.SubViews
         }
 
         /// <summary>
-        /// The timer raises this off the main thread; it changes tint and the bindable TimerCount on
+        /// The timer raises this off the main thread; it changes timeLeft and the bindable TimerCount on
         /// the main thread.
         /// </summary>
         private void UpdateTime(object sender, EventArgs e)
@@ -111,14 +110,14 @@ namespace MimeZo.Views.GameTables.SubViews
             {
             try
             {
-                // When tint starts at zero, the first tick goes below zero and closes the popup.
-                tint = tint.Subtract(TimeSpan.FromSeconds(1));
-                TimerCount = tint.ToString(@"mm\:ss") + " sec";
+                // When timeLeft starts at zero, the first tick goes below zero and closes the popup.
+                timeLeft = timeLeft.Subtract(TimeSpan.FromSeconds(1));
+                TimerCount = timeLeft.ToString(@"mm\:ss") + " sec";
 
 
                 // After a close, the timer is stopped and nulled on the main thread, so a tick
                 // already queued can still run.
-                if (tint <= TimeSpan.Zero)
+                if (timeLeft <= TimeSpan.Zero)
                 {
                     ClosePopup();
                 }
