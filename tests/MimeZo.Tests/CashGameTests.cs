@@ -1,5 +1,3 @@
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -152,17 +150,13 @@ namespace MimeZo.Tests
         }
 
         [Fact]
-        public async System.Threading.Tasks.Task ALostConnectionOffersToCloseTheTable()
+        public void ALostConnectionOffersToCloseTheTable()
         {
             using (var host = Lobby())
             {
                 host.Send("pick tab 1");
                 host.Send("pick GameTableList2 0");
-                string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
-                using (var http = new HttpClient())
-                {
-                    (await http.PostAsync(url + "/admin/drop", new StringContent("{\"UserEmail\":\"alice@mimezo.test\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
-                }
+                host.Post("/admin/drop", new { UserEmail = "alice@mimezo.test" });
                 Assert.Contains("lblNoInternet", host.Send("wait 500"));
                 // The no-internet notice waits over the table while the app signs in again; then the table offers to close.
                 Assert.Contains("lblNoInternet", host.Send("back"));

@@ -1,6 +1,3 @@
-using System.Net.Http;
-using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace MimeZo.Tests
@@ -66,9 +63,7 @@ namespace MimeZo.Tests
                 Assert.Contains("PendingTransList ListView 2 rows", screen);
                 Assert.Contains("Label 2200", screen);
                 // The player cancels the first request elsewhere meanwhile: cancelling it here fails, and says so.
-                string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
-                using (var http = new HttpClient())
-                    http.PostAsync(url + "/api/CancelPendingRequest", new StringContent("{\"NickName\":\"alice@mimezo.test\",\"RequestId\":\"R900\",\"TransactionId\":\"T900\"}", Encoding.UTF8, "application/json")).Wait();
+                host.Post("/api/CancelPendingRequest", new { NickName = "alice@mimezo.test", RequestId = "R900", TransactionId = "T900" });
                 host.Send("tap Icon_CancelPendingReq.png");
                 screen = host.Send("tap ImgYes");
                 Assert.Contains("toast: Something went wrong, Please try again!!", screen);

@@ -1,7 +1,5 @@
 using System.IO;
-using System.Net.Http;
 using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -14,18 +12,6 @@ namespace MimeZo.Tests
         {
             host.SignIn("alice@mimezo.test", "alice123");
             return host.Send("tap ImgClosePopup");
-        }
-
-        /// <summary>The operator's console: the server pushes a message to the user.</summary>
-        static string Push(HostSession host, string email, string message)
-        {
-            string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
-            using (var http = new HttpClient())
-            {
-                var body = new StringContent("{\"UserEmail\":\"" + email + "\",\"Message\":\"" + message + "\"}", Encoding.UTF8, "application/json");
-                System.Threading.Tasks.Task.Run(() => http.PostAsync(url + "/admin/push", body)).Wait();
-            }
-            return host.Send("wait 300");
         }
 
         [Fact]
@@ -160,7 +146,7 @@ namespace MimeZo.Tests
             using (var host = new HostSession())
             {
                 HomeOfAlice(host);
-                Assert.Contains("alice@mimezo.test, You are kicked by our administrator.", Push(host, "alice@mimezo.test", "KICKED"));
+                Assert.Contains("alice@mimezo.test, You are kicked by our administrator.", TablePopupTests.Push(host, "alice@mimezo.test", "KICKED"));
                 string screen = host.Send("tap ImgYes");
                 Assert.Contains("server: LOGOUT alice@mimezo.test", screen);
                 Assert.Contains("app closed", screen);
@@ -192,7 +178,7 @@ namespace MimeZo.Tests
             using (var host = new HostSession())
             {
                 HomeOfAlice(host);
-                Assert.Contains("MimeZo is under maintanance!", Push(host, "alice@mimezo.test", "MAINTANANCE"));
+                Assert.Contains("MimeZo is under maintanance!", TablePopupTests.Push(host, "alice@mimezo.test", "MAINTANANCE"));
                 Assert.Contains("app closed", host.Send("tap OK"));
             }
         }
@@ -203,7 +189,7 @@ namespace MimeZo.Tests
             using (var host = new HostSession())
             {
                 HomeOfAlice(host);
-                Assert.Contains("toast: Tables close at midnight", Push(host, "alice@mimezo.test", "ADMINMSG\\tTables close at midnight"));
+                Assert.Contains("toast: Tables close at midnight", TablePopupTests.Push(host, "alice@mimezo.test", "ADMINMSG", "Tables close at midnight"));
             }
         }
 

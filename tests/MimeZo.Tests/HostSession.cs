@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
 
 // Each test runs a host process; one at a time, so a busy machine does not cut a screen short.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -58,6 +61,14 @@ namespace MimeZo.Tests
                 }
             }
             return text.ToString();
+        }
+
+        /// <summary>Posts a JSON body to the server stand-in (its API, or its operator's console at /admin/...).</summary>
+        public void Post(string path, object body)
+        {
+            string url = Regex.Match(Start, @"listening at (\S+),").Groups[1].Value;
+            using (var http = new HttpClient())
+                http.PostAsync(url + path, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
         }
 
         /// <summary>Signs in as a user of the server's data; returns the screen that follows.</summary>

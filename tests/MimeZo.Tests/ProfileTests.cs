@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -185,8 +184,7 @@ namespace MimeZo.Tests
                 Assert.Contains("popup: SettingPopup", ChangePassword(host, "carol123", "carolNew1"));
                 Assert.DoesNotContain("carolNew1", string.Concat(Directory.GetFiles(host.Home).Select(File.ReadAllText)));
                 // A lost connection signs the player in again, with the new password.
-                string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
-                new HttpClient().PostAsync(url + "/admin/drop", new StringContent("{\"UserEmail\":\"carol@mimezo.test\"}")).Result.EnsureSuccessStatusCode();
+                host.Post("/admin/drop", new { UserEmail = "carol@mimezo.test" });
                 Assert.Contains("lblNoInternet", host.Send("wait 500"));
                 Assert.DoesNotContain("lblNoInternet", host.Send("wait 3000"));
                 Assert.StartsWith("LOGIN\tFAIL", SocketLogin(host.Start, "carol@mimezo.test", "carol123"));

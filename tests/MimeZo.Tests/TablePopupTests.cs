@@ -1,7 +1,3 @@
-using System.Net.Http;
-using System.Text;
-using System.Text.RegularExpressions;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace MimeZo.Tests
@@ -29,10 +25,7 @@ namespace MimeZo.Tests
         /// <summary>The operator's console pushes a line to the user; returns the screen once it has come.</summary>
         internal static string Push(HostSession host, string email, params string[] fields)
         {
-            string url = Regex.Match(host.Start, @"listening at (\S+),").Groups[1].Value;
-            var body = JsonConvert.SerializeObject(new { UserEmail = email, Message = string.Join("\t", fields) });
-            using (var http = new HttpClient())
-                http.PostAsync(url + "/admin/push", new StringContent(body, Encoding.UTF8, "application/json")).Wait();
+            host.Post("/admin/push", new { UserEmail = email, Message = string.Join("\t", fields) });
             return host.Send("wait 300");
         }
 
