@@ -158,8 +158,8 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
             }
             else if (!this.handle.IsClosed)
             {
-                    RunOnUIThread(async () =>
-                    {
+                RunOnUIThread(async () =>
+                {
                     try
                     {
                         PageLoader.IsVisible = true;
@@ -257,7 +257,7 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                         ModCommon.TraceLog("Error PlayerHandHistoryPage-LoadHandHistory " + ex.Message.ToString());
                         PageLoader.IsVisible = false;
                     }
-                    });
+                });
             }
         }
         /// <summary>Runs the action on the main thread, where the page's views may be changed.</summary>

@@ -52,16 +52,14 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                         // On iOS the popup is closed before the camera opens; Success is assigned
                         // before the camera shows, and the cropper is disposed once it has the picture.
                         NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper();
+                        imgCropper.Success = (String imageFile) =>
                         {
-                            imgCropper.Success = (String imageFile) =>
-                            {
-                                ModCommon.TraceLog("SetPlayerAvatarPopup- From OnCameraIcon ");
-                                UploadPlayerAvatar(imageFile);
-                                imgCropper.Dispose();
-                            };
-
-                            await imgCropper.ShowCamera(this);
+                            ModCommon.TraceLog("SetPlayerAvatarPopup- From OnCameraIcon ");
+                            UploadPlayerAvatar(imageFile);
+                            imgCropper.Dispose();
                         };
+
+                        await imgCropper.ShowCamera(this);
                     }
                     catch (Exception ex)
                     {
@@ -89,16 +87,14 @@ namespace MimeZo.Views.CocossharpGameTable.POPUPPAGES
                     {
                         await ClosePopup();
                         NativeControls.ImageCropper imgCropper = new NativeControls.ImageCropper();
+                        imgCropper.Success = (String imageFile) =>
                         {
-                            imgCropper.Success = (String imageFile) =>
-                            {
-                                ModCommon.TraceLog("SetPlayerAvatarPopup- From OnGallaryIcon ");
-                                UploadPlayerAvatar(imageFile);
-                                imgCropper.Dispose();
-                            };
-
-                            await imgCropper.ShowGallary(this);
+                            ModCommon.TraceLog("SetPlayerAvatarPopup- From OnGallaryIcon ");
+                            UploadPlayerAvatar(imageFile);
+                            imgCropper.Dispose();
                         };
+
+                        await imgCropper.ShowGallary(this);
                     }
                     catch (Exception ex)
                     {
